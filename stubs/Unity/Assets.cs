@@ -1,0 +1,27 @@
+// Stand-ins for the two outside assets the game names: TextFx (animated text on TextMesh Pro) and cakeslice
+// (the outline effect). Plain objects that keep what is set and record what was played.
+using System.Collections.Generic;
+
+namespace TextFx
+{
+    public class TextFxAnimationManager
+    {
+        /// <summary>The animation indexes played, in order.</summary>
+        public readonly List<int> played = new List<int>();
+        public void PlayAnimation(int index) => played.Add(index);
+    }
+
+    public class TextFxTextMeshProUGUI : TMPro.TextMeshProUGUI
+    {
+        TextFxAnimationManager manager = new TextFxAnimationManager();
+        public TextFxAnimationManager AnimationManager => manager;
+    }
+}
+
+namespace cakeslice
+{
+    public class Outline : UnityEngine.MonoBehaviour
+    {
+        public int color;
+    }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the Unity engine (UnityEngine): Transform and RectTransform. A child's world position is its
+// parent's world position plus its local position; rotation and scale do not move children.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform parentTransform;
+        public Vector3 localPosition;
+        public Vector3 localScale = Vector3.one;
+        public Quaternion rotation = Quaternion.identity;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 eulerAngles;
+        public Vector3 localEulerAngles;
+
+        public Transform parent
+        {
+            get => parentTransform;
+            set => SetParent(value);
+        }
+        public Transform root => parentTransform == null ? this : parentTransform.root;
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
+
+        public Vector3 position
+        {
+            get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
+            set => localPosition = parentTransform == null ? value : value - parentTransform.position;
+        }
+        public Vector3 lossyScale => localScale;
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            Vector3 world = position;
+            bool was = gameObject.activeInHierarchy;
+            parentTransform?.children.Remove(this);
+            parentTransform = p;
+            p?.children.Add(this);
+            if (p != null && p.gameObject.isPrefab) Engine.MarkPrefab(gameObject);
+            if (worldPositionStays) position = world;
+            if (was && !gameObject.activeInHierarchy) Engine.Deactivated(gameObject);
+            if (!was && gameObject.activeInHierarchy) Engine.Activated(gameObject);
+        }
+        public void SetAsLastSibling() { }
+        public void SetAsFirstSibling() { }
+        public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
+
+        public Transform Find(string n)
+        {
+            foreach (var c in children) if (c.name == n) return c;
+            return null;
+        }
+
+        public void Translate(Vector3 v) => localPosition += v;
+        public void Translate(Vector2 v) => localPosition += (Vector3)v;
+        public void Translate(float x, float y, float z) => localPosition += new Vector3(x, y, z);
+
+        internal override Component CloneFor(GameObject owner)
+        {
+            var t = new Transform();
+            t.gameObject = owner;
+            t.localPosition = localPosition;
+            t.localScale = localScale;
+            t.rotation = rotation;
+            return t;
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition
+        {
+            get => localPosition;
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+        public Vector2 sizeDelta;
+    }
+}
