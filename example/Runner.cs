@@ -61,7 +61,7 @@ public class Runner
 
     void Click(string method, string arg)
     {
-        var game = Camera.main?.GetComponents<MonoBehaviour>().FirstOrDefault(b => b.GetType().Name == "GameScript");
+        var game = Camera.main?.gameObject.GetComponents<MonoBehaviour>().FirstOrDefault(b => b.GetType().Name == "GameScript");
         var m = game?.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
         if (game == null || m == null)
         {
