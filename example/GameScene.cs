@@ -1,8 +1,351 @@
-// The game scene (build index 1), built as the start's part of the engine. See Scenes.cs.
+// The game scene (build index 1), built as the start's part of the engine: Unity would load it from the scene
+// file and wire GameScript's fields. Every object field of GameScript gets a placeholder named after the field;
+// the player, the camera, the music box, the tilemaps and the town's first objects are built as the code needs
+// them. The prefab table serves Resources/Object/… and Resources/Indoor/….
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Tilemaps;
+using UnityEngine.UI;
+
 public static partial class Scenes
 {
+    // Runtime state that the game fills itself: no placeholder.
+    static readonly HashSet<string> runtimeFields = new HashSet<string>
+    {
+        "mapDataObj", "indoorMapDataObj", "IndoorParentObj", "townsfolkHouseObj", "spawnedTownsfolkObj",
+        "spawnedFishObj", "spawnedBugObj", "generalShopObj", "doorObj", "mailboxObj", "lumberMillIndoorObj",
+        "smelterIndoorObj", "hangOutObj", "curChestObj", "potentialCatch", "tempObjectToPlace", "pickedUpObj",
+        "objectToDestroy", "lastSelectedGameObject", "lastObjTransform", "partyObj", "inventorySprite", "txtInventoryQ",
+    };
+
+    /// <summary>Layers as the code tests them.</summary>
+    public const int NpcLayer = 9, ObjectLayer = 10, EdgeLayer = 11, FishLayer = 13, WaterLayer = 14, DoorLayer = 16,
+        WallLayer = 17, Height1Layer = 19, Height2Layer = 20, StairsLayer = 21, SoilLayer = 24, SharedLayer = 25;
+
+    /// <summary>What fills a tile, for the searches for a free tile next to an object.</summary>
+    public const int SpawnMask = (1 << NpcLayer) | (1 << ObjectLayer) | (1 << FishLayer) | (1 << WaterLayer) | (1 << WallLayer);
+
+    /// <summary>A grid point of the town map: x = -2.4 + 0.1 j, y = -2.5 + 0.1 i.</summary>
+    public static Vector3 Cell(int j, int i) => new Vector3(-2.4f + 0.1f * j, -2.5f + 0.1f * i, (-2.5f + 0.1f * i) * 0.001f);
+
     static void BuildGame()
     {
-        throw new System.NotSupportedException("the game scene is not built yet");
+        MenuScript.LoadGame(Slot);
+        Resources.prefabs = Prefab;
+
+        var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+        cam.AddComponent<Camera>();
+        cam.AddComponent<AudioSource>();
+        var follow = cam.AddComponent<CameraScript>();
+        var events = new GameObject("EventSystem").AddComponent<EventSystem>();
+        var music = new GameObject("musicBox");
+        music.AddComponent<AudioSource>();
+        music.AddComponent<MusicBox>();
+
+        var player = Solid(new GameObject("Player"), 8);
+        player.AddComponent<Rigidbody2D>();
+        follow.Target = player.transform;
+        var game = cam.AddComponent<GameScript>();
+        game.spawnMask = SpawnMask;
+        game.playerTransform = player.transform;
+        game.eventSystem = events;
+        game.musicBox = music;
+        foreach (string part in new[] { "skinSpriteObj", "hairSpriteObj", "outfitSpriteObj" })
+        {
+            var g = Child(player, part);
+            g.AddComponent<SpriteRenderer>();
+            g.AddComponent<Animator>();
+            g.AddComponent<ReSkinAnimation>();
+            typeof(GameScript).GetField(part).SetValue(game, g.GetComponent<SpriteRenderer>());
+        }
+        foreach (string tool in new[] { "axeObj", "pickaxeObj", "bugNetObj", "fishingRodObj" })
+        {
+            var g = Child(player, tool);
+            g.AddComponent<SpriteRenderer>();
+            g.SetActive(false);
+            typeof(GameScript).GetField(tool).SetValue(game, g);
+        }
+        player.AddComponent<PlayerController>();
+
+        BuildTilemaps(game);
+        Placeholders(game);
+        BuildUI(game);
+        BuildTown();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var g = new GameObject(name);
+        g.transform.SetParent(parent.transform, false);
+        return g;
+    }
+
+    /// <summary>A one-cell box collider: the cell of a grid point (x, y) is the square below it, where the code's
+    /// probes fall at (x, y - 0.05).</summary>
+    static GameObject Solid(GameObject g, int layer, string tag = "Untagged")
+    {
+        g.layer = layer;
+        g.tag = tag;
+        var box = g.AddComponent<BoxCollider2D>();
+        box.offset = new Vector2(0, -0.05f);
+        box.size = new Vector2(0.09f, 0.09f);
+        return g;
+    }
+
+    static void BuildTilemaps(GameScript game)
+    {
+        var grid = new GameObject("Grid");
+        Tilemap Map(string field, string name, int layer, string colliderField)
+        {
+            var g = Child(grid, name);
+            g.layer = layer;
+            var map = g.AddComponent<Tilemap>();
+            if (colliderField != null)
+            {
+                var collider = g.AddComponent<TilemapCollider2D>();
+                if (colliderField != "") typeof(GameScript).GetField(colliderField).SetValue(game, collider);
+            }
+            typeof(GameScript).GetField(field).SetValue(game, map);
+            return map;
+        }
+        Map("tilemapElevationEdges1", "ElevationEdges1", EdgeLayer, "");
+        Map("tilemapElevationEdges2", "ElevationEdges2", EdgeLayer, "");
+        Map("tilemapElevationHeight1", "ElevationHeight1", Height1Layer, "");
+        Map("tilemapElevationHeight2", "ElevationHeight2", Height2Layer, "");
+        Map("tilemapFlooring", "Flooring", 0, null);
+        Map("tilemapFence", "Fence", WallLayer, "");
+        Map("tilemapTilledSoil", "TilledSoil", SoilLayer, "tilledSoilCollider");
+        Map("tilemapStairs", "Stairs", StairsLayer, "stairsCollider");
+        var water = Map("tilemapWater", "Water", WaterLayer, "waterCollider");
+        foreach (var f in typeof(GameScript).GetFields())
+            if (f.FieldType == typeof(Tile)) f.SetValue(game, new Tile { name = f.Name, sprite = new Sprite(f.Name) });
+        for (int k = 0; k < game.flooringTile.Length; k++) game.flooringTile[k] = new Tile { name = "flooringTile" + k, sprite = new Sprite("flooringTile" + k) };
+        // The pond in the south-east corner of the town.
+        for (int j = 38; j < 45; j++)
+            for (int i = 5; i < 10; i++)
+                water.SetTile(water.WorldToCell(Cell(j, i) - new Vector3(0, 0.05f, 0)), game.waterTile);
+    }
+
+    /// <summary>Every object field still empty gets a placeholder named after it (arrays: name and index), with the
+    /// components the code asks of such objects.</summary>
+    static void Placeholders(GameScript game)
+    {
+        foreach (FieldInfo f in typeof(GameScript).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (runtimeFields.Contains(f.Name)) continue;
+            Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+            if (!typeof(UnityEngine.Object).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type)) continue;
+            if (f.FieldType.IsArray)
+            {
+                var array = (Array)f.GetValue(game);
+                if (array == null) continue;
+                for (int k = 0; k < array.Length; k++)
+                    if (array.GetValue(k) == null) array.SetValue(Placeholder(type, f.Name + k), k);
+            }
+            else if (f.GetValue(game) == null || !(UnityEngine.Object)f.GetValue(game)) f.SetValue(game, Placeholder(type, f.Name));
+        }
+    }
+
+    static object Placeholder(Type type, string name)
+    {
+        if (type == typeof(Sprite)) return new Sprite(name);
+        if (type == typeof(AudioClip)) return new AudioClip(name);
+        var g = new GameObject(name);
+        if (name.StartsWith("menu") && name != "menuTop" || name.StartsWith("panel") && name != "panelTalkAnimator") g.SetActive(false);
+        if (type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform))
+        {
+            g.AddComponent<SpriteRenderer>();
+            g.AddComponent<Image>();
+            g.AddComponent<Animation>();
+            g.AddComponent<Animator>();
+            g.AddComponent<Button>();
+            g.AddComponent<ParticleSystem>();
+            if (type == typeof(RectTransform)) return g.AddComponent<RectTransform>();
+            return type == typeof(GameObject) ? g : (object)g.transform;
+        }
+        if (type == typeof(TMP_Text)) type = typeof(TextMeshProUGUI);
+        return g.AddComponent(type);
+    }
+
+    static void BuildUI(GameScript game)
+    {
+        // BeginGame takes each inventory slot's icon from its first child and its count from its second.
+        foreach (var slot in game.inventorySlotObj)
+        {
+            slot.transform.SetParent(game.inventoryParent.transform);
+            Child(slot, "icon").AddComponent<Image>();
+            Child(slot, "count").AddComponent<TextMeshProUGUI>();
+        }
+        game.fadeObj.AddComponent<Animation>();
+        game.MarketplaceObj.SetActive(false);
+        game.townSquareObj.SetActive(false);
+        game.airBalloonPlatformObj.SetActive(false);
+        foreach (var shared in new[] { game.MarketplaceObj, game.townSquareObj, game.airBalloonPlatformObj }) Solid(shared, SharedLayer);
+        for (int k = 0; k < game.itemStandObj.Length; k++)
+        {
+            var stand = Solid(game.itemStandObj[k], ObjectLayer, "stand");
+            stand.name = k.ToString();
+            stand.transform.SetParent(game.MarketplaceObj.transform);
+            stand.transform.localPosition = new Vector3(0.1f * k, -0.2f, 0);
+        }
+        foreach (var g in new[] { game.bobber, game.buttonYes, game.buttonNo, game.Dialogue_Arrow, game.exclamationBox, game.heartParticleObj,
+            game.errorMessageObj, game.curActionObj, game.museumRoomObj, game.museumMidLeftObj, game.museumMidRightObj, game.nightLightObj })
+            g.SetActive(false);
+        foreach (var g in game.spawnItem) g.SetActive(false);
+        foreach (var g in game.expCard) g.SetActive(false);
+    }
+
+    /// <summary>The town's first objects: the scan of a new game lists them and LoadMap makes them again from the
+    /// prefab table.</summary>
+    static void BuildTown()
+    {
+        void Place(string name, int j, int i)
+        {
+            var g = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Object/" + name), Cell(j, i), Quaternion.identity);
+            g.name = name;
+        }
+        Place("Willow's House", 20, 27);
+        Place("Willow", 25, 24);
+        Place("Dalton", 31, 20);
+        Place("Chest", 34, 35);
+        Place("Chest", 36, 35);
+        Place("Bug", 39, 15);
+        Place("Ore", 9, 40);
+        Place("Slimeapple Tree", 9, 15);
+        Place("Log", 14, 10);
+        Place("Fish", 41, 7);
+    }
+
+    /// <summary>The prefab table, for the objects the jobs touch; any other path under Object/ is a plain object on
+    /// the object layer, named after the path.</summary>
+    static GameObject Prefab(string path)
+    {
+        int slash = path.IndexOf('/');
+        string folder = path.Substring(0, slash), name = path.Substring(slash + 1);
+        if (folder == "Indoor") return Indoor(name);
+        if (folder != "Object") return null;
+        var g = Engine.Prefab(name);
+        if (Enum.TryParse(name, out Townsfolk _))
+        {
+            Solid(g, NpcLayer);
+            g.AddComponent<Animator>();
+            Wire(g, g.AddComponent<NPCScript>());
+        }
+        else if (name.EndsWith("House") || name.EndsWith("Office") || Array.IndexOf(structures, name) >= 0)
+        {
+            Solid(g, ObjectLayer, name.EndsWith("House") ? "house" : "structure");
+            var house = g.AddComponent<HouseScript>();
+            // The body blocks the three cells of its front row and the row behind; the door is the front-right cell.
+            var wall = Child(g, "wall");
+            wall.layer = WallLayer;
+            var body = wall.AddComponent<BoxCollider2D>();
+            body.size = new Vector2(0.28f, 0.18f);
+            house.door = Solid(Child(g, "door"), DoorLayer);
+            house.door.transform.localPosition = new Vector3(0.1f, 0, 0);
+            Wire(g, house);
+            foreach (var light in house.light) light.AddComponent<Light>();
+        }
+        else if (name == "Fish") Wire(Solid(g, FishLayer), g.AddComponent<FishScript>());
+        else if (name == "Ore" || name.EndsWith("Tree"))
+        {
+            var node = g.AddComponent<NodeScript>();
+            Solid(g, ObjectLayer, name == "Ore" ? "ore" : "tree");
+            node.mask = SpawnMask;
+            node.pickupObj = Resources.Load<GameObject>("Object/Pickup");
+            Wire(g, node);
+        }
+        else if (name == "Pickup")
+        {
+            var pickup = g.AddComponent<PickupScript>();
+            pickup.collider = Solid(g, ObjectLayer, "pickup").GetComponent<BoxCollider2D>();
+            pickup.r = g.AddComponent<Rigidbody2D>();
+            pickup.r.simulated = false;
+            Wire(g, pickup);
+        }
+        else
+        {
+            Solid(g, ObjectLayer, tags.TryGetValue(name, out string tag) ? tag : name.StartsWith("Weeds") ? "weed" : "Untagged");
+            if (name == "Log" || name == "Web") Wire(g, g.AddComponent<WebScript>());
+            else if (name == "Bug") Wire(g, g.AddComponent<BugScript>()).spawnMask = SpawnMask;
+            else if (name == "Chest") Wire(g, g.AddComponent<ChestScript>());
+            else if (name == "Mailbox") Wire(g, g.AddComponent<MailboxScript>());
+            else if (tag == "crop")
+            {
+                var crop = Wire(g, g.AddComponent<CropScript>());
+                crop.maxHP = 2;
+                crop.itemDrop = 60 + Array.IndexOf(crops, name);
+            }
+        }
+        return g;
+    }
+
+    static readonly string[] structures = { "Tavern", "Museum", "Lumber Mill", "General Shop", "Furniture Store", "Smelter" };
+    static readonly string[] crops = { "Carrot", "Cabbage", "Potato", "Corn" };
+    static readonly Dictionary<string, string> tags = new Dictionary<string, string>
+    {
+        { "Log", "wood" }, { "Web", "web" }, { "Bug", "bug" }, { "Carrot", "crop" }, { "Cabbage", "crop" }, { "Potato", "crop" },
+        { "Corn", "crop" }, { "Glove 1", "tool" }, { "Pickaxe 1", "tool" }, { "Axe 1", "tool" }, { "Fishing Rod 1", "tool" },
+    };
+
+    /// <summary>A room, 9 by 6 cells above its door: walls on the other sides, and the door's trigger, which the
+    /// player's collider sets off to leave.</summary>
+    static GameObject Indoor(string name)
+    {
+        if (name.StartsWith("Wallpaper/") || name.StartsWith("Flooring/")) return null;
+        var room = Engine.Prefab(name);
+        Wire(room, room.AddComponent<IndoorScript>());
+        void Wall(float x, float y, float w, float h)
+        {
+            var wall = Child(room, "wall");
+            wall.layer = WallLayer;
+            var box = wall.AddComponent<BoxCollider2D>();
+            box.offset = new Vector2(x, y);
+            box.size = new Vector2(w, h);
+        }
+        Wall(-0.5f, 0.3f, 0.09f, 0.8f);
+        Wall(0.5f, 0.3f, 0.09f, 0.8f);
+        Wall(0f, 0.65f, 1f, 0.09f);
+        Wall(-0.25f, -0.05f, 0.38f, 0.09f);
+        Wall(0.25f, -0.05f, 0.38f, 0.09f);
+        var exit = Solid(Child(room, "exit"), 2);
+        exit.GetComponent<BoxCollider2D>().isTrigger = true;
+        exit.AddComponent<DoorTrigger>().message = "GoOutside";
+        if (name == "Lumber Mill Indoor" || name == "Smelter Indoor") Wire(room, room.AddComponent<Lumbermill>());
+        return room;
+    }
+
+    /// <summary>Fills a script's empty object fields with children named after them, as the prefab would hold.</summary>
+    static T Wire<T>(GameObject owner, T script) where T : MonoBehaviour
+    {
+        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+            if (!typeof(UnityEngine.Object).IsAssignableFrom(type)) continue;
+            if (!f.FieldType.IsArray)
+            {
+                if (f.GetValue(script) == null) f.SetValue(script, Part(owner, type, f.Name));
+                continue;
+            }
+            var array = (Array)f.GetValue(script);
+            for (int k = 0; array != null && k < array.Length; k++)
+                if (array.GetValue(k) == null) array.SetValue(Part(owner, type, f.Name + k), k);
+        }
+        return script;
+    }
+
+    static object Part(GameObject owner, Type type, string name)
+    {
+        if (type == typeof(Sprite)) return new Sprite(name);
+        if (type == typeof(AudioClip)) return new AudioClip(name);
+        var g = Child(owner, name);
+        g.AddComponent<SpriteRenderer>();
+        g.AddComponent<Animation>();
+        if (type == typeof(GameObject)) return g;
+        if (type == typeof(Transform)) return g.transform;
+        return g.GetComponent(type) ?? g.AddComponent(type == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : type);
     }
 }

@@ -13,7 +13,7 @@ public static class Program
     {
         int sceneAt = Array.IndexOf(args, "--scene");
         string scene = sceneAt >= 0 ? args[sceneAt + 1] : "Game";
-        string[] rest = args.Where((a, i) => i != sceneAt && i != sceneAt + 1).ToArray();
+        string[] rest = sceneAt < 0 ? args : args.Where((a, i) => i != sceneAt && i != sceneAt + 1).ToArray();
         if (rest.Length < 2)
         {
             Console.Error.WriteLine("usage: Start SAVE_FOLDER SLOT [COMMANDS_FILE] [--scene NAME]");

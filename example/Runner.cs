@@ -16,6 +16,7 @@ public class Runner
     readonly TextWriter output;
     Dictionary<string, string> texts = new Dictionary<string, string>();
     HashSet<string> shown = new HashSet<string>();
+    string playerAt;
     /// <summary>True once the game has gone back to the title scene.</summary>
     public bool Stopped { get; private set; }
 
@@ -84,6 +85,11 @@ public class Runner
         foreach (var kv in nowTexts)
             if (!texts.TryGetValue(kv.Key, out string old) || old != kv.Value) output.WriteLine(kv.Key + ": " + kv.Value);
         texts = nowTexts;
+
+        var player = Engine.Objects.FirstOrDefault(g => g.name == "Player");
+        string at = player == null ? null : $"Player at ({player.transform.position.x:0.0}, {player.transform.position.y:0.0})";
+        if (at != null && at != playerAt) output.WriteLine(at);
+        playerAt = at;
 
         var nowShown = new HashSet<string>(Engine.Objects.Where(g => g.activeInHierarchy && !g.name.EndsWith("(Clone)")).Select(g => g.name));
         var appeared = nowShown.Except(shown).OrderBy(s => s).ToList();

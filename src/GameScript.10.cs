@@ -534,9 +534,9 @@ public partial class GameScript : MonoBehaviour
 			for (int j = 0; j < 50; j++)
 			{
 				Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
-				// Here the mask is 1024 and the last argument is a minimum depth, not a second
-				// mask.
-				RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 1024, 33554432f);
+				// The same layers ScanMapForObjects lists (9, 10, 13 and 25), so every listed object
+				// is cleared before LoadMap builds the list again.
+				RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
 				int target = j + (i * 50);
 				if (rayInteractableList)
 				{
@@ -772,9 +772,80 @@ public partial class GameScript : MonoBehaviour
 		canContinueWithConversation = true;
 	}
 
+	/// <summary>
+	/// bTalk's handler in the interact menu, and WillowCutscene's talk: a conversation with the
+	/// townsfolk the player faces, keyed by the object's name.
+	/// </summary>
+	public void Talk()
+	{
+		audio.PlayOneShot(clickSelect, MenuScript.soundEffectsVolume);
+		// For the townsfolk being hung out with, the button reads "Stop Hangout".
+		if (hangingOut && adjacentObj[facingDir].name == curTownsfolkHangingOut)
+		{
+			StopHangout();
+			return;
+		}
+		talking = true;
+		interacting = true;
+		menuOpen = true;
+		BeginTalk(adjacentObj[facingDir].name);
+	}
+
+	/// <summary>
+	/// A conversation with a named townsfolk, whichever way the player faces. Used by the
+	/// cutscenes and by follow-up talks. "Willow0" is a dialogue key that BeginTalk2 handles.
+	/// </summary>
+	private void TalkToSpecificTownsfolk(string name)
+	{
+		talking = true;
+		interacting = true;
+		menuOpen = true;
+		BeginTalk(name);
+	}
+
 	private void BeginTalk(string name)
 	{
 		StartCoroutine(BeginTalk2(name));
+	}
+
+	/// <summary>
+	/// The Hang out button of menuInteract.
+	/// </summary>
+	public void Hangout()
+	{
+		audio.PlayOneShot(clickSelect, MenuScript.soundEffectsVolume);
+		talking = true;
+		interacting = true;
+		menuOpen = true;
+		BeginHangoutTalk(adjacentObj[facingDir].name);
+	}
+
+	/// <summary>
+	/// The Compliment button of menuInteract.
+	/// </summary>
+	public void Compliment()
+	{
+		audio.PlayOneShot(clickSelect, MenuScript.soundEffectsVolume);
+		talking = true;
+		interacting = true;
+		menuOpen = true;
+		complimenting = true;
+		BeginComplimentTalk(adjacentObj[facingDir].name);
+	}
+
+	/// <summary>
+	/// The follower goes back to looking around where it stands.
+	/// </summary>
+	private void StopHangout()
+	{
+		hangingOut = false;
+		playerTransform.gameObject.SendMessage("SetFollower", null);
+		hangOutObj.SendMessage("ResumeRandomLooking", SendMessageOptions.DontRequireReceiver);
+		hangOutObj = null;
+		curTownsfolkHangingOut = string.Empty;
+		menuInteract.SetActive(false);
+		menuOpen = false;
+		StartCoroutine(DelayedSetInteracting());
 	}
 
 	private void BeginHangoutTalk(string name)
@@ -1140,6 +1211,8 @@ public partial class GameScript : MonoBehaviour
 		if (curDialogueText == "*" || curDialogueText == string.Empty)
 		{
 			hangingOut = true;
+			hangOutObj = adjacentObj[facingDir];
+			curTownsfolkHangingOut = hangOutObj.name;
 			adjacentObj[facingDir].SendMessage("InitAsFollower");
 			playerTransform.gameObject.SendMessage("SetFollower", adjacentObj[facingDir]);
 			menuTalk.SetActive(false);

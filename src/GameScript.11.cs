@@ -140,6 +140,22 @@ public partial class GameScript : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Shows the yes/no panel. The type says what Yes does in YesToMiniQuestion: 0 sleep, 1
+    /// destroy objectToDestroy, 2 donate potentialDonationID.
+    /// </summary>
+    void AskMiniQuestion(string s, int type)
+    {
+        miniQuestionType = type;
+        answeringMiniQuestion = true;
+        txtMiniQuestion.text = s;
+        panelMiniQuestion.SetActive(true);
+
+        //Select the button
+        eventSystem.SetSelectedGameObject(null);
+        eventSystem.SetSelectedGameObject(bMiniQuestionYes);
+    }
+
     public void YesToMiniQuestion()
     {
         if (miniQuestionType == 0)
@@ -293,6 +309,89 @@ public partial class GameScript : MonoBehaviour
 
 
         StartCoroutine(EndOfDayNext2());
+    }
+
+    /// <summary>
+    /// One day on, with the rule NewDayMenu's day count assumes: 7-day weeks, 4-week seasons and
+    /// 4-season years. daysPlayed counts every day.
+    /// </summary>
+    void IncreaseDate()
+    {
+        daysPlayed++;
+        day++;
+
+        if (day > 7)
+        {
+            day = 1;
+            week++;
+        }
+        if (week > 4)
+        {
+            week = 1;
+            season++;
+        }
+        if (season > 4)
+        {
+            season = 1;
+            year++;
+        }
+    }
+
+    /// <summary>
+    /// The start-of-day reset of the state nothing else resets, then the day's spawns.
+    /// </summary>
+    void NewDay()
+    {
+        dayEXP = 0;
+        timeOfDay = 0;
+        complimentedToday = false;
+
+        // Stages set with SetTomorrowLevel take effect today. 0 means none was set, and each is
+        // used once.
+        for (int i = 0; i < 20; i++)
+        {
+            if (townsfolkTomorrowLevel[i] != 0)
+            {
+                townsfolkLevel[i] = townsfolkTomorrowLevel[i];
+                townsfolkTomorrowLevel[i] = 0;
+            }
+        }
+
+        // The player's items left in the item stands have sold overnight and turn into dewdrops,
+        // which ItemStand pays out.
+        for (int i = 0; i < 8; i++)
+        {
+            if (isMyItemInItemStand[i])
+            {
+                itemStandValue[i] = GetItemValue(itemStand[i]);
+                itemStand[i] = 9999;
+                isMyItemInItemStand[i] = false;
+            }
+        }
+        if (MarketplaceObj.activeSelf)
+        {
+            RefreshItemStands();
+        }
+
+        // EndOfDay has already added yesterday's Temp EXP into the totals, so the Temp arrays
+        // start empty and the packages are rebuilt from the totals, as SetData does.
+        for (int i = 0; i < 10; i++)
+        {
+            hobbyEXPTemp[i] = 0;
+            hobbyEXPPackage[i] = GetHeartExpPackage(hobbyEXP[i]);
+        }
+        for (int i = 0; i < 20; i++)
+        {
+            townsfolkHeartEXPTemp[i] = 0;
+            townsfolkHeartExpPackage[i] = GetHeartExpPackage(townsfolkHeartEXP[i]);
+        }
+
+        // The empty fatigue bar and the new date.
+        RefreshTopMenu();
+
+        StartCoroutine(DayTime());
+        SpawnWeeds(1);
+        SpawnMeteorite(1);
     }
 
     IEnumerator EndOfDayNext2()

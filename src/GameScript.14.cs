@@ -2,6 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityEngine.Tilemaps;
+using TMPro;
 public partial class GameScript : MonoBehaviour {
 
     public static bool debugMode = false;
@@ -23,6 +27,490 @@ public partial class GameScript : MonoBehaviour {
     public static GameObject[] adjacentObj = new GameObject[4];
     public static int[] adjacentElevation = new int[4];
     public static int[] townWishLevel = new int[200];
+
+    // Read as GameScript.X by the other scripts.
+    public static int actualDew = 0;
+    public static int facingDir = 0;
+    public static int tdc = 0;
+    public static int townsfolkToAddHeartEXP = 0;
+
+    //------- SCENE OBJECTS ----------//
+
+    public Transform playerTransform;
+    public Transform Objects;
+    public Transform tileHoverObj;
+    public Transform particlePlaceTransform;
+    public SpriteRenderer skinSpriteObj;
+    public SpriteRenderer hairSpriteObj;
+    public SpriteRenderer outfitSpriteObj;
+    public GameObject[] partyObj = new GameObject[1];
+    public GameObject musicBox;
+    public GameObject chickenBox;
+    public GameObject dayLightObj;
+    public GameObject nightLightObj;
+    public GameObject MarketplaceObj;
+    public GameObject townSquareObj;
+    public GameObject airBalloonPlatformObj;
+    public GameObject museumRoomObj;
+    public GameObject museumMidLeftObj;
+    public GameObject museumMidRightObj;
+    public SpriteRenderer[] museumRoomSpriteRenderer = new SpriteRenderer[10];
+    public GameObject[] itemStandObj = new GameObject[8];
+    public GameObject[] itemStandSpriteObj = new GameObject[8];
+    public GameObject verticalArrow;
+    public GameObject editRoomSelector;
+    public Animator editRoomSelectorSpriteAnimator;
+    public GameObject whiteSquareObj;
+    public GameObject[] whiteSquareSpriteObj = new GameObject[4];
+    public GameObject[] moveArrowObj = new GameObject[4];
+    public GameObject exclamationBox;
+    public Image exclamationBoxChildImage;
+    public GameObject heartParticleObj;
+    public GameObject particleChopWoodObj;
+    public GameObject particleWaterObj;
+    public ParticleSystem particlePlace;
+    public ParticleSystem particleChopWood;
+    public ParticleSystem particleWater;
+    public GameObject[] spawnItem = new GameObject[5];
+    public SpriteRenderer[] spawnItemSprite = new SpriteRenderer[5];
+    public GameObject axeObj;
+    public GameObject pickaxeObj;
+    public GameObject bugNetObj;
+    public GameObject fishingRodObj;
+    public GameObject bobber;
+    public GameObject bobberAnim;
+    public TilemapCollider2D stairsCollider;
+    public TilemapCollider2D waterCollider;
+    public TilemapCollider2D tilledSoilCollider;
+    // The interaction mask used outside edit mode, the one StopEditMode restores.
+    public LayerMask mask = (1 << 9) + (1 << 10) + (1 << 11) + (1 << 14) + (1 << 17) + (1 << 21) + (1 << 22);
+    public LayerMask spawnMask;
+    // Fish are on layer 13.
+    public LayerMask fishMask = 1 << 13;
+
+    //------- TILEMAPS AND TILES ----------//
+
+    public Tilemap tilemapElevationEdges1;
+    public Tilemap tilemapElevationEdges2;
+    public Tilemap tilemapElevationHeight1;
+    public Tilemap tilemapElevationHeight2;
+    public Tilemap tilemapWater;
+    public Tilemap tilemapFlooring;
+    public Tilemap tilemapTilledSoil;
+    public Tilemap tilemapStairs;
+    public Tilemap tilemapFence;
+    public Tile elevatedEdge1;
+    public Tile elevatedEdge2;
+    public Tile elevatedTile1;
+    public Tile elevatedTile2;
+    public Tile waterTile;
+    public Tile[] flooringTile = new Tile[20];
+    public Tile tilledSoilTile;
+    public Tile stairDirtTile;
+    public Tile tileFence;
+    public Sprite edgeForStairs1;
+    public Sprite edgeForStairs2;
+    public Sprite[] walkableElevation1 = new Sprite[2];
+    public Sprite[] walkableElevation2 = new Sprite[2];
+
+    //------- UI ----------//
+
+    public EventSystem eventSystem;
+    public GameObject canvasObj;
+    public GameObject addEXPObj;
+    public GameObject txtLoadingObj;
+    public GameObject fadeObj;
+    public GameObject menuTop;
+    public GameObject menuMain;
+    public GameObject menuInventory;
+    public GameObject menuJournal;
+    public GameObject menuCalendar;
+    public GameObject menuOptions;
+    public GameObject menuMail;
+    public GameObject menuTalk;
+    public GameObject menuInteract;
+    public GameObject menuUnlock;
+    public GameObject menuKeyboard;
+    public GameObject menuSaw;
+    public GameObject menuTownWishes;
+    public GameObject menuAirBalloon;
+    public GameObject menuEditMode;
+    public GameObject menuBuildOptions;
+    public GameObject menuBuildCost;
+    public GameObject menuEndOfDay;
+    public GameObject menuNewDay;
+    public GameObject panelMiniQuestion;
+    public GameObject panelReadMail;
+    public GameObject panelLocation;
+    public GameObject panelHobbyDesc;
+    public GameObject panelInventoryDesc;
+    public GameObject panelInventoryIcons;
+    public GameObject panelTools;
+    public GameObject panelJournalTownsfolk;
+    public GameObject panelJournalHobbies;
+    public GameObject panelJournalStats;
+    public GameObject panelIndoorButtons;
+    public GameObject panelOutdoorButtons;
+    public Animator panelTalkAnimator;
+    public GameObject curActionObj;
+    public GameObject errorMessageObj;
+    public GameObject Dialogue_Arrow;
+    public GameObject portraitObj;
+    public Image portrait;
+    public Image mouth;
+    public Image blinkObj;
+    public GameObject mailNotif;
+    public Image mailRewardImage;
+    public GameObject buttonYes;
+    public GameObject buttonNo;
+    public GameObject bTalk;
+    public GameObject bHangout;
+    public GameObject bCompliment;
+    public GameObject bInventory;
+    public GameObject bJournal;
+    public GameObject bOptions;
+    public GameObject bLowerMusic;
+    public GameObject bKeyboardDelete;
+    public GameObject bUnreadMail;
+    public GameObject bAcceptMail;
+    public GameObject bEndOfDayConfirm;
+    public GameObject bMiniQuestionYes;
+    public GameObject[] bAction = new GameObject[5];
+    public GameObject[] bActionIndoor = new GameObject[5];
+    public GameObject[] bBuildOption = new GameObject[20];
+    public GameObject[] bCalendar = new GameObject[28];
+    public GameObject[] bDestination = new GameObject[6];
+    public GameObject[] bHobby = new GameObject[10];
+    public GameObject[] bTownsfolk = new GameObject[15];
+    public GameObject[] bJournalTop = new GameObject[3];
+    public GameObject[] bTownWishes = new GameObject[4];
+    public Button[] mainButton = new Button[10];
+    public Button[] editModeButton = new Button[10];
+    public GameObject[] inventoryTopButton = new GameObject[10];
+    public GameObject inventoryParent;
+    public GameObject[] inventorySlotObj = new GameObject[70];
+    public Image[] inventorySprite = new Image[20];
+    public TMP_Text[] txtInventoryQ = new TMP_Text[20];
+    public GameObject buildIconParent;
+    public GameObject buildOptionBar;
+    public Image[] buildOptionIcon = new Image[20];
+    public GameObject[] buildOptionTopButton = new GameObject[5];
+    public GameObject[] buildTopObj = new GameObject[10];
+    public Image[] buildTopImage = new Image[4];
+    public GameObject[] buildCostObj = new GameObject[3];
+    public Image[] buildCostSprite = new Image[3];
+    public Animation[] spriteBuildCostAnim = new Animation[3];
+    public GameObject[] calendarChildObj = new GameObject[10];
+    public GameObject calendarPointer;
+    public RectTransform solemnMap;
+    public GameObject mapNodeSelector;
+    public GameObject[] mapNode = new GameObject[4];
+    public GameObject keyboardBlock;
+    public GameObject[] sawIcon = new GameObject[3];
+    public Image[] lumberImage = new Image[3];
+    public GameObject barDayEXP;
+    public Transform barJournal;
+    public Animation dayEXPObjAnim;
+    public Animation dewdropAnim;
+    public Animation pointerHandParentAnim;
+    public GameObject[] pickupNotificationObj = new GameObject[1];
+    public Animation[] pickupNotificationAnim = new Animation[1];
+    public Image[] pickupNotificationSprite = new Image[1];
+    public GameObject[] expCard = new GameObject[6];
+    public Transform[] expCardBar = new Transform[6];
+    public Image[] expCardImage = new Image[6];
+    public Image[] townsfolkJournalImage = new Image[15];
+    public Image[] toolIconImage = new Image[15];
+    public Color colorNormal = Color.white;
+    public Color colorFaded = new Color(1, 1, 1, 0.5f);
+    // The same tints WhiteSquare gives the white square sprites.
+    public Color colorWhite = new Color(1, 1, 1, 128f/255f);
+    public Color colorGreen = new Color(0, 255f/255f, 107f/255f, 128f/255f);
+    public Color colorRed = new Color(255f/255f, 35f/255f, 117f/255f, 162f/255f);
+
+    public TMP_Text txtDew;
+    public TMP_Text txtDayOfWeek;
+    public TMP_Text txtDaysPlayed;
+    public TMP_Text txtNewDay;
+    public TMP_Text txtNewDaySeason;
+    public TMP_Text txtLocation;
+    public TMP_Text txtErrorMessage;
+    public TMP_Text txtMiniQuestion;
+    public TMP_Text txtInteractName;
+    public TMP_Text txtUnlock;
+    public TMP_Text txtTalk;
+    public TMP_Text txtDialogueName;
+    public TMP_Text txtDialogueText;
+    public TMP_Text txtMailNotif;
+    public TMP_Text txtMailDesc;
+    public TMP_Text txtMailRewardQ;
+    public TMP_Text txtMusicVolume;
+    public TMP_Text txtSoundEffectsVolume;
+    public TMP_Text txtInventoryPage;
+    public TMP_Text txtInventoryDescName;
+    public TMP_Text txtInventoryDesc;
+    public TMP_Text txtBuildPage;
+    public TMP_Text txtBuildOptionName;
+    public TMP_Text txtCalendarSelectedEvent;
+    public TMP_Text txtJournal;
+    public TMP_Text txtJournalProgress;
+    public TMP_Text[] txtkeyboard = new TMP_Text[12];
+    public TMP_Text[] txtbuildCost = new TMP_Text[3];
+    public TMP_Text[] txtSawQ = new TMP_Text[3];
+    public TMP_Text[] txtToolName = new TMP_Text[5];
+    public TMP_Text[] txtTownWishesName = new TMP_Text[4];
+    public TMP_Text[] txtTownWishesCost = new TMP_Text[4];
+    public TMP_Text[] txtPickupNotification = new TMP_Text[1];
+    public TMP_Text[] txtEXPCardName = new TMP_Text[6];
+    public TMP_Text[] txtEXPCardLevel = new TMP_Text[6];
+    public TMP_Text[] txtEXPCardPercent = new TMP_Text[6];
+
+    //------- SPRITES ----------//
+
+    // Loaded from Resources in BeginGame.
+    public Sprite[] itemSprite;
+    public Sprite[] statSprite;
+    public Sprite[] hobbySprite;
+    public Sprite[] blinkSprite;
+    public Sprite[] mouthSprite;
+    public Sprite[] portraitSprite;
+    public Sprite[] calendarEventSprite;
+    public Sprite[] buildIconSprite;
+    public Sprite[] buildTopSprite;
+    public Sprite[] fishingRodSprite;
+    public Sprite[] axeSprite;
+    public Sprite[] pickaxeSprite;
+    public Sprite[] bugNetSprite;
+    public Sprite[] skinSprite;
+    public Sprite[] hairSprite;
+    public Sprite[] outfitSprite;
+
+    public Sprite[] townsfolkSprite = new Sprite[20];
+    public Sprite emptyTownsfolkSprite;
+    public Sprite dewdropSprite;
+    public Sprite trans;
+    public Sprite questionMarkSprite;
+    public Sprite exclamationSprite;
+    public Sprite inventoryTopSprite0;
+    public Sprite inventoryTopSprite1;
+    public Sprite lauraMessy;
+    public Sprite lauraMessySad;
+    public Sprite lauraSadMouth;
+    public Sprite daltonBigEyes;
+    public Sprite daltonApple;
+    public Sprite daltonAppleMouth;
+    public Sprite daltonStung;
+
+    //------- AUDIO ----------//
+
+    public AudioSource audio;
+    public AudioClip clickSelect;
+    public AudioClip clickMove;
+    public AudioClip clickCancel;
+    public AudioClip clickSound;
+    public AudioClip clickSound2;
+    public AudioClip[] dialoguePopSound = new AudioClip[3];
+    public AudioClip popSound;
+    public AudioClip poofSound0;
+    public AudioClip poofSound1;
+    public AudioClip pingSound;
+    public AudioClip errorSound;
+    public AudioClip successSound;
+    public AudioClip levelupSound;
+    public AudioClip expTick;
+    public AudioClip heartSound;
+    public AudioClip dewdropSound;
+    public AudioClip inventorySound;
+    public AudioClip doorSound;
+    public AudioClip sitSound;
+    public AudioClip chestSound;
+    public AudioClip destroySound;
+    public AudioClip woodSound;
+    public AudioClip waterTileSound;
+    public AudioClip weedSound;
+    public AudioClip treeSound;
+    public AudioClip chopSound;
+    public AudioClip mineSound;
+    public AudioClip meteoriteSound;
+    public AudioClip bugNetSound;
+    public AudioClip fishingSound;
+    public AudioClip fishReadySound;
+    public AudioClip reelInSound;
+    public AudioClip sawSound;
+    public AudioClip smeltSound;
+    public AudioClip appleSound;
+    public AudioClip gulpSound;
+
+    //------- SAVE STATE ----------//
+
+    // Copied in from the save by SetData and out again by SaveGame.
+    public int dew = 0;
+    public int generalShopLevel = 0;
+    public int[] generalShopItemID;
+    public int curMuseumWing = 0;
+    public int curMuseumRoom = 0;
+    public bool complimentedToday = false;
+    public int curHouse = 0;
+    public int dayEXP = 0;
+    public int daysPlayed = 0;
+    public int day = 0;
+    public int week = 0;
+    public int season = 0;
+    public int year = 0;
+    public Vector2 playerPos;
+    public string mapData = string.Empty;
+    public string mapDataObjectString = string.Empty;
+    public string indoorMapDataObjectString = string.Empty;
+    public int[] toolLevel = new int[5];
+    public int[] inventory;
+    public int[] itemStand;
+    public bool[] isMyItemInItemStand;
+    public int[] itemStandValue;
+    public int[] chestRewardID = new int[2500];
+    public int[] chestRewardQ = new int[2500];
+    public HeartExpPackage[] hobbyEXPPackage = new HeartExpPackage[10];
+    public HeartExpPackage[] townsfolkHeartExpPackage = new HeartExpPackage[20];
+    public List<Mail> mailList = new List<Mail>();
+    public bool[] museumDonatedItem = new bool[200];
+    public int[] townWish = new int[4];
+
+    //------- MAP OBJECTS ----------//
+
+    public GameObject[] mapDataObj = new GameObject[2500];
+    public GameObject[] indoorMapDataObj = new GameObject[13500];
+    public GameObject[] IndoorParentObj = new GameObject[40];
+    public GameObject[] townsfolkHouseObj = new GameObject[40];
+    public GameObject[] spawnedTownsfolkObj = new GameObject[20];
+    public GameObject[] spawnedFishObj = new GameObject[2500];
+    public GameObject[] spawnedBugObj = new GameObject[2500];
+    public GameObject[] generalShopObj = new GameObject[6];
+    public GameObject[] doorObj = new GameObject[4];
+    public GameObject mailboxObj;
+    public GameObject lumberMillIndoorObj;
+    public GameObject smelterIndoorObj;
+    public GameObject hangOutObj;
+    public GameObject curChestObj;
+    public GameObject potentialCatch;
+    public GameObject tempObjectToPlace;
+    public GameObject pickedUpObj;
+    public GameObject objectToDestroy;
+    public GameObject lastSelectedGameObject;
+    public Transform lastObjTransform;
+
+    //------- STATE ----------//
+
+    public Dialogue dialogue;
+    public bool isIndoor = false;
+    public bool inMyHouse = false;
+    public bool interacting = false;
+    public bool menuOpen = false;
+    public bool doneFading = false;
+    public bool refreshingDew = false;
+    public int maxDayEXP = 100;
+    public int timeOfDay = 0;
+    public int startingChestCounter = 0;
+    public int curAudioCounter = 0;
+    public int releasedButtonCounter = 0;
+    public int textCounter = 0;
+    // Step counter used by GetHobbyLevel.
+    public int counter = 0;
+    public int showingEXPstat = -1;
+    public int[] expSlotStatus = new int[6];
+
+    // Talking
+    public bool talking = false;
+    public bool talkPhasing = false;
+    public bool talkingToSelf = false;
+    public bool showingDialogue = false;
+    public bool canContinueWithConversation = false;
+    public bool hangingOut = false;
+    public bool hangoutTalking = false;
+    public bool complimenting = false;
+    public bool willowBedCutscene = false;
+    public bool dudleyCutsceneStarted = false;
+    public int curTalkingNPC = 0;
+    public string curDialogueText = string.Empty;
+    public string curTownsfolkName = string.Empty;
+    public string curTownsfolkHangingOut = string.Empty;
+    public string lastTownsfolkInteractedWith = string.Empty;
+    public IEnumerator ShowDialogueCoroutine;
+    public IEnumerator blinkCoroutine;
+
+    // Questions, unlocks and the keyboard
+    public bool question = false;
+    public bool answeringMiniQuestion = false;
+    public bool sayingYesToMiniQuestion = false;
+    public int miniQuestionType = 0;
+    public int potentialDonationID = 0;
+    public bool canAcceptUnlock = false;
+    public string keyboardString = string.Empty;
+    public string keyboardTag = string.Empty;
+    public IEnumerator ErrorMessageCoroutine;
+
+    // Menus
+    public int lastSelectedAction = 0;
+    public int lastTopInventoryButtonSelected = 0;
+    public int curInventoryPage = 0;
+    public int curCalendarChildObj = 0;
+    public Vector2 solemnMapTarget;
+
+    // Pickups, chests and item stands
+    public int showingAddItemID = -1;
+    public int addItemRunningTotal = 0;
+    public PackageItem[] addItemArray = new PackageItem[6];
+    public IEnumerator disableAddItemCoroutine;
+    public int curSpawnItem = 0;
+    public bool openingChest = false;
+    public bool destroyingChest = false;
+    public int curChestIndex = 0;
+    public string chestRewardName = string.Empty;
+    public int curItemStand = 0;
+    public bool placingItemStand = false;
+
+    // Movement, elevation and sitting
+    public int elevation = 0;
+    public bool[] adjacentStairs = new bool[4];
+    public Sprite[] adjacentElevationSprite = new Sprite[4];
+    public bool goingThroughStairs = false;
+    public bool sitting = false;
+    public bool playingChickens = false;
+    public Vector3 lastCheckedPos;
+    public Vector3 lastOutsidePos;
+    public Vector3 lastPositionBeforeSitting;
+
+    // Tools
+    public bool fishing = false;
+    public bool canReelIn = false;
+    public bool canCatchFish = false;
+
+    // Edit mode and building
+    public bool inEditMode = false;
+    public bool building = false;
+    public int curAction = 0;
+    public int curBuildPage = 0;
+    public int curBuildOption = 0;
+    public int[] curCost = new int[6];
+    public bool canAffordToBuild = false;
+    public bool canPlaceTile = false;
+    public bool comingFromBottom = false;
+    public bool hoveringOverObj = false;
+    public bool nonEmptySpaceHit = false;
+    public bool overEdge = false;
+    public bool overStairsOrFlooring = false;
+    public bool justPlacedPickedUpObject = false;
+    public bool loweringTile = false;
+    public bool removingFence = false;
+    public bool removingFloor = false;
+    public bool placedWaterTile = false;
+    // 99 means no edit type is locked in yet (see SameLoweringType).
+    public int loweringType = 99;
+    public int elevatingType = 99;
+    public Vector3 lastEditedPosition;
+    public Vector2 objCheckRay;
+    public RaycastHit2D objCheckRayHit;
+    public int pickedUpBloomLevel = 0;
+    public int pickedUpChestRewardID = 0;
+    public int pickedUpChestRewardQ = 0;
 
     /// <summary>
     /// Returns the shop description for an item id. Ids the switch does not cover, including
@@ -505,7 +993,7 @@ public partial class GameScript : MonoBehaviour {
         return ret;
     }
 
-    IEnumerator MoveSpawnedItem(GameObject g, Vector2 targetPos) {
+    public IEnumerator MoveSpawnedItem(GameObject g, Vector2 targetPos) {
         Transform itemTransform = g.transform;
         // Depth follows height: y 0.5 gives z 0.0005, so items lower on screen sort in front of
         // higher ones.

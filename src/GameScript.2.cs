@@ -315,6 +315,8 @@ public partial class GameScript : MonoBehaviour {
                         menuOpen = false;
                         talkingToSelf = false;
                         hangingOut = true;
+                        hangOutObj = adjacentObj[facingDir];
+                        curTownsfolkHangingOut = hangOutObj.name;
 
                         // The NPC is made a follower before the player is told to follow it.
                         adjacentObj[facingDir].SendMessage("InitAsFollower");
@@ -882,6 +884,64 @@ public partial class GameScript : MonoBehaviour {
     }
 
     /// <summary>
+    /// Keeps keyboard focus on a button: when the selection has been lost, the last selected
+    /// button gets it back. Not while building, where the selection is cleared on purpose, nor
+    /// when that button's menu has closed.
+    /// </summary>
+    void AlwaysSelectedButton()
+    {
+        if (eventSystem.currentSelectedGameObject == null && !building && lastSelectedGameObject != null && lastSelectedGameObject.activeInHierarchy)
+        {
+            eventSystem.SetSelectedGameObject(lastSelectedGameObject);
+        }
+    }
+
+    /// <summary>
+    /// True when focus is on one of the 7 inventory tabs rather than in the item list.
+    /// </summary>
+    bool TopButtonSelected()
+    {
+        for (int i = 0; i < 7; i++)
+        {
+            if (eventSystem.currentSelectedGameObject == inventoryTopButton[i])
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// True when focus is on one of the 5 build tabs rather than on a build option.
+    /// </summary>
+    bool TopBuildButtonSelected()
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            if (eventSystem.currentSelectedGameObject == buildTopObj[i])
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// True when focus is on one of the 3 journal tabs rather than inside a journal panel.
+    /// </summary>
+    bool TopJournalButtonSelected()
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            if (eventSystem.currentSelectedGameObject == bJournalTop[i])
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
     /// Raises the hovered tile by one step, and only when the build can be afforded. Water at -1 is
     /// filled to ground. Height 0 goes to 1, and height 1 goes to 2. SameElevatingType keeps one
     /// held press locked to the first step it took. elevatingType is reset to 99 when Submit or N
@@ -1044,6 +1104,37 @@ public partial class GameScript : MonoBehaviour {
             }
         }
         return false;
+    }
+
+    /// <summary>
+    /// Height of the player's tile, which is also the build cursor's tile: -1 for water, otherwise
+    /// 0, 1 or 2 from GetElevationAtPos.
+    /// </summary>
+    void SetElevation()
+    {
+        if (HasWaterAtPos(playerTransform.position))
+        {
+            elevation = -1;
+        }
+        else
+        {
+            elevation = GetElevationAtPos(playerTransform.position);
+        }
+    }
+
+    /// <summary>
+    /// Probes the cursor tile (the player's) with the usual point cast 0.05 below it. Placed
+    /// objects on layers 10, 13 and 25 count as hovered; water also makes the tile non-empty.
+    /// Flooring and soil don't, because the build code clears or swaps those itself. Stairs (layer
+    /// 21) stop held terrain edits.
+    /// </summary>
+    void ObjectAndEmptySpaceRaycasts()
+    {
+        objCheckRay = new Vector2(playerTransform.position.x, playerTransform.position.y - 0.05f);
+        objCheckRayHit = Physics2D.Raycast(objCheckRay, Vector2.zero, 0, (1 << 10) | (1 << 13) | (1 << 25));
+        hoveringOverObj = objCheckRayHit;
+        nonEmptySpaceHit = objCheckRayHit || HasWaterAtPos(playerTransform.position);
+        overStairsOrFlooring = Physics2D.Raycast(objCheckRay, Vector2.zero, 0, 1 << 21);
     }
 
 }

@@ -515,6 +515,36 @@ public partial class GameScript : MonoBehaviour
         Unlock(id);
     }
 
+    /// <summary>
+    /// Grants a blueprint or tool and shows the unlock popup. Reached directly from AcquireTool
+    /// and by SendMessage from the dialogue.
+    /// </summary>
+    private void Unlock(int id)
+    {
+        StartCoroutine(Unlock2(id));
+    }
+
+    /// <summary>
+    /// A blueprint shows in the build panel at discoverLevel 1. Ids 360-374 are tools, three
+    /// tiers each in the order glove, pickaxe, axe, bug net, fishing pole, so 367 sets the axe to
+    /// level 2. Submit accepts the popup once canAcceptUnlock is set, 0.4 s later, the same wait
+    /// a conversation line gets.
+    /// </summary>
+    private IEnumerator Unlock2(int id)
+    {
+        discoverLevel[id] = 1;
+        if (id >= 360 && id <= 374)
+        {
+            toolLevel[(id - 360) / 3] = (id - 360) % 3 + 1;
+        }
+
+        txtUnlock.text = GetBuildItemUnlockDesc(id);
+        menuUnlock.SetActive(true);
+
+        yield return new WaitForSeconds(0.4f);
+        canAcceptUnlock = true;
+    }
+
     private void SitOnBench()
     {
         sitting = true;

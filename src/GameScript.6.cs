@@ -30,6 +30,67 @@ public partial class GameScript : MonoBehaviour
         return unnamedEvent;
     }
 
+    /// <summary>
+    /// Day 1 of the week is Monday and day 7 is Sunday. Any other number gives an empty string.
+    /// </summary>
+    string GetDayName(int a)
+    {
+        string dayName = string.Empty;
+
+        switch (a)
+        {
+            case 1:
+                dayName = "Monday";
+                break;
+            case 2:
+                dayName = "Tuesday";
+                break;
+            case 3:
+                dayName = "Wednesday";
+                break;
+            case 4:
+                dayName = "Thursday";
+                break;
+            case 5:
+                dayName = "Friday";
+                break;
+            case 6:
+                dayName = "Saturday";
+                break;
+            case 7:
+                dayName = "Sunday";
+                break;
+        }
+
+        return dayName;
+    }
+
+    /// <summary>
+    /// Seasons are 1-based, four to a year. Any other number gives an empty string.
+    /// </summary>
+    string GetSeasonName(int a)
+    {
+        string seasonName = string.Empty;
+
+        switch (a)
+        {
+            case 1:
+                seasonName = "Spring";
+                break;
+            case 2:
+                seasonName = "Summer";
+                break;
+            case 3:
+                seasonName = "Fall";
+                break;
+            case 4:
+                seasonName = "Winter";
+                break;
+        }
+
+        return seasonName;
+    }
+
 
     int GetFishDrop()
     {

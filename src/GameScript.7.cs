@@ -652,6 +652,17 @@ public partial class GameScript : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Debug key I: one of a random named item (ids 0 to 119, the range GetItemName covers).
+	/// </summary>
+	void AddRandomItemToInventory() {
+		int id = Random.Range(0, 120);
+		while (GetItemName(id) == string.Empty) {
+			id = Random.Range(0, 120);
+		}
+		AddItem(id, 1);
+	}
+
 	public void AddHeartEXP () {
 		AddDayEXP(5);
 		// This uses the townsfolkToAddHeartEXP index set beforehand and resets it to 0 afterwards,

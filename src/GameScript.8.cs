@@ -277,6 +277,18 @@ public partial class GameScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// New game: every townsfolk (ids 1 to 15) starts at stage 1, the "Start" lines, which
+    /// WillowCutscene's first talk reads.
+    /// </summary>
+    void ResetTownsfolk()
+    {
+        for (int i = 1; i < 16; i++)
+        {
+            townsfolkLevel[i] = 1;
+        }
+    }
+
 
 
     /// <summary>
@@ -421,6 +433,18 @@ public partial class GameScript : MonoBehaviour
             audio.PlayOneShot(clickMove, MenuScript.soundEffectsVolume);
         }
         curAudioCounter++;
+    }
+
+    /// <summary>
+    /// Moves the pointer hand onto a button, xOffset units along x from it, shows it and plays the
+    /// named animation ("pointerHand" or "pointerHand2").
+    /// </summary>
+    void SetCurActionObj(Transform t, string anim, int xOffset = 0)
+    {
+        curActionObj.transform.SetParent(t);
+        curActionObj.transform.localPosition = new Vector3(xOffset, 0, 0);
+        curActionObj.SetActive(true);
+        curActionObj.GetComponent<Animation>().Play(anim);
     }
 
     /// <summary>

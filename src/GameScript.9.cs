@@ -310,6 +310,61 @@ public partial class GameScript : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// The build item id of option a on the current page: the page's block start, as in
+    /// RefreshBuildPanel, plus a. Outdoor houses page 0 gives 60 + a, so option 4 on the
+    /// structures page is 84, the Marketplace.
+    /// </summary>
+    private int GetBuildItemID(int a) {
+        return GetBuildItemID(a, curBuildPage);
+    }
+
+    private int GetBuildItemID(int a, int buildPage) {
+        int sum = 0;
+
+        if (isIndoor) {
+            if (curAction == 2) {
+                sum = 120 + buildPage * 20;
+            } else if (curAction == 3) {
+                sum = 200 + buildPage * 20;
+            } else if (curAction == 4) {
+                sum = 280 + buildPage * 20;
+            }
+        } else {
+            if (curAction == 2) {
+                sum = 0;
+            } else if (curAction == 3) {
+                if (buildPage == 0) {
+                    sum = 20;
+                } else {
+                    sum = 40;
+                }
+            } else if (curAction == 4) {
+                if (buildPage == 0) {
+                    sum = 60;
+                } else if (buildPage == 1) {
+                    sum = 80;
+                } else {
+                    sum = 100;
+                }
+            }
+        }
+
+        return sum + a;
+    }
+
+    /// <summary>
+    /// True when build tab a has an option RefreshBuildPanel would show, one with discoverLevel 1.
+    /// </summary>
+    private bool CanBuildAnything(int a) {
+        for (int i = 0; i < 20; i++) {
+            if (discoverLevel[GetBuildItemID(i, a)] == 1) {
+                return true;
+            }
+        }
+        return false;
+    }
+
 
     //------- EDIT MODE FUNCTION ----------//
 
@@ -593,6 +648,103 @@ public partial class GameScript : MonoBehaviour {
         }
 
         return obj;
+    }
+
+    /// <summary>
+    /// The item grid for tab curInventoryPage. Tab n holds item ids n * 20 to n * 20 + 19, one per
+    /// slot; a slot is shown only while the player has that item, so the first active slot is the
+    /// first item.
+    /// </summary>
+    void RefreshInventory() {
+        RefreshTopInventoryButtons();
+        panelInventoryIcons.SetActive(true);
+        panelTools.SetActive(false);
+
+        for (int i = 0; i < 20; i++) {
+            int id = curInventoryPage * 20 + i;
+            if (inventory[id] > 0) {
+                inventorySprite[i].sprite = itemSprite[id];
+                txtInventoryQ[i].text = inventory[id].ToString();
+                inventorySlotObj[i].SetActive(true);
+            } else {
+                inventorySlotObj[i].SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Draws the 7 tabs, with the open tab in the selected sprite.
+    /// </summary>
+    void RefreshTopInventoryButtons() {
+        for (int i = 0; i < 7; i++) {
+            if (i != curInventoryPage) {
+                inventoryTopButton[i].GetComponent<Image>().sprite = inventoryTopSprite0;
+            } else {
+                inventoryTopButton[i].GetComponent<Image>().sprite = inventoryTopSprite1;
+            }
+        }
+    }
+
+    /// <summary>
+    /// True when item tab a (0 to 5) holds at least one item. The tools tab (6) has no item list to
+    /// enter, so it gives false.
+    /// </summary>
+    bool HaveItemsInCategory(int a) {
+        if (a < 6) {
+            for (int i = 0; i < 20; i++) {
+                if (inventory[a * 20 + i] > 0) {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Describes the first item of tab a, the slot that gets focus when the list is entered.
+    /// </summary>
+    void SetInventoryDesc(int a) {
+        for (int i = 0; i < 20; i++) {
+            int id = a * 20 + i;
+            if (inventory[id] > 0) {
+                txtInventoryDescName.text = GetItemName(id);
+                txtInventoryDesc.text = GetItemDesc(id);
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Tab titles, following GetItemName's blocks of 20. Any other index gives an empty string.
+    /// </summary>
+    string GetInventoryTopButtonName(int a) {
+        string str = string.Empty;
+
+        switch (a) {
+            case 0:
+                str = "Ground";
+                break;
+            case 1:
+                str = "Wood";
+                break;
+            case 2:
+                str = "Rocks";
+                break;
+            case 3:
+                str = "Fruits & Veggies";
+                break;
+            case 4:
+                str = "Fish & Bugs";
+                break;
+            case 5:
+                str = "Misc.";
+                break;
+            case 6:
+                str = "Tools";
+                break;
+        }
+
+        return str;
     }
 
     #region party
@@ -1057,6 +1209,17 @@ public partial class GameScript : MonoBehaviour {
                 } else {
                     toolIconImage[j + i * 3].color = colorFaded;
                 }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Debug key T: every tool goes up one level, up to level 3 (Master).
+    /// </summary>
+    void AddToolLevels() {
+        for (int i = 0; i < 5; i++) {
+            if (toolLevel[i] < 3) {
+                toolLevel[i]++;
             }
         }
     }

@@ -304,6 +304,55 @@ public partial class GameScript : MonoBehaviour
         FadeIn();
     }
 
+    /// <summary>
+    /// Slow fade from black, after loading and after the new-day card. Input (doneFading) comes
+    /// back only when the fade has ended.
+    /// </summary>
+    private void FadeIn()
+    {
+        StartCoroutine(FadeIn2());
+    }
+
+    private IEnumerator FadeIn2()
+    {
+        fadeObj.GetComponent<Animation>().Play("fadeIn");
+        yield return new WaitForSeconds(0.6f);
+        doneFading = true;
+    }
+
+    /// <summary>
+    /// Slow fade to black before the end-of-day screen. Input stops at once.
+    /// </summary>
+    private void FadeOut()
+    {
+        doneFading = false;
+        fadeObj.GetComponent<Animation>().Play("fadeOut");
+    }
+
+    /// <summary>
+    /// Quick fade from black after a door, stairs or edit-mode change. Callers wait about 0.15 s.
+    /// </summary>
+    private void FadeInFast()
+    {
+        StartCoroutine(FadeInFast2());
+    }
+
+    private IEnumerator FadeInFast2()
+    {
+        fadeObj.GetComponent<Animation>().Play("fadeInFast");
+        yield return new WaitForSeconds(0.2f);
+        doneFading = true;
+    }
+
+    /// <summary>
+    /// Quick fade to black. Callers wait 0.21 s before moving anything.
+    /// </summary>
+    private void FadeOutFast()
+    {
+        doneFading = false;
+        fadeObj.GetComponent<Animation>().Play("fadeOutFast");
+    }
+
     private IEnumerator DelayedSetElevation()
     {
         yield return new WaitForSeconds(0.2f);
@@ -446,7 +495,7 @@ public partial class GameScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        SetData(MenuScript.gameData[MenuScript.curSave]);
     }
 
     private void RestoreMapDataFromMenuScript()
@@ -458,6 +507,11 @@ public partial class GameScript : MonoBehaviour
     private void AddMail(Mail mail)
     {
         mailList.Add(mail);
+    }
+
+    private string Name()
+    {
+        return MenuScript.playerName;
     }
 
     private void Mailbox()
@@ -825,6 +879,16 @@ public partial class GameScript : MonoBehaviour
         mouth.sprite = mouthSprite[curTalkingNPC];
     }
 
+    /// <summary>
+    /// Debug key B: shows a random townsfolk's portrait, mouth and blink (ids 1 to 15).
+    /// </summary>
+    private void ShufflePortraits()
+    {
+        curTalkingNPC = Random.Range(1, 16);
+        ResetPortrait();
+        blinkObj.sprite = blinkSprite[curTalkingNPC];
+    }
+
     private void DaltonEatApple()
     {
         panelTalkAnimator.Play("barTalkShake");
@@ -1172,5 +1236,33 @@ public partial class GameScript : MonoBehaviour
     private void RefreshPlayer()
     {
         StartCoroutine(RefreshPlayer2());
+    }
+
+    /// <summary>
+    /// Shows the sheets BeginGame just loaded: after one frame, the idle frame of the new skin,
+    /// hair and outfit.
+    /// </summary>
+    private IEnumerator RefreshPlayer2()
+    {
+        yield return null;
+        SetSpriteIndex(4); //IDLE SPRITE
+    }
+
+    /// <summary>
+    /// Debug key M: a random skin, hair, color and outfit for the current save, loaded the same
+    /// way BeginGame loads them.
+    /// </summary>
+    private void RandomizeCharacter()
+    {
+        MenuScript.gameData[MenuScript.curSave].skin = Random.Range(0, 3);
+        MenuScript.gameData[MenuScript.curSave].hair = Random.Range(0, 3);
+        MenuScript.gameData[MenuScript.curSave].color = Random.Range(0, 3);
+        MenuScript.gameData[MenuScript.curSave].outfit = Random.Range(0, 3);
+
+        skinSprite = Resources.LoadAll<Sprite>("player/skin" + MenuScript.gameData[MenuScript.curSave].skin.ToString()) as Sprite[];
+        hairSprite = Resources.LoadAll<Sprite>("player/hair" + MenuScript.gameData[MenuScript.curSave].hair.ToString() + "c" + MenuScript.gameData[MenuScript.curSave].color.ToString()) as Sprite[];
+        outfitSprite = Resources.LoadAll<Sprite>("player/outfit" + MenuScript.gameData[MenuScript.curSave].outfit.ToString()) as Sprite[];
+
+        RefreshPlayer();
     }
 }

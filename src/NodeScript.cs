@@ -9,7 +9,7 @@ public class NodeScript : MonoBehaviour {
     public Sprite oreSprite;
 
     /// <summary>
-    /// Three hits give three rewards; after that Shake only plays the animation.
+    /// Three hits give three rewards; after that Request only plays the animation.
     /// </summary>
     private int hp = 3;
 
@@ -30,7 +30,7 @@ public class NodeScript : MonoBehaviour {
         }
     }
 
-    private void Shake(){
+    private void Request(){
         oreAnim.Play();
         // The guard keeps hp from going below zero and stops rewards once the node is empty.
         if(hp != 0){

@@ -15,6 +15,15 @@ public class PickupScript : MonoBehaviour {
         icon.sprite = package.sprite;
         icon.enabled = true;
     }
+    /// <summary>
+    /// The spawner hands over the free tile next to it; the pickup flies there and can be picked
+    /// up once it lands.
+    /// </summary>
+    private void Init(Vector2 target){
+        targetPos = target;
+        GameScript game = Camera.main.GetComponent<GameScript>();
+        game.StartCoroutine(game.MoveSpawnedItem(gameObject, target));
+    }
     private void EnableCollider(){
         // Physics stays off until this is called.
         r.simulated = true;

@@ -45,6 +45,7 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public float time;
+        public float length = 1f;
         public string name;
     }
 

@@ -46,7 +46,22 @@ namespace UnityEngine
                     m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 messageCache[key] = m;
             }
-            return m?.Invoke(mb, null);
+            return Guard(() => m?.Invoke(mb, null));
+        }
+
+        /// <summary>Exceptions the game's scripts threw, as Unity logs them and goes on with the frame.</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
+
+        internal static object Guard(Func<object> call)
+        {
+            try { return call(); }
+            catch (Exception e)
+            {
+                if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+                Errors.Add(e);
+                Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+                return null;
+            }
         }
         static void Run(MonoBehaviour mb, string name)
         {
@@ -102,7 +117,7 @@ namespace UnityEngine
                 foreach (var c in mb.coroutines.ToList())
                 {
                     if (c.done || mb.destroyed || !c.Ready()) continue;
-                    c.Step();
+                    if (Guard(() => c.Step()) == null) c.done = true;
                 }
                 mb.coroutines.RemoveAll(c => c.done);
             }

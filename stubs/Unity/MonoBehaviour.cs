@@ -79,7 +79,8 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var c = new Coroutine(routine, this);
-            if (c.Step()) coroutines.Add(c);
+            if (Engine.Guard(() => c.Step()) is true) coroutines.Add(c);
+            else c.done = true;
             return c;
         }
 

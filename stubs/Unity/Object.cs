@@ -106,6 +106,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform)) return transform as RectTransform ?? transform.ToRect();
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
@@ -127,7 +128,7 @@ namespace UnityEngine
                 if (m == null) continue;
                 received = true;
                 object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-                object result = m.Invoke(mb, args);
+                object result = Engine.Guard(() => m.Invoke(mb, args));
                 if (result is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
             }
             if (!received && options == SendMessageOptions.RequireReceiver)

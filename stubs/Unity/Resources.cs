@@ -23,8 +23,8 @@ namespace UnityEngine
     {
         /// <summary>How many frames a placeholder sheet has: more than any index the code uses.</summary>
         public const int SheetFrames = 512;
-        /// <summary>The start's prefab table: a path under Resources to what builds the prefab.</summary>
-        public static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+        /// <summary>The start's prefab table: builds the prefab at a path under Resources, or gives null.</summary>
+        public static Func<string, GameObject> prefabs = path => null;
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         static readonly Dictionary<string, Sprite[]> sheets = new Dictionary<string, Sprite[]>();
 
@@ -36,11 +36,7 @@ namespace UnityEngine
             if (loaded.TryGetValue(key, out Object o)) return o;
             if (type == typeof(Sprite)) o = new Sprite(path);
             else if (type == typeof(AudioClip)) o = new AudioClip(path);
-            else if (prefabs.TryGetValue(path, out Func<GameObject> make))
-            {
-                o = make();
-                Engine.MarkPrefab((GameObject)o);
-            }
+            else if ((o = prefabs(path)) != null) Engine.MarkPrefab((GameObject)o);
             else o = Engine.Prefab(path.Substring(path.LastIndexOf('/') + 1));
             loaded[key] = o;
             return o;

@@ -62,9 +62,21 @@ namespace UnityEngine
         public void Translate(Vector2 v) => localPosition += (Vector3)v;
         public void Translate(float x, float y, float z) => localPosition += new Vector3(x, y, z);
 
+        /// <summary>A UI object's transform is a RectTransform, which takes the plain one's place.</summary>
+        internal RectTransform ToRect()
+        {
+            var r = new RectTransform { localPosition = localPosition, localScale = localScale };
+            r.gameObject = gameObject;
+            gameObject.components[0] = r;
+            r.parentTransform = parentTransform;
+            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = r;
+            foreach (var c in children) { r.children.Add(c); c.parentTransform = r; }
+            return r;
+        }
+
         internal override Component CloneFor(GameObject owner)
         {
-            var t = new Transform();
+            var t = this is RectTransform ? new RectTransform() : new Transform();
             t.gameObject = owner;
             t.localPosition = localPosition;
             t.localScale = localScale;
