@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// A run of the game as the start joins it: the game scene built by the start, in a save folder of its own,
+/// driven by the start's commands.
+/// </summary>
+public class Play
+{
+    public readonly string Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    public readonly StringWriter Output = new StringWriter();
+    public readonly Runner Runner;
+    public readonly int Slot;
+
+    Play(int slot)
+    {
+        Slot = slot;
+        Directory.CreateDirectory(Folder);
+        Application.persistentDataPath = Folder;
+        Engine.Errors.Clear();
+        UnityEngine.Random.InitState(1);
+        Runner = new Runner(Output);
+    }
+
+    public GameScript Game => Camera.main.GetComponent<GameScript>();
+    public string SaveFile => Path.Combine(Folder, "games" + Slot + ".json");
+    public GameObject Player => Game.playerTransform.gameObject;
+
+    /// <summary>A new game: the intro has the player wake up in Willow's house.</summary>
+    public static Play NewGame(int slot = 0)
+    {
+        var play = new Play(slot);
+        play.Load();
+        play.Do("wait 1");
+        return play;
+    }
+
+    /// <summary>A game under way: the save that a new game writes, past the intro, changed as given, then loaded
+    /// by the start. The player stands at the given grid point of the town.</summary>
+    public static Play Saved(int j, int i, Action<GameData> change = null, int slot = 0)
+    {
+        var play = new Play(slot);
+        play.Load();
+        play.Runner.Frames(1);
+        var data = JsonUtility.FromJson<GameData>(File.ReadAllText(play.SaveFile));
+        data.cutsceneLevel[0] = 1;
+        data.playerPos = Scenes.Cell(j, i);
+        change?.Invoke(data);
+        File.WriteAllText(play.SaveFile, JsonUtility.ToJson(data));
+        play.Load();
+        play.Do("wait 1");
+        return play;
+    }
+
+    public void Load()
+    {
+        Scenes.Slot = Slot;
+        Scenes.Load("Game");
+        Runner.Frames(1);
+    }
+
+    /// <summary>Runs the start's commands, one a string.</summary>
+    public Play Do(params string[] commands)
+    {
+        foreach (string c in commands) Runner.Execute(c);
+        return this;
+    }
+
+    /// <summary>Steps the player one tile in each direction given (Down, Left, Up, Right).</summary>
+    public Play Walk(params string[] dirs)
+    {
+        foreach (string d in dirs) Do("hold " + d + "Arrow 1", "wait 0.3");
+        return this;
+    }
+
+    public GameObject Find(string name) => Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+
+    public string Screen => Output.ToString();
+}
