@@ -24,7 +24,8 @@ public static partial class Scenes
 
     /// <summary>Layers as the code tests them.</summary>
     public const int NpcLayer = 9, ObjectLayer = 10, EdgeLayer = 11, FishLayer = 13, WaterLayer = 14, DoorLayer = 16,
-        WallLayer = 17, Height1Layer = 19, Height2Layer = 20, StairsLayer = 21, SoilLayer = 24, SharedLayer = 25;
+        WallLayer = 17, Height1Layer = 19, Height2Layer = 20, StairsLayer = 21, FenceLayer = 22, FlooringLayer = 23, SoilLayer = 24,
+        SharedLayer = 25;
 
     /// <summary>What fills a tile, for the searches for a free tile next to an object.</summary>
     public const int SpawnMask = (1 << NpcLayer) | (1 << ObjectLayer) | (1 << FishLayer) | (1 << WaterLayer) | (1 << WallLayer);
@@ -116,8 +117,8 @@ public static partial class Scenes
         Map("tilemapElevationEdges2", "ElevationEdges2", EdgeLayer, "");
         Map("tilemapElevationHeight1", "ElevationHeight1", Height1Layer, "");
         Map("tilemapElevationHeight2", "ElevationHeight2", Height2Layer, "");
-        Map("tilemapFlooring", "Flooring", 0, null);
-        Map("tilemapFence", "Fence", WallLayer, "");
+        Map("tilemapFlooring", "Flooring", FlooringLayer, "");
+        Map("tilemapFence", "Fence", FenceLayer, "");
         Map("tilemapTilledSoil", "TilledSoil", SoilLayer, "tilledSoilCollider");
         Map("tilemapStairs", "Stairs", StairsLayer, "stairsCollider");
         var water = Map("tilemapWater", "Water", WaterLayer, "waterCollider");
@@ -180,6 +181,8 @@ public static partial class Scenes
             Child(slot, "icon").AddComponent<Image>();
             Child(slot, "count").AddComponent<TextMeshProUGUI>();
         }
+        // The build options are the buttons in the build panel that focus moves into.
+        foreach (var option in game.bBuildOption) option.transform.SetParent(game.buildIconParent.transform);
         game.fadeObj.AddComponent<Animation>();
         game.MarketplaceObj.SetActive(false);
         game.townSquareObj.SetActive(false);
@@ -192,10 +195,40 @@ public static partial class Scenes
             stand.transform.SetParent(game.MarketplaceObj.transform);
             stand.transform.localPosition = new Vector3(0.1f * k, -0.2f, 0);
         }
+        // The air balloon's table stands in front of the platform, as stand 0 does at the Marketplace.
+        Solid(Child(game.airBalloonPlatformObj, "balloonTable"), ObjectLayer).transform.localPosition = new Vector3(0, -0.2f, 0);
+        // The exhibit room: the stands of the room's ten items, named by offset, in the row above the player's way in
+        // at (115, 6.1).
+        game.museumRoomObj.transform.position = new Vector3(115f, 6f, 0);
+        for (int k = 0; k < 10; k++)
+            Solid(Child(game.museumRoomObj, k.ToString()), ObjectLayer, "museumStand").transform.localPosition = new Vector3(0.1f * (k - 4), 0.3f, 0);
+        Trigger(game.museumRoomObj, "LeaveMuseumRoom", 0, Vector3.zero);
+        // The museum's upper floor, one wing shown at a time (1 left, 2 right): the doors of its exhibit rooms (wing 1
+        // rooms 0-3, wing 2 rooms 4-7), named by room, above the spots GetMuseumMidRoomPos gives, a wall behind them,
+        // and the stairs down where GoUpStairsMuseum puts the player.
+        float[] roomX = { -0.5f, -0.2f, 0.2f, 0.5f };
+        for (int w = 1; w <= 2; w++)
+        {
+            var wing = w == 1 ? game.museumMidLeftObj : game.museumMidRightObj;
+            wing.transform.position = new Vector3(115f, 3f, 0);
+            for (int k = 0; k < 4; k++)
+                Solid(Child(wing, (k + 4 * (w - 1)).ToString()), DoorLayer).transform.localPosition = new Vector3(roomX[k], 0.7f, 0);
+            var back = Child(wing, "wall");
+            back.layer = WallLayer;
+            var box = back.AddComponent<BoxCollider2D>();
+            box.offset = new Vector2(0, 0.65f);
+            box.size = new Vector2(1.28f, 0.09f);
+            Trigger(wing, "GoDownStairsMuseum", w, new Vector3(w == 1 ? 0.4f : -0.4f, 0, 0));
+        }
         foreach (var g in new[] { game.bobber, game.buttonYes, game.buttonNo, game.Dialogue_Arrow, game.exclamationBox, game.heartParticleObj,
             game.errorMessageObj, game.curActionObj, game.museumRoomObj, game.museumMidLeftObj, game.museumMidRightObj, game.nightLightObj })
             g.SetActive(false);
         foreach (var g in game.spawnItem) g.SetActive(false);
+        // An item pop-up replays its sprite's animation; an EXP gain clones addEXPObj, whose script shows the text.
+        foreach (var s in game.spawnItemSprite) s.gameObject.AddComponent<Animation>();
+        Wire(game.addEXPObj, game.addEXPObj.AddComponent<AddEXP>());
+        // The calendar's event name replays its animation on each day shown.
+        game.txtCalendarSelectedEvent.gameObject.AddComponent<Animation>();
         foreach (var g in game.expCard) g.SetActive(false);
     }
 
@@ -229,6 +262,8 @@ public static partial class Scenes
         if (folder == "Indoor") return Indoor(name);
         if (folder != "Object") return null;
         var g = Engine.Prefab(name);
+        // Build mode plays a placed object's animation.
+        g.AddComponent<Animation>();
         if (Enum.TryParse(name, out Townsfolk _))
         {
             Solid(g, NpcLayer);
@@ -273,11 +308,12 @@ public static partial class Scenes
             else if (name == "Bug") Wire(g, g.AddComponent<BugScript>()).spawnMask = SpawnMask;
             else if (name == "Chest") Wire(g, g.AddComponent<ChestScript>());
             else if (name == "Mailbox") Wire(g, g.AddComponent<MailboxScript>());
+            else if (tag == "chair") Wire(g, g.AddComponent<ChairScript>());
             else if (tag == "crop")
             {
                 var crop = Wire(g, g.AddComponent<CropScript>());
                 crop.maxHP = 2;
-                crop.itemDrop = 60 + Array.IndexOf(crops, name);
+                crop.itemDrop = 70 + Array.IndexOf(crops, name);
             }
         }
         return g;
@@ -289,6 +325,7 @@ public static partial class Scenes
     {
         { "Log", "wood" }, { "Web", "web" }, { "Bug", "bug" }, { "Carrot", "crop" }, { "Cabbage", "crop" }, { "Potato", "crop" },
         { "Corn", "crop" }, { "Glove 1", "tool" }, { "Pickaxe 1", "tool" }, { "Axe 1", "tool" }, { "Fishing Rod 1", "tool" },
+        { "Wooden Chair", "chair" }, { "Blue Chair", "chair" }, { "Green Chair", "chair" }, { "Plain Bed", "bed" },
     };
 
     /// <summary>A room, 9 by 6 cells above its door: walls on the other sides, and the door's trigger, which the
@@ -306,16 +343,45 @@ public static partial class Scenes
             box.offset = new Vector2(x, y);
             box.size = new Vector2(w, h);
         }
-        Wall(-0.5f, 0.3f, 0.09f, 0.8f);
-        Wall(0.5f, 0.3f, 0.09f, 0.8f);
-        Wall(0f, 0.65f, 1f, 0.09f);
+        // The museum's back wall stands three rows further back: its stairs go up from the row at y 0.8, at x 0.4
+        // (wing 1) and -0.4 (wing 2), where GoDownStairsMuseum brings the player back.
+        float top = name == "Museum Indoor" ? 0.95f : 0.65f;
+        Wall(-0.5f, (top - 0.05f) / 2, 0.09f, top + 0.15f);
+        Wall(0.5f, (top - 0.05f) / 2, 0.09f, top + 0.15f);
+        Wall(0f, top, 1f, 0.09f);
         Wall(-0.25f, -0.05f, 0.38f, 0.09f);
         Wall(0.25f, -0.05f, 0.38f, 0.09f);
-        var exit = Solid(Child(room, "exit"), 2);
-        exit.GetComponent<BoxCollider2D>().isTrigger = true;
-        exit.AddComponent<DoorTrigger>().message = "GoOutside";
-        if (name == "Lumber Mill Indoor" || name == "Smelter Indoor") Wire(room, room.AddComponent<Lumbermill>());
+        Trigger(room, "GoOutside", 0, Vector3.zero);
+        if (name == "Museum Indoor")
+        {
+            Trigger(room, "GoUpStairsMuseum", 1, new Vector3(0.4f, 0.8f, 0));
+            Trigger(room, "GoUpStairsMuseum", 2, new Vector3(-0.4f, 0.8f, 0));
+        }
+        if (name == "Lumber Mill Indoor" || name == "Smelter Indoor")
+        {
+            Wire(room, room.AddComponent<Lumbermill>());
+            // The three saws (or furnaces), the first right ahead of the player coming in.
+            for (int k = 0; k < 3; k++)
+                Solid(Child(room, (name == "Smelter Indoor" ? "Smelter" : "Saw") + k), ObjectLayer).transform.localPosition = new Vector3(0.2f * k, 0.2f, 0);
+        }
         return room;
+    }
+
+    /// <summary>A door's or stairs' trigger at the grid point at: the lower half of its cell, so that the player,
+    /// put there by a door or the stairs and stepping 0.1 up, is out of it when his collider comes back on.</summary>
+    static GameObject Trigger(GameObject parent, string message, int wing, Vector3 at)
+    {
+        var g = Child(parent, message == "GoOutside" ? "exit" : message);
+        g.layer = 2;
+        g.transform.localPosition = at;
+        var box = g.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.offset = new Vector2(0, -0.075f);
+        box.size = new Vector2(0.09f, 0.04f);
+        var door = g.AddComponent<DoorTrigger>();
+        door.message = message;
+        door.wing = wing;
+        return g;
     }
 
     /// <summary>Fills a script's empty object fields with children named after them, as the prefab would hold.</summary>

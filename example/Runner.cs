@@ -57,7 +57,6 @@ public class Runner
             texts.Clear();
             shown.Clear();
         }
-        Input.SetHeld(new KeyCode[0]);
     }
 
     void Click(string method, string arg)

@@ -13,6 +13,13 @@ public class DoorTrigger : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
+        // The stairs let the player through once: he arrives on the other floor's stairs while
+        // GameScript is still goingThroughStairs.
+        if (wing != 0 && Camera.main.GetComponent<GameScript>().goingThroughStairs)
+        {
+            return;
+        }
+
         if (wing == 0)
         {
             Camera.main.SendMessage(message);

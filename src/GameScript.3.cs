@@ -19,7 +19,7 @@ public partial class GameScript : MonoBehaviour {
         RaycastHit2D noMoveRayHit = Physics2D.Raycast(hoverPosition, Vector2.zero, 0f, 1 << 10);      // can't
         if (noMoveRayHit) {     // nonmovable layer is here, be done
         } else if (objCheckRayHit) {    // obj is here, because raycast hit psthe transform edit thing, edit thhe transform thing
-			Vector3Int tempPosCell = tilemapFence.WorldToCell(tileHoverObj.transform.position);
+			Vector3Int tempPosCell = tilemapFence.WorldToCell(tileHoverObj.transform.position - new Vector3(0, 0.05f, 0));
 			// A fence is removed before floor or soil on the same cell. The removingFence flag
 			// then stops the same drag from going on to strip floor or soil.
 			if (tilemapFence.HasTile(tempPosCell) && SameLoweringType(0)) {

@@ -216,19 +216,18 @@ public partial class GameScript : MonoBehaviour
                     }
                     else if (adjacentObj[facingDir].name == "Fishing Rod 1")
                     {
-                        // The rods unlock the same ids as the axes, 366 to 368.
                         interacting = true;
-                        AcquireTool(366);
+                        AcquireTool(372);
                     }
                     else if (adjacentObj[facingDir].name == "Fishing Rod 2")
                     {
                         interacting = true;
-                        AcquireTool(367);
+                        AcquireTool(373);
                     }
                     else if (adjacentObj[facingDir].name == "Fishing Rod 3")
                     {
                         interacting = true;
-                        AcquireTool(368);
+                        AcquireTool(374);
                     }
                 }
                 else if (adjacentObj[facingDir].tag == "wood")

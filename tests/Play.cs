@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -20,6 +21,15 @@ public class Play
         Directory.CreateDirectory(Folder);
         Application.persistentDataPath = Folder;
         Engine.Errors.Clear();
+        // Statics outlive a scene, as in the engine; each run starts as a new program would.
+        foreach (var f in typeof(GameScript).GetFields(BindingFlags.Public | BindingFlags.Static))
+        {
+            if (f.GetValue(null) is Array a) Array.Clear(a);
+            else f.SetValue(null, Activator.CreateInstance(f.FieldType));
+        }
+        PlayerController.moving = false;
+        CameraScript.followingPlayer = false;
+        MenuScript.title = string.Empty;
         UnityEngine.Random.InitState(1);
         Runner = new Runner(Output);
     }
@@ -45,7 +55,12 @@ public class Play
         play.Load();
         play.Runner.Frames(1);
         var data = JsonUtility.FromJson<GameData>(File.ReadAllText(play.SaveFile));
+        // The new game saves before its first day begins and before ResetTownsfolk; past the intro it is day 1,
+        // every townsfolk at the first stage and Willow at her second.
+        data.day = 1;
         data.cutsceneLevel[0] = 1;
+        for (int k = 1; k < 16; k++) data.townsfolkLevel[k] = 1;
+        data.townsfolkLevel[1] = 2;
         data.playerPos = Scenes.Cell(j, i);
         change?.Invoke(data);
         File.WriteAllText(play.SaveFile, JsonUtility.ToJson(data));
