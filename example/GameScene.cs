@@ -73,7 +73,7 @@ public static partial class Scenes
         player.AddComponent<PlayerController>();
 
         BuildTilemaps(game);
-        Placeholders(game);
+        Wire(null, game);
         BuildUI(game);
         BuildTown();
     }
@@ -131,47 +131,6 @@ public static partial class Scenes
                 water.SetTile(water.WorldToCell(Cell(j, i) - new Vector3(0, 0.05f, 0)), game.waterTile);
     }
 
-    /// <summary>Every object field still empty gets a placeholder named after it (arrays: name and index), with the
-    /// components the code asks of such objects.</summary>
-    static void Placeholders(GameScript game)
-    {
-        foreach (FieldInfo f in typeof(GameScript).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (runtimeFields.Contains(f.Name)) continue;
-            Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (!typeof(UnityEngine.Object).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type)) continue;
-            if (f.FieldType.IsArray)
-            {
-                var array = (Array)f.GetValue(game);
-                if (array == null) continue;
-                for (int k = 0; k < array.Length; k++)
-                    if (array.GetValue(k) == null) array.SetValue(Placeholder(type, f.Name + k), k);
-            }
-            else if (f.GetValue(game) == null || !(UnityEngine.Object)f.GetValue(game)) f.SetValue(game, Placeholder(type, f.Name));
-        }
-    }
-
-    static object Placeholder(Type type, string name)
-    {
-        if (type == typeof(Sprite)) return new Sprite(name);
-        if (type == typeof(AudioClip)) return new AudioClip(name);
-        var g = new GameObject(name);
-        if (name.StartsWith("menu") && name != "menuTop" || name.StartsWith("panel") && name != "panelTalkAnimator") g.SetActive(false);
-        if (type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform))
-        {
-            g.AddComponent<SpriteRenderer>();
-            g.AddComponent<Image>();
-            g.AddComponent<Animation>();
-            g.AddComponent<Animator>();
-            g.AddComponent<Button>();
-            g.AddComponent<ParticleSystem>();
-            if (type == typeof(RectTransform)) return g.AddComponent<RectTransform>();
-            return type == typeof(GameObject) ? g : (object)g.transform;
-        }
-        if (type == typeof(TMP_Text)) type = typeof(TextMeshProUGUI);
-        return g.AddComponent(type);
-    }
-
     static void BuildUI(GameScript game)
     {
         // BeginGame takes each inventory slot's icon from its first child and its count from its second.
@@ -224,11 +183,8 @@ public static partial class Scenes
             game.errorMessageObj, game.curActionObj, game.museumRoomObj, game.museumMidLeftObj, game.museumMidRightObj, game.nightLightObj })
             g.SetActive(false);
         foreach (var g in game.spawnItem) g.SetActive(false);
-        // An item pop-up replays its sprite's animation; an EXP gain clones addEXPObj, whose script shows the text.
-        foreach (var s in game.spawnItemSprite) s.gameObject.AddComponent<Animation>();
+        // An EXP gain clones addEXPObj, whose script shows the text.
         Wire(game.addEXPObj, game.addEXPObj.AddComponent<AddEXP>());
-        // The calendar's event name replays its animation on each day shown.
-        game.txtCalendarSelectedEvent.gameObject.AddComponent<Animation>();
         foreach (var g in game.expCard) g.SetActive(false);
     }
 
@@ -384,16 +340,17 @@ public static partial class Scenes
         return g;
     }
 
-    /// <summary>Fills a script's empty object fields with children named after them, as the prefab would hold.</summary>
+    /// <summary>Fills a script's empty object fields with objects named after them (arrays: name and index), as the
+    /// scene or the prefab would hold them: children of owner, or scene objects where there is no owner.</summary>
     static T Wire<T>(GameObject owner, T script) where T : MonoBehaviour
     {
         foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (!typeof(UnityEngine.Object).IsAssignableFrom(type)) continue;
+            if (runtimeFields.Contains(f.Name) || !typeof(UnityEngine.Object).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type)) continue;
             if (!f.FieldType.IsArray)
             {
-                if (f.GetValue(script) == null) f.SetValue(script, Part(owner, type, f.Name));
+                if (!(UnityEngine.Object)f.GetValue(script)) f.SetValue(script, Part(owner, type, f.Name));
                 continue;
             }
             var array = (Array)f.GetValue(script);
@@ -403,15 +360,24 @@ public static partial class Scenes
         return script;
     }
 
+    /// <summary>An object with the components the code asks of such objects; menus and panels start hidden.</summary>
     static object Part(GameObject owner, Type type, string name)
     {
         if (type == typeof(Sprite)) return new Sprite(name);
         if (type == typeof(AudioClip)) return new AudioClip(name);
-        var g = Child(owner, name);
+        var g = owner == null ? new GameObject(name) : Child(owner, name);
+        if (name.StartsWith("menu") && name != "menuTop" || name.StartsWith("panel") && name != "panelTalkAnimator") g.SetActive(false);
         g.AddComponent<SpriteRenderer>();
         g.AddComponent<Animation>();
-        if (type == typeof(GameObject)) return g;
-        if (type == typeof(Transform)) return g.transform;
+        if (type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform))
+        {
+            g.AddComponent<Image>();
+            g.AddComponent<Animator>();
+            g.AddComponent<Button>();
+            g.AddComponent<ParticleSystem>();
+            if (type == typeof(RectTransform)) return g.AddComponent<RectTransform>();
+            return type == typeof(GameObject) ? g : (object)g.transform;
+        }
         return g.GetComponent(type) ?? g.AddComponent(type == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : type);
     }
 }
