@@ -69,7 +69,7 @@ public class GatheringTests
         for (int k = 0; k < 12 && play.Find("Bug") != null; k++)
         {
             Vector3 d = (play.Find("Bug").transform.position - play.Player.transform.position) * 10;
-            int dx = Mathf.RoundToInt(d.x), dy = Mathf.RoundToInt(d.y);
+            int dx = (int)System.Math.Round(d.x), dy = (int)System.Math.Round(d.y);
             play.Walk(Math.Abs(dx) >= Math.Abs(dy) ? (dx > 0 ? "Right" : "Left") : (dy > 0 ? "Up" : "Down"));
             if (Math.Abs(dx) + Math.Abs(dy) == 1) play.Do("press Return", "wait 0.6");
         }
@@ -104,8 +104,8 @@ public class GatheringTests
 
         var at = Pickups.Select(g => g.transform.position).ToList();
         Assert.Equal(3, at.Count);
-        Assert.Equal(3, at.Select(p => (Mathf.RoundToInt(p.x * 10), Mathf.RoundToInt(p.y * 10))).Distinct().Count());
-        Assert.All(at, p => Assert.Equal(0.1f, Vector2.Distance(p, ore), 3));
+        Assert.Equal(3, at.Select(p => ((int)System.Math.Round(p.x * 10), (int)System.Math.Round(p.y * 10))).Distinct().Count());
+        Assert.All(at, p => Assert.Equal(0.1f, ((Vector2)p - (Vector2)ore).magnitude, 3));
         Assert.All(Pickups, g => Assert.True(g.GetComponent<Rigidbody2D>().simulated));
         Assert.Empty(Engine.Errors);
     }
@@ -122,8 +122,8 @@ public class GatheringTests
         var at = Pickups.Select(g => (Vector2)g.transform.position).ToList();
         Assert.Equal(3, rocks.Count);
         Assert.Equal(3, at.Count);
-        Assert.All(at, p => Assert.DoesNotContain(rocks, r => Vector2.Distance(r, p) < 0.01f));
-        Assert.Equal(3, at.Select(p => (Mathf.RoundToInt(p.x * 10), Mathf.RoundToInt(p.y * 10))).Distinct().Count());
+        Assert.All(at, p => Assert.DoesNotContain(rocks, r => (r - p).magnitude < 0.01f));
+        Assert.Equal(3, at.Select(p => ((int)System.Math.Round(p.x * 10), (int)System.Math.Round(p.y * 10))).Distinct().Count());
         Assert.Empty(Engine.Errors);
     }
 

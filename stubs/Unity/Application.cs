@@ -14,33 +14,23 @@ namespace UnityEngine
             Console.WriteLine(s);
             logged?.Invoke(s);
         }
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
     }
 
     public static class Application
     {
         public static string persistentDataPath = System.IO.Path.GetTempPath();
         public static int targetFrameRate;
-        public static void Quit() { }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-        public int buildIndex;
-    }
-
     public static class SceneManager
     {
         /// <summary>The last scene asked for, by name or build index; null when none since the last take.</summary>
         public static string requested;
         public static void LoadScene(string sceneName) => requested = sceneName;
         public static void LoadScene(int sceneBuildIndex) => requested = sceneBuildIndex.ToString();
-        public static Scene GetActiveScene() => new Scene { name = current, buildIndex = 0 };
         public static string current = "";
     }
 }

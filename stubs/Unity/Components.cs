@@ -8,8 +8,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 
     public class SpriteRenderer : Renderer
@@ -17,7 +15,6 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public bool flipX;
-        public bool flipY;
     }
 
     public class Animator : Behaviour
@@ -28,11 +25,6 @@ namespace UnityEngine
         public void Play(string stateName) => played.Add(stateName);
         public void Play(string stateName, int layer) => played.Add(stateName);
         public void Play(string stateName, int layer, float normalizedTime) => played.Add(stateName);
-        public void SetTrigger(string name) => played.Add(name);
-        public void SetBool(string name, bool value) { }
-        public void SetInteger(string name, int value) { }
-        public void SetFloat(string name, float value) { }
-        public void Rebind() { }
         internal override Component CloneFor(GameObject owner)
         {
             var a = new Animator { speed = speed, enabled = enabled };
@@ -54,14 +46,11 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         /// <summary>The clips played, in order ("" for the default clip).</summary>
         public readonly List<string> played = new List<string>();
-        public bool isPlaying => played.Count > 0;
         public AnimationState this[string name] =>
             states.TryGetValue(name, out AnimationState s) ? s : states[name] = new AnimationState { name = name };
         public bool Play() { played.Add(""); return true; }
         public bool Play(string animation) { played.Add(animation); return true; }
         public void Stop() { }
-        public void Stop(string animation) { }
-        public bool IsPlaying(string animation) => played.Contains(animation);
         internal override Component CloneFor(GameObject owner)
         {
             var a = new Animation { enabled = enabled };
@@ -74,19 +63,14 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
-        public bool loop;
-        public bool isPlaying { get; private set; }
         /// <summary>The clips played, in order.</summary>
         public readonly List<string> played = new List<string>();
-        public void Play() { isPlaying = true; played.Add(clip?.name); }
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
+        public void Play() => played.Add(clip?.name);
         public void PlayOneShot(AudioClip c) => played.Add(c?.name);
         public void PlayOneShot(AudioClip c, float volumeScale) => played.Add(c?.name);
         internal override Component CloneFor(GameObject owner)
         {
-            var a = new AudioSource { clip = clip, volume = volume, pitch = pitch, loop = loop, enabled = enabled };
+            var a = new AudioSource { clip = clip, volume = volume, enabled = enabled };
             a.gameObject = owner;
             return a;
         }
@@ -95,21 +79,16 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public int plays;
-        public bool isPlaying;
-        public void Play() { plays++; isPlaying = true; }
-        public void Stop() => isPlaying = false;
+        public void Play() => plays++;
     }
 
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
-        public float range = 10f;
     }
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main =>
             Engine.AllComponents().OfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.tag == "MainCamera");

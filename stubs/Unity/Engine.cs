@@ -59,7 +59,7 @@ namespace UnityEngine
             {
                 if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
                 Errors.Add(e);
-                Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+                Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
                 return null;
             }
         }
@@ -101,8 +101,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.time += Time.deltaTime;
-            Time.unscaledTime += Time.unscaledDeltaTime;
-            Time.frameCount++;
             List<MonoBehaviour> live() => AllComponents().OfType<MonoBehaviour>().Where(mb => mb.isActiveAndEnabled).ToList();
             foreach (var mb in live())
             {

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.JsonUtility): JSON of public and [SerializeField] fields, handed on
-// to System.Text.Json. Properties are left out, as Unity's serializer leaves them out.
+// Stand-in for the Unity engine (UnityEngine.JsonUtility): JSON of public fields, handed on to System.Text.Json.
+// Properties are left out, as Unity's serializer leaves them out.
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
@@ -20,19 +20,9 @@ namespace UnityEngine
         {
             if (info.Kind != JsonTypeInfoKind.Object) return;
             foreach (var p in info.Properties.Where(p => !(p.AttributeProvider is FieldInfo)).ToList()) info.Properties.Remove(p);
-            foreach (var f in info.Type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-            {
-                if (f.GetCustomAttribute<SerializeField>() == null) continue;
-                var p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
-                p.Get = o => f.GetValue(o);
-                p.Set = (o, v) => f.SetValue(o, v);
-                info.Properties.Add(p);
-            }
         }
 
         public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions(options) { WriteIndented = prettyPrint });
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
     }
 }

@@ -13,21 +13,12 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
-
     public class Coroutine : YieldInstruction
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal readonly IEnumerator root;
         internal MonoBehaviour owner;
         internal float waitUntil;
-        internal bool realtime;
         internal Coroutine waitingFor;
         internal bool done;
         internal Coroutine(IEnumerator routine, MonoBehaviour owner)
@@ -50,8 +41,7 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) { waitUntil = Time.time + w.seconds; realtime = false; }
-                else if (y is WaitForSecondsRealtime r) { waitUntil = Time.unscaledTime + r.seconds; realtime = true; }
+                if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
                 else if (y is Coroutine c) waitingFor = c;
                 return true;
             }
@@ -66,7 +56,7 @@ namespace UnityEngine
                 if (!waitingFor.done) return false;
                 waitingFor = null;
             }
-            return (realtime ? Time.unscaledTime : Time.time) >= waitUntil - 1e-5f;
+            return Time.time >= waitUntil - 1e-5f;
         }
     }
 

@@ -36,15 +36,11 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public bool simulated = true;
-        public Vector2 velocity;
-        public bool isKinematic;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider == null ? null : collider.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -68,7 +64,7 @@ namespace UnityEngine
             {
                 Vector2 p = origin + dir * s;
                 foreach (var c in colliders)
-                    if (c.Contains(p)) return new RaycastHit2D { collider = c, point = p, distance = s };
+                    if (c.Contains(p)) return new RaycastHit2D { collider = c };
                 if (point) break;
             }
             return default;

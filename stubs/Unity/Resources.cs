@@ -49,11 +49,5 @@ namespace UnityEngine
                 sheets[path] = sheet = Enumerable.Range(0, SheetFrames).Select(i => new Sprite(path + "_" + i)).ToArray();
             return sheet.Cast<T>().ToArray();
         }
-
-        /// <summary>Forgets loaded prefabs, as a new run of the game would.</summary>
-        public static void Unload()
-        {
-            loaded.Clear();
-        }
     }
 }

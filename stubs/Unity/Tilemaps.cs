@@ -10,14 +10,12 @@ namespace UnityEngine.Tilemaps
     public class Tile : TileBase
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class Tilemap : Component
     {
         public const float CellSize = 0.1f;
         readonly Dictionary<Vector3Int, TileBase> cells = new Dictionary<Vector3Int, TileBase>();
-        public Color color = Color.white;
 
         static int Cell(float v) => (int)Math.Floor(v / (double)CellSize + 1e-3);
         public Vector3Int WorldToCell(Vector3 p)
@@ -25,8 +23,6 @@ namespace UnityEngine.Tilemaps
             Vector3 local = p - transform.position;
             return new Vector3Int(Cell(local.x), Cell(local.y), 0);
         }
-        public Vector3 CellToWorld(Vector3Int c) => transform.position + new Vector3(c.x * CellSize, c.y * CellSize, 0);
-        public Vector3 GetCellCenterWorld(Vector3Int c) => CellToWorld(c) + new Vector3(CellSize / 2, CellSize / 2, 0);
 
         public void SetTile(Vector3Int c, TileBase tile)
         {
@@ -35,12 +31,8 @@ namespace UnityEngine.Tilemaps
             else cells[c] = tile;
         }
         public TileBase GetTile(Vector3Int c) => cells.TryGetValue(new Vector3Int(c.x, c.y, 0), out TileBase t) ? t : null;
-        public T GetTile<T>(Vector3Int c) where T : TileBase => GetTile(c) as T;
         public bool HasTile(Vector3Int c) => GetTile(c) != null;
         public Sprite GetSprite(Vector3Int c) => (GetTile(c) as Tile)?.sprite;
-        public void ClearAllTiles() => cells.Clear();
-        public void RefreshAllTiles() { }
-        public int Count => cells.Count;
 
         internal override Component CloneFor(GameObject owner)
         {
@@ -51,7 +43,6 @@ namespace UnityEngine.Tilemaps
         }
     }
 
-    public class TilemapRenderer : Renderer { }
 
     /// <summary>Hits where the tilemap on the same object holds a tile.</summary>
     public class TilemapCollider2D : Collider2D

@@ -12,18 +12,14 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
         public Vector3 localPosition;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localScale = new Vector3(1, 1, 1);
         public Quaternion rotation = Quaternion.identity;
-        public Quaternion localRotation = Quaternion.identity;
-        public Vector3 eulerAngles;
-        public Vector3 localEulerAngles;
 
         public Transform parent
         {
             get => parentTransform;
             set => SetParent(value);
         }
-        public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
@@ -33,7 +29,6 @@ namespace UnityEngine
             get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
             set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
-        public Vector3 lossyScale => localScale;
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -48,9 +43,6 @@ namespace UnityEngine
             if (was && !gameObject.activeInHierarchy) Engine.Deactivated(gameObject);
             if (!was && gameObject.activeInHierarchy) Engine.Activated(gameObject);
         }
-        public void SetAsLastSibling() { }
-        public void SetAsFirstSibling() { }
-        public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
 
         public Transform Find(string n)
         {

@@ -13,7 +13,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
         public void SetNativeSize() { }
     }
 
@@ -51,15 +50,11 @@ namespace TMPro
     {
         string value = "";
         public int maxVisibleCharacters = 99999;
-        public float fontSize = 36f;
         public virtual string text { get => value; set => this.value = value ?? ""; }
         public TMP_TextInfo textInfo => new TMP_TextInfo { owner = this };
         internal int VisibleLength => System.Text.RegularExpressions.Regex.Replace(value, "<[^>]*>", "").Length;
-        public void ForceMeshUpdate() { }
-        public void SetText(string t) => text = t;
     }
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    public class TextMeshPro : TMP_Text { }
 }
