@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
-        internal static readonly List<(float, Object)> delayedDestroy = new List<(float, Object)>();
+        internal static readonly List<(double, Object)> delayedDestroy = new List<(double, Object)>();
         internal static bool building;
 
         /// <summary>Empties the scene, as loading a new scene does.</summary>
@@ -100,7 +100,7 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start where due, Update, coroutines, LateUpdate, then the frame's destroys.</summary>
         public static void Frame()
         {
-            Time.time += Time.deltaTime;
+            Time.now += Time.deltaTime;
             List<MonoBehaviour> live() => AllComponents().OfType<MonoBehaviour>().Where(mb => mb.isActiveAndEnabled).ToList();
             foreach (var mb in live())
             {
@@ -122,7 +122,7 @@ namespace UnityEngine
             foreach (var mb in live()) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
             Physics2D.FireTriggers();
             foreach (var (when, o) in delayedDestroy.ToList())
-                if (when <= Time.time) { delayedDestroy.Remove((when, o)); destroyQueue.Add(o); }
+                if (when <= Time.now) { delayedDestroy.Remove((when, o)); destroyQueue.Add(o); }
             foreach (var o in destroyQueue.ToList()) DestroyNow(o);
             destroyQueue.Clear();
         }

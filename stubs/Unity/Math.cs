@@ -134,6 +134,8 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedFrameTime = 1f / 60f;
         public static float deltaTime => fixedFrameTime * timeScale;
-        public static float time { get; internal set; }
+        // Kept in double, so that long runs of frames add up without drift.
+        internal static double now;
+        public static float time => (float)now;
     }
 }

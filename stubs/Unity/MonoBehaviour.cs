@@ -18,7 +18,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal readonly IEnumerator root;
         internal MonoBehaviour owner;
-        internal float waitUntil;
+        internal double waitUntil;
         internal Coroutine waitingFor;
         internal bool done;
         internal Coroutine(IEnumerator routine, MonoBehaviour owner)
@@ -41,7 +41,7 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
+                if (y is WaitForSeconds w) waitUntil = Time.now + w.seconds;
                 else if (y is Coroutine c) waitingFor = c;
                 return true;
             }
@@ -56,7 +56,7 @@ namespace UnityEngine
                 if (!waitingFor.done) return false;
                 waitingFor = null;
             }
-            return Time.time >= waitUntil - 1e-5f;
+            return Time.now >= waitUntil - 1e-6;
         }
     }
 

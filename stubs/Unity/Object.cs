@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             if (t <= 0f) Engine.destroyQueue.Add(obj);
-            else Engine.delayedDestroy.Add((Time.time + t, obj));
+            else Engine.delayedDestroy.Add((Time.now + t, obj));
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
