@@ -13,18 +13,13 @@ public class DoorTrigger : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // The stairs let the player through once: he arrives on the other floor's stairs while
-        // GameScript is still goingThroughStairs.
-        if (wing != 0 && Camera.main.GetComponent<GameScript>().goingThroughStairs)
-        {
-            return;
-        }
-
         if (wing == 0)
         {
             Camera.main.SendMessage(message);
         }
-        else
+        // The stairs let the player through once: he arrives on the other floor's stairs while
+        // GameScript is still goingThroughStairs.
+        else if (!Camera.main.GetComponent<GameScript>().goingThroughStairs)
         {
             Camera.main.SendMessage(message, wing);
         }
