@@ -310,13 +310,13 @@ public partial class GameScript : MonoBehaviour
     /// </summary>
     private void FadeIn()
     {
-        StartCoroutine(FadeIn2());
+        StartCoroutine(FadeIn2("fadeIn", 0.6f));
     }
 
-    private IEnumerator FadeIn2()
+    private IEnumerator FadeIn2(string clip, float seconds)
     {
-        fadeObj.GetComponent<Animation>().Play("fadeIn");
-        yield return new WaitForSeconds(0.6f);
+        fadeObj.GetComponent<Animation>().Play(clip);
+        yield return new WaitForSeconds(seconds);
         doneFading = true;
     }
 
@@ -334,14 +334,7 @@ public partial class GameScript : MonoBehaviour
     /// </summary>
     private void FadeInFast()
     {
-        StartCoroutine(FadeInFast2());
-    }
-
-    private IEnumerator FadeInFast2()
-    {
-        fadeObj.GetComponent<Animation>().Play("fadeInFast");
-        yield return new WaitForSeconds(0.2f);
-        doneFading = true;
+        StartCoroutine(FadeIn2("fadeInFast", 0.2f));
     }
 
     /// <summary>
