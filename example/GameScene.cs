@@ -23,12 +23,13 @@ public static partial class Scenes
     };
 
     /// <summary>Layers as the code tests them.</summary>
-    public const int NpcLayer = 9, ObjectLayer = 10, EdgeLayer = 11, FishLayer = 13, WaterLayer = 14, DoorLayer = 16,
+    public const int PlayerLayer = 8, NpcLayer = 9, ObjectLayer = 10, EdgeLayer = 11, PickupLayer = 12, FishLayer = 13, WaterLayer = 14, DoorLayer = 16,
         WallLayer = 17, Height1Layer = 19, Height2Layer = 20, StairsLayer = 21, FenceLayer = 22, FlooringLayer = 23, SoilLayer = 24,
         SharedLayer = 25;
 
     /// <summary>What fills a tile, for the searches for a free tile next to an object.</summary>
-    public const int SpawnMask = (1 << NpcLayer) | (1 << ObjectLayer) | (1 << FishLayer) | (1 << WaterLayer) | (1 << WallLayer);
+    public const int SpawnMask = (1 << PlayerLayer) | (1 << NpcLayer) | (1 << ObjectLayer) | (1 << PickupLayer) | (1 << FishLayer) |
+        (1 << WaterLayer) | (1 << WallLayer);
 
     /// <summary>A grid point of the town map: x = -2.4 + 0.1 j, y = -2.5 + 0.1 i.</summary>
     public static Vector3 Cell(int j, int i) => new Vector3(-2.4f + 0.1f * j, -2.5f + 0.1f * i, (-2.5f + 0.1f * i) * 0.001f);
@@ -47,7 +48,7 @@ public static partial class Scenes
         music.AddComponent<AudioSource>();
         music.AddComponent<MusicBox>();
 
-        var player = Solid(new GameObject("Player"), 8);
+        var player = Solid(new GameObject("Player"), PlayerLayer);
         player.AddComponent<Rigidbody2D>();
         follow.Target = player.transform;
         var game = cam.AddComponent<GameScript>();
@@ -97,6 +98,13 @@ public static partial class Scenes
         return g;
     }
 
+    /// <summary>A door, which GameScript opens as the player goes through and closes behind him.</summary>
+    static GameObject Door(GameObject g)
+    {
+        Wire(g, Solid(g, DoorLayer).AddComponent<DoorScript>());
+        return g;
+    }
+
     static void BuildTilemaps(GameScript game)
     {
         var grid = new GameObject("Grid");
@@ -113,8 +121,9 @@ public static partial class Scenes
             typeof(GameScript).GetField(field).SetValue(game, map);
             return map;
         }
-        Map("tilemapElevationEdges1", "ElevationEdges1", EdgeLayer, "");
+        // A level-2 cell has edges on both maps; GetElevationAtPos reads the first edge hit, which must be level 2's.
         Map("tilemapElevationEdges2", "ElevationEdges2", EdgeLayer, "");
+        Map("tilemapElevationEdges1", "ElevationEdges1", EdgeLayer, "");
         Map("tilemapElevationHeight1", "ElevationHeight1", Height1Layer, "");
         Map("tilemapElevationHeight2", "ElevationHeight2", Height2Layer, "");
         Map("tilemapFlooring", "Flooring", FlooringLayer, "");
@@ -143,19 +152,24 @@ public static partial class Scenes
         // The build options are the buttons in the build panel that focus moves into.
         foreach (var option in game.bBuildOption) option.transform.SetParent(game.buildIconParent.transform);
         game.fadeObj.AddComponent<Animation>();
-        game.MarketplaceObj.SetActive(false);
-        game.townSquareObj.SetActive(false);
-        game.airBalloonPlatformObj.SetActive(false);
-        foreach (var shared in new[] { game.MarketplaceObj, game.townSquareObj, game.airBalloonPlatformObj }) Solid(shared, SharedLayer);
+        // The shared objects, named as LoadMap brings them back. The scan of the map saves each one and hides it with its
+        // children, row by row from the bottom and left to right, so the stands and the balloon table stand to the
+        // right, in the same row, and are never saved as objects of their own.
+        string[] sharedNames = { "Marketplace", "Town Square", "Air Balloon Platform" };
+        var shared = new[] { game.MarketplaceObj, game.townSquareObj, game.airBalloonPlatformObj };
+        for (int k = 0; k < shared.Length; k++)
+        {
+            Solid(shared[k], SharedLayer).name = sharedNames[k];
+            shared[k].SetActive(false);
+        }
         for (int k = 0; k < game.itemStandObj.Length; k++)
         {
             var stand = Solid(game.itemStandObj[k], ObjectLayer, "stand");
             stand.name = k.ToString();
             stand.transform.SetParent(game.MarketplaceObj.transform);
-            stand.transform.localPosition = new Vector3(0.1f * k, -0.2f, 0);
+            stand.transform.localPosition = new Vector3(0.1f * (k + 1), 0, 0);
         }
-        // The air balloon's table stands in front of the platform, as stand 0 does at the Marketplace.
-        Solid(Child(game.airBalloonPlatformObj, "balloonTable"), ObjectLayer).transform.localPosition = new Vector3(0, -0.2f, 0);
+        Solid(Child(game.airBalloonPlatformObj, "balloonTable"), ObjectLayer).transform.localPosition = new Vector3(0.1f, 0, 0);
         // The exhibit room: the stands of the room's ten items, named by offset, in the row above the player's way in
         // at (115, 6.1).
         game.museumRoomObj.transform.position = new Vector3(115f, 6f, 0);
@@ -171,7 +185,7 @@ public static partial class Scenes
             var wing = w == 1 ? game.museumMidLeftObj : game.museumMidRightObj;
             wing.transform.position = new Vector3(115f, 3f, 0);
             for (int k = 0; k < 4; k++)
-                Solid(Child(wing, (k + 4 * (w - 1)).ToString()), DoorLayer).transform.localPosition = new Vector3(roomX[k], 0.7f, 0);
+                Door(Child(wing, (k + 4 * (w - 1)).ToString())).transform.localPosition = new Vector3(roomX[k], 0.7f, 0);
             var back = Child(wing, "wall");
             back.layer = WallLayer;
             var box = back.AddComponent<BoxCollider2D>();
@@ -220,7 +234,7 @@ public static partial class Scenes
         var g = Engine.Prefab(name);
         // Build mode plays a placed object's animation.
         g.AddComponent<Animation>();
-        if (Enum.TryParse(name, out Townsfolk _))
+        if (Enum.IsDefined(typeof(Townsfolk), name))
         {
             Solid(g, NpcLayer);
             g.AddComponent<Animator>();
@@ -235,7 +249,7 @@ public static partial class Scenes
             wall.layer = WallLayer;
             var body = wall.AddComponent<BoxCollider2D>();
             body.size = new Vector2(0.28f, 0.18f);
-            house.door = Solid(Child(g, "door"), DoorLayer);
+            house.door = Door(Child(g, "door"));
             house.door.transform.localPosition = new Vector3(0.1f, 0, 0);
             Wire(g, house);
             foreach (var light in house.light) light.AddComponent<Light>();
@@ -246,13 +260,16 @@ public static partial class Scenes
             var node = g.AddComponent<NodeScript>();
             Solid(g, ObjectLayer, name == "Ore" ? "ore" : "tree");
             node.mask = SpawnMask;
+            node.itemDrop = name == "Ore" ? 41 : 60 + Array.IndexOf(trees, name);
             node.pickupObj = Resources.Load<GameObject>("Object/Pickup");
             Wire(g, node);
         }
         else if (name == "Pickup")
         {
             var pickup = g.AddComponent<PickupScript>();
-            pickup.collider = Solid(g, ObjectLayer, "pickup").GetComponent<BoxCollider2D>();
+            // A trigger off the blocking layers: the player steps onto a landed pickup to take it.
+            pickup.collider = Solid(g, PickupLayer, "pickup").GetComponent<BoxCollider2D>();
+            pickup.collider.isTrigger = true;
             pickup.r = g.AddComponent<Rigidbody2D>();
             pickup.r.simulated = false;
             Wire(g, pickup);
@@ -276,6 +293,7 @@ public static partial class Scenes
     }
 
     static readonly string[] structures = { "Tavern", "Museum", "Lumber Mill", "General Shop", "Furniture Store", "Smelter" };
+    static readonly string[] trees = { "Slimeapple Tree", "Plumberry Tree", "Melon Tree" };
     static readonly string[] crops = { "Carrot", "Cabbage", "Potato", "Corn" };
     static readonly Dictionary<string, string> tags = new Dictionary<string, string>
     {

@@ -550,8 +550,8 @@ public class Dialogue {
 				case 6: a = "You should start by building a bed!"; break;
 				
 				// This sets the heart-EXP target directly without calling LevelUp, so Willow's
-				// stage stays the same.
-				case 7: a = "#unlock"; GameScript.townsfolkToAddHeartEXP = curTownsfolk; Camera.main.SendMessage("Unlock", 200); break;
+				// stage stays the same. The unlock ends the talk, so the cutscene flag is set here.
+				case 7: a = "#unlock"; GameScript.townsfolkToAddHeartEXP = curTownsfolk; Camera.main.SendMessage("Unlock", 200); GameScript.cutsceneLevel[2] = 1; break;
 				default: a = "*"; break;
 			} break;
 

@@ -1058,6 +1058,7 @@ public partial class GameScript : MonoBehaviour
 		interacting = false;
 		menuOpen = false;
 		talkingToSelf = false;
+		willowBedCutscene = false;
 		// Heart EXP queued during the conversation is granted only once it ends.
 		if (townsfolkToAddHeartEXP != 0)
 		{
@@ -1218,6 +1219,9 @@ public partial class GameScript : MonoBehaviour
 			menuTalk.SetActive(false);
 			StartCoroutine(DelayedSetInteracting());
 			talkPhasing = false;
+			hangoutTalking = false;
+			talking = false;
+			menuOpen = false;
 		}
 		else
 		{

@@ -373,6 +373,17 @@ public partial class GameScript : MonoBehaviour
             RefreshItemStands();
         }
 
+        // Each crop on the town's map grows one bloom level overnight and is redrawn, as LoadMap
+        // draws it.
+        for (int i = 0; i < 2500; i++)
+        {
+            if (mapDataObj[i] != null && mapDataObj[i].tag == "crop")
+            {
+                bloomLevel[i]++;
+                mapDataObj[i].SendMessage("InitCrop", new CropPackage(bloomLevel[i], i));
+            }
+        }
+
         // EndOfDay has already added yesterday's Temp EXP into the totals, so the Temp arrays
         // start empty and the packages are rebuilt from the totals, as SetData does.
         for (int i = 0; i < 10; i++)

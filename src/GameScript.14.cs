@@ -300,6 +300,7 @@ public partial class GameScript : MonoBehaviour {
     public Sprite daltonApple;
     public Sprite daltonAppleMouth;
     public Sprite daltonStung;
+    public Sprite willowLaughing;
 
     //------- AUDIO ----------//
 
@@ -962,6 +963,15 @@ public partial class GameScript : MonoBehaviour {
     void SpawnItem(PackageItem package) {
         SpawnItemSprite(package.id, package.pos);
         AddItem(package.id, package.q);
+    }
+
+    /// <summary>
+    /// A landed pickup the player touched: one of its item goes into the inventory and the pickup
+    /// is removed.
+    /// </summary>
+    void PackagePickup(PackagePickup package) {
+        AddItem(package.id, 1);
+        Destroy(package.g);
     }
 
     /// <summary>

@@ -383,6 +383,38 @@ public partial class GameScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Item button a of tab curInventoryPage, laid out as RefreshInventory lays the slots. In
+    /// placing mode one of that item goes on stand curItemStand as the player's, and the inventory
+    /// closes as Cancel closes it from placing mode.
+    /// </summary>
+    public void SelectInventoryButton(int a)
+    {
+        int id = curInventoryPage * 20 + a;
+        if (placingItemStand)
+        {
+            itemStand[curItemStand] = id;
+            isMyItemInItemStand[curItemStand] = true;
+            inventory[id]--;
+            RefreshItemStands();
+            for (int i = 0; i < 7; i++)
+            {
+                inventoryTopButton[i].GetComponent<Button>().interactable = true;
+                if (i < 5)
+                {
+                    mainButton[i].interactable = true;
+                }
+            }
+            panelInventoryDesc.SetActive(false);
+            menuInventory.SetActive(false);
+            eventSystem.SetSelectedGameObject(null);
+            placingItemStand = false;
+            interacting = false;
+            verticalArrow.SetActive(false);
+            Camera.main.SendMessage("SetTarget", playerTransform);
+        }
+    }
+
     public void HoverMainButton()
     {
         HoverAudio();

@@ -416,18 +416,18 @@ public partial class GameScript : MonoBehaviour
     public void ChangeMusicVolume(int upDown)
     {
         audio.PlayOneShot(clickSelect, MenuScript.soundEffectsVolume);
-        // The value moves in 0.1 float steps, so it can land slightly above 1 or below 0. The
-        // label rounds it, so the shown percent may read as, for example, 100 or -0.
+        // The value moves in 0.1 float steps, which drift a little, so the guards stop half a step
+        // short of 1 and 0.
         if (upDown == 1)
         {
-            if (MenuScript.musicVolume < 1)
+            if (MenuScript.musicVolume < 0.95f)
             {
                 MenuScript.musicVolume += 0.1f;
             }
         }
         else
         {
-            if (MenuScript.musicVolume > 0)
+            if (MenuScript.musicVolume > 0.05f)
             {
                 MenuScript.musicVolume -= 0.1f;
             }
@@ -444,14 +444,14 @@ public partial class GameScript : MonoBehaviour
         audio.PlayOneShot(clickSelect, MenuScript.soundEffectsVolume);
         if (upDown == 1)
         {
-            if (MenuScript.soundEffectsVolume < 1)
+            if (MenuScript.soundEffectsVolume < 0.95f)
             {
                 MenuScript.soundEffectsVolume += 0.1f;
             }
         }
         else
         {
-            if (MenuScript.soundEffectsVolume > 0)
+            if (MenuScript.soundEffectsVolume > 0.05f)
             {
                 MenuScript.soundEffectsVolume -= 0.1f;
             }
@@ -901,6 +901,11 @@ public partial class GameScript : MonoBehaviour
     {
         panelTalkAnimator.Play("barTalkShake");
         portrait.sprite = daltonStung;
+    }
+
+    private void WillowLaughing()
+    {
+        portrait.sprite = willowLaughing;
     }
 
     private IEnumerator Move(GameObject g, string[] s)

@@ -7,6 +7,8 @@ public class NodeScript : MonoBehaviour {
     public Animation oreAnim;
     public GameObject oreIconObj;
     public Sprite oreSprite;
+    // The item id a pickup carries, set in the prefab.
+    public int itemDrop;
 
     /// <summary>
     /// Three hits give three rewards; after that Request only plays the animation.
@@ -69,6 +71,7 @@ public class NodeScript : MonoBehaviour {
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
                     pickup.SendMessage("Init", new Vector2(xx, transform.position.y - lastDistance * 0.1f));
                     pickup.name = "orePickup";
+                    pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
                 }
             }else if(dir == 1){
@@ -81,6 +84,7 @@ public class NodeScript : MonoBehaviour {
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
                     pickup.SendMessage("Init", new Vector2(xx - lastDistance * 0.1f, transform.position.y));
                     pickup.name = "orePickup";
+                    pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
                 }
             }else if(dir == 2){
@@ -93,6 +97,7 @@ public class NodeScript : MonoBehaviour {
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
                     pickup.SendMessage("Init", new Vector2(xx, transform.position.y + lastDistance * 0.1f));
                     pickup.name = "orePickup";
+                    pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
                 }
             }else if(dir == 3){
@@ -105,6 +110,7 @@ public class NodeScript : MonoBehaviour {
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
                     pickup.SendMessage("Init", new Vector2(xx + lastDistance * 0.1f, transform.position.y));
                     pickup.name = "orePickup";
+                    pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
                 }
             }

@@ -28,4 +28,12 @@ public class PickupScript : MonoBehaviour {
         // Physics stays off until this is called.
         r.simulated = true;
     }
+    /// <summary>
+    /// The player touching a landed pickup hands its id and object to GameScript.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D other){
+        if(other.GetComponent<PlayerController>() != null){
+            Camera.main.SendMessage("PackagePickup", new PackagePickup(int.Parse(name), gameObject));
+        }
+    }
 }

@@ -31,6 +31,20 @@ public class BuildTests
         d.mapObjectString = string.Join("/", objects);
     }
 
+    // Ends the day on the debug key and starts the next.
+    static void Sleep(Play play)
+    {
+        try
+        {
+            GameScript.debugMode = true;
+            play.Do("press Alpha0", "wait 1", "click EndOfDayNext", "wait 4");
+        }
+        finally
+        {
+            GameScript.debugMode = false;
+        }
+    }
+
     static bool Has(Tilemap map, int j, int i) => map.HasTile(map.WorldToCell(Scenes.Cell(j, i) - new Vector3(0, 0.05f, 0)));
 
     [Fact]
@@ -69,6 +83,19 @@ public class BuildTests
         play.Do("hold Return 3");
         Assert.True(Has(g.tilemapWater, 4, 28));
         Assert.Equal(2, g.inventory[0]);
+
+        // Raised twice and lowered once, a tile is back at level 1; raised again, it is at level 2 for one earth.
+        play.Walk("Right");
+        play.Do("press Escape", "click SelectAction 0", "press Return", "hold Return 3", "wait 0.5", "hold Return 3");
+        Assert.True(Has(g.tilemapElevationHeight2, 5, 28));
+        Assert.Equal(0, g.inventory[0]);
+        play.Do("press Escape", "click SelectAction 1", "press Return", "hold Return 3");
+        Assert.False(Has(g.tilemapElevationHeight2, 5, 28));
+        Assert.True(Has(g.tilemapElevationHeight1, 5, 28));
+        Assert.Equal(1, g.inventory[0]);
+        play.Do("press Escape", "click SelectAction 0", "press Return", "hold Return 3");
+        Assert.True(Has(g.tilemapElevationHeight2, 5, 28));
+        Assert.Equal(0, g.inventory[0]);
         Assert.Empty(Engine.Errors);
     }
 
@@ -116,9 +143,9 @@ public class BuildTests
     }
 
     [Fact]
-    public void CropsGoOnlyOnTilledSoilAndNeedTheirSeed()
+    public void CropsGoOnlyOnTilledSoilAndNeedTheirSeedAndRipenInTwoNights()
     {
-        var play = Play.Saved(4, 28, d => { d.discoverLevel[40] = 1; d.inventory[70] = 1; d.inventory[2] = 1; });
+        var play = Play.Saved(4, 28, d => { d.discoverLevel[40] = 1; d.inventory[70] = 1; d.inventory[2] = 1; d.toolLevel[0] = 1; });
         var g = play.Game;
         Edit(play, 2).Do("click SelectBuildOption 1", "press Return", "hold Return 2", "press Escape", "press Escape", "press Escape");
         play.Do("click SelectAction 3", "click HoverTopBuildButton 1", "click SelectBuildOption 0", "press Return");
@@ -135,6 +162,16 @@ public class BuildTests
         // Another carrot follows the cursor, but there is no seed left for it.
         play.Walk("Down", "Down", "Down").Do("press Return");
         Assert.Contains("txtErrorMessage: You don't have enough materials!", play.Screen);
+
+        // It grows a bloom level a night and ripens on the second.
+        play.Do("press Escape", "press Escape", "press Escape", "press Escape", "wait 0.6").Walk("Up", "Up");
+        Sleep(play);
+        Assert.Equal(1, GameScript.bloomLevel[4 + 28 * 50]);
+        Sleep(play);
+        play.Do("press Return", "wait 1");
+        Assert.Contains("txtPickupNotification0: +1 Carrot", play.Screen);
+        Assert.Equal(1, g.inventory[70]);
+        Assert.Equal(0, GameScript.bloomLevel[4 + 28 * 50]);
         Assert.Empty(Engine.Errors);
     }
 
@@ -253,15 +290,14 @@ public class BuildTests
     }
 
     [Fact]
-    public void TheMarketplaceBuiltSellsAStandsItemOvernightForDewdrops()
+    public void TheMarketplaceBuiltTakesAnItemOnAStandAndSellsItOvernightForDewdrops()
     {
         var play = Play.Saved(4, 33, d =>
         {
             d.discoverLevel[84] = 1;
             d.inventory[30] = 25;
             d.inventory[50] = 25;
-            d.itemStand[1] = 20;
-            d.isMyItemInItemStand[1] = true;
+            d.inventory[20] = 3;
         });
         var g = play.Game;
         Edit(play, 4).Do("click HoverTopBuildButton 1", "click SelectBuildOption 4", "press Return", "press Return");
@@ -269,25 +305,34 @@ public class BuildTests
         Assert.Equal(Scenes.Cell(4, 33), g.MarketplaceObj.transform.position);
         Assert.Equal(0, g.inventory[30] + g.inventory[50]);
 
-        // Out of build mode and round to the front of stand 0, which is empty.
-        play.Do("press Escape", "press Escape", "wait 0.6").Walk("Left", "Down", "Down", "Down", "Right", "Up").Do("press Return");
+        // Out of build mode and round to the front of stand 0, right of the Marketplace, which is empty.
+        play.Do("press Escape", "press Escape", "wait 0.6").Walk("Down", "Right", "Up").Do("press Return");
         Assert.True(g.menuInventory.activeSelf && g.verticalArrow.activeSelf && g.placingItemStand);
         play.Do("press Escape");
         Assert.False(g.menuInventory.activeSelf || g.verticalArrow.activeSelf);
 
-        try
-        {
-            GameScript.debugMode = true;
-            play.Do("press Alpha0", "wait 1", "click EndOfDayNext", "wait 4");
-        }
-        finally
-        {
-            GameScript.debugMode = false;
-        }
-        Assert.Equal(9999, g.itemStand[1]);
-        play.Walk("Right", "Up").Do("press Return", "wait 0.5");
+        // The Wood, first of the Materials tab, goes on the stand; outside placing mode its button does nothing.
+        play.Do("wait 0.5", "press Return", "click HoverTopInventoryButton 1", "click SelectTopInventoryButton 1", "click SelectInventoryButton 0");
+        Assert.Equal(20, g.itemStand[0]);
+        Assert.True(g.isMyItemInItemStand[0] && g.itemStandSpriteObj[0].activeSelf);
+        Assert.Equal(2, g.inventory[20]);
+        Assert.False(g.menuInventory.activeSelf || g.verticalArrow.activeSelf || g.placingItemStand || g.interacting);
+        play.Do("click SelectInventoryButton 0");
+        Assert.Equal(2, g.inventory[20]);
+
+        Sleep(play);
+        Assert.Equal(9999, g.itemStand[0]);
+        play.Walk("Up").Do("press Return", "wait 0.5");
         Assert.EndsWith("txtDew: 10\n", play.Screen);
-        Assert.Equal(-1, g.itemStand[1]);
+        Assert.Equal(-1, g.itemStand[0]);
+
+        // The Marketplace and its stands come back with the saved game.
+        play.QuitAndLoad();
+        Assert.True(play.Game.MarketplaceObj.activeSelf);
+        Assert.Equal(Scenes.Cell(4, 33), play.Game.MarketplaceObj.transform.position);
+        Assert.DoesNotContain(MenuScript.gameData[0].mapObjectString.Split('/'), s => s != "0" && s.Length > 0 && char.IsDigit(s[0]));
+        play.Walk("Up").Do("press Return");
+        Assert.True(play.Game.placingItemStand && play.Game.menuInventory.activeSelf);
         Assert.Empty(Engine.Errors);
     }
 
@@ -316,7 +361,7 @@ public class BuildTests
     [Fact]
     public void TheBalloonTableOpensTheMapWhichPansToADestination()
     {
-        var play = Play.Saved(4, 29, d => Put(d, 4, 33, "Air Balloon Platform"));
+        var play = Play.Saved(5, 31, d => Put(d, 4, 33, "Air Balloon Platform"));
         var g = play.Game;
         play.Walk("Up").Do("press Return", "click HoverDestination 2", "wait 1");
         Assert.Contains("shown: menuAirBalloon", play.Screen);

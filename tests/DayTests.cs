@@ -38,6 +38,7 @@ public class DayTests
         play.Walk("Down").Do("wait 1");
         Assert.False(play.Game.isIndoor);
         Assert.Equal("(-0.3, 0.1)", At(play));
+        Assert.Equal(new[] { "OpenDoor", "CloseDoor" }, play.Find("Willow's House").GetComponent<HouseScript>().door.GetComponent<DoorScript>().anim.played);
         Assert.False(play.Game.IndoorParentObj[1].activeSelf);
         Assert.True(play.Game.dayLightObj.activeSelf);
         Assert.Empty(Engine.Errors);

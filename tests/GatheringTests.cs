@@ -17,15 +17,16 @@ public class GatheringTests
         d.mapObjectString = string.Join("/", cells);
     }
 
-    static GameObject[] Pickups => Engine.Objects.Where(g => g.name == "orePickup").ToArray();
+    static GameObject[] Pickups => Engine.Objects.Where(g => g.GetComponent<PickupScript>() != null).ToArray();
 
     [Fact]
-    public void FishingCastsAFishBitesAfterASecondAndReelingInCatchesIt()
+    public void FishingCastsAFishSwimsToTheBobberAndBitesAndReelingInCatchesIt()
     {
         var play = Play.Saved(41, 10, d => d.toolLevel[4] = 1);
-        play.Walk("Down").Do("press Return", "wait 1.5");
+        play.Walk("Down").Do("press Return", "wait 0.5");
         Assert.True(play.Game.fishing);
         Assert.True(play.Game.canCatchFish);
+        Assert.Equal(play.Game.bobber.transform.position, play.Find("Fish").transform.position);
 
         play.Do("press Return", "wait 1");
         int fish = play.Game.inventory[80] == 1 ? 80 : 81;
@@ -39,10 +40,10 @@ public class GatheringTests
     }
 
     [Fact]
-    public void ReelingInBeforeTheBiteCatchesNothing()
+    public void ReelingInAfterTheBiteCatchesNothing()
     {
         var play = Play.Saved(41, 10, d => d.toolLevel[4] = 1);
-        play.Walk("Down").Do("press Return", "wait 0.5", "press Escape", "wait 2");
+        play.Walk("Down").Do("press Return", "wait 2", "press Escape", "wait 1");
         Assert.False(play.Game.fishing);
         Assert.False(play.Game.canCatchFish);
         Assert.Equal(0, play.Game.inventory[80] + play.Game.inventory[81]);
@@ -106,7 +107,16 @@ public class GatheringTests
         Assert.Equal(3, at.Count);
         Assert.Equal(3, at.Select(p => ((int)System.Math.Round(p.x * 10), (int)System.Math.Round(p.y * 10))).Distinct().Count());
         Assert.All(at, p => Assert.Equal(0.1f, ((Vector2)p - (Vector2)ore).magnitude, 3));
+        Assert.All(at, p => Assert.NotEqual(Scenes.Cell(9, 39).y, p.y, 3));
+        Assert.All(Pickups, g => Assert.Equal("41", g.name));
         Assert.All(Pickups, g => Assert.True(g.GetComponent<Rigidbody2D>().simulated));
+
+        // Left, above and right of the ore: the player steps onto each in turn.
+        play.Walk("Left", "Up", "Up", "Right", "Right", "Down");
+        Assert.Empty(Pickups);
+        Assert.Equal(3, play.Game.inventory[41]);
+        Assert.Contains("txtPickupNotification0: +1 Iron Ore", play.Screen);
+        Assert.Contains("txtPickupNotification0: +3 Iron Ore", play.Screen);
         Assert.Empty(Engine.Errors);
     }
 
@@ -128,18 +138,24 @@ public class GatheringTests
     }
 
     [Fact]
-    public void ShakingAFruitTreeDropsAPickupAndShakingAWebGivesWood()
+    public void ShakingAWebGivesWoodAndAFruitTreeDropsAFruitToPickUp()
     {
         var play = Play.Saved(9, 16, d => { d.toolLevel[0] = 1; Put(d, 10, 17, "Web"); });
-        play.Walk("Down").Do("press Return", "wait 1");
-        Assert.Single(Pickups);
-        Assert.NotNull(play.Find("Slimeapple Tree"));
-
         play.Walk("Right", "Up");
         Assert.Equal("Web", GameScript.adjacentObj[GameScript.facingDir].name);
         play.Do("press Return", "wait 1");
         Assert.Equal(1, play.Game.inventory[20]);
         Assert.Null(play.Find("Web"));
+
+        play.Walk("Left", "Down").Do("press Return", "wait 1");
+        Assert.Equal("60", Pickups.Single().name);
+        Assert.NotNull(play.Find("Slimeapple Tree"));
+        // The fruit lands left, right or below the tree (the player stands above it): step onto it.
+        float dx = Pickups.Single().transform.position.x - play.Find("Slimeapple Tree").transform.position.x;
+        play.Walk(dx < -0.05f ? new[] { "Left", "Down" } : dx > 0.05f ? new[] { "Right", "Down" } : new[] { "Left", "Down", "Down", "Right" });
+        Assert.Empty(Pickups);
+        Assert.Equal(1, play.Game.inventory[60]);
+        Assert.Contains("txtPickupNotification0: +1 Slimeapple", play.Screen);
         Assert.Empty(Engine.Errors);
     }
 

@@ -120,6 +120,13 @@ public class MenuTests
             Assert.Contains("txtSoundEffectsVolume: Sfx: 40%", play.Screen);
             Assert.Equal(0.6f, play.Game.musicBox.GetComponent<AudioSource>().volume, 3);
 
+            // Both stop at the ends of the scale.
+            for (int k = 0; k < 6; k++) play.Do("click ChangeMusicVolume 1", "click ChangeSoundEffectsVolume 0");
+            Assert.EndsWith("Music: 100%", play.Game.txtMusicVolume.text);
+            Assert.EndsWith("Sfx: 0%", play.Game.txtSoundEffectsVolume.text);
+            Assert.DoesNotContain("110%", play.Screen);
+            Assert.DoesNotContain("-10%", play.Screen);
+
             play.Do("press Escape");
             Assert.False(play.Game.menuOptions.activeSelf);
             Assert.Empty(Engine.Errors);

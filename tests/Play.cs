@@ -12,7 +12,7 @@ public class Play
 {
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     public readonly StringWriter Output = new StringWriter();
-    public readonly Runner Runner;
+    public Runner Runner;
     public readonly int Slot;
 
     Play(int slot)
@@ -74,6 +74,15 @@ public class Play
         Scenes.Slot = Slot;
         Scenes.Load("Game");
         Runner.Frames(1);
+    }
+
+    /// <summary>Save and Quit, then the start again on the same slot, as a player would come back to the game.</summary>
+    public Play QuitAndLoad()
+    {
+        Do("click QuitGame");
+        Runner = new Runner(Output);
+        Load();
+        return Do("wait 1");
     }
 
     /// <summary>Runs the start's commands, one a string.</summary>

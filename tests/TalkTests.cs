@@ -166,6 +166,60 @@ public class TalkTests
     }
 
     [Fact]
+    public void AnEmptyHangoutReplyStillLetsThePlayerWalkOn()
+    {
+        // One of Dalton's six replies is empty: hang out with him until he gives it.
+        var play = At(31, 21).Walk("Down");
+        for (int k = 0; k < 24; k++)
+        {
+            play.Do("press Return", "click Hangout", "wait 1");
+            if (!play.Game.menuTalk.activeSelf) break;
+            play.Do("press Return", "wait 0.5", "press Return", "click Talk", "wait 0.5");
+        }
+        Assert.True(play.Game.hangingOut);
+        Assert.False(play.Game.hangoutTalking || play.Game.talking || play.Game.menuOpen);
+        play.Walk("Right");
+        AssertAt(Scenes.Cell(32, 21), play.Player.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void WillowLaughsAtTheFishingStory()
+    {
+        var play = At(25, 25, d => d.townsfolkLevel[1] = 20).Walk("Down").Do("press Return", "click Talk");
+        Line(play, false);
+        Line(play);
+        Assert.Contains("txtDialogueText: He said you fell into the water… Because you were afraid of a fish!", play.Screen);
+        Assert.Same(play.Game.willowLaughing, play.Game.portrait.sprite);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void WillowsBedCutscenePlaysOnlyTheFirstTimeIntoMyHouse()
+    {
+        // My House at (5, 20), its door at (6, 20).
+        var play = At(6, 18, d =>
+        {
+            var cells = d.mapObjectString.Split('/');
+            cells[5 + 20 * 50] = "My House";
+            d.mapObjectString = string.Join("/", cells);
+        });
+        play.Walk("Up").Do("press Return", "wait 4");
+        Line(play, false);
+        for (int k = 0; k < 20 && !play.Game.menuUnlock.activeSelf; k++) Line(play);
+        play.Do("wait 0.5", "press Return", "wait 0.5");
+        Assert.Equal(1, GameScript.cutsceneLevel[2]);
+        Assert.False(play.Game.willowBedCutscene || play.Game.interacting);
+
+        // Out and in again: no cutscene.
+        play.Walk("Right", "Right", "Down", "Down", "Down").Do("wait 1").Walk("Up").Do("press Return", "wait 4");
+        Assert.True(play.Game.isIndoor);
+        Assert.False(play.Game.menuTalk.activeSelf || play.Game.interacting);
+        Assert.Single(play.Screen.Split("txtDialogueText: This house is perfect for a great hero like you.").Skip(1));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AComplimentGivesTenHeartExpOnceADay()
     {
         var play = At(25, 25).Walk("Down").Do("press Return", "click Compliment");

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): 2D physics as far as the game asks. Raycast hits enabled box
 // colliders on active objects whose layer is in the mask, and tilemap colliders where the cell under the point
 // holds a tile; a zero direction is a point test. Triggers: a collider on an object with a Rigidbody2D that
-// starts to overlap a trigger collider sends OnTriggerEnter2D to both objects.
+// starts to overlap a trigger collider sends OnTriggerEnter2D to both objects, once for the pair; the colliders of a
+// body that is not simulated take no part.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,12 +75,14 @@ namespace UnityEngine
 
         internal static void FireTriggers()
         {
-            var boxes = Engine.AllComponents().OfType<BoxCollider2D>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList();
-            var bodies = boxes.Where(c => c.GetComponent<Rigidbody2D>() is Rigidbody2D r && r.simulated).ToList();
+            // A body that is not simulated takes its colliders out of the physics with it.
+            var boxes = Engine.AllComponents().OfType<BoxCollider2D>()
+                .Where(c => c.enabled && c.gameObject.activeInHierarchy && c.GetComponent<Rigidbody2D>() is not { simulated: false }).ToList();
+            var bodies = boxes.Where(c => c.GetComponent<Rigidbody2D>() != null).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             foreach (var a in bodies)
                 foreach (var b in boxes)
-                    if (a != b && (a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps(b)) now.Add((a, b));
+                    if (a != b && (a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps(b) && !now.Contains((b, a))) now.Add((a, b));
             foreach (var (a, b) in now.Where(p => !touching.Contains(p)).ToList())
             {
                 if (a) a.gameObject.SendMessage("OnTriggerEnter2D", b, SendMessageOptions.DontRequireReceiver);
