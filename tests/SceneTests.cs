@@ -18,12 +18,14 @@ public class SceneTests
         return runner;
     }
 
+    static GameObject Find(string name) => Engine.Objects.First(g => g.name == name);
+
     [Fact]
     public void ControlsScreenFadesOnceAndLoadsTheTitleSceneASecondAfterReturn()
     {
         var output = new StringWriter();
         var runner = Start("DemoControls", output);
-        var fade = GameObject.Find("fadeObj").GetComponent<Animation>();
+        var fade = Find("fadeObj").GetComponent<Animation>();
 
         runner.Execute("press Return");
         runner.Execute("press Return");
@@ -51,17 +53,17 @@ public class SceneTests
     {
         var output = new StringWriter();
         var runner = Start("Scene2", output);
-        var title = GameObject.Find("titleObj");
+        var title = Find("titleObj");
 
         runner.Execute("press I");
         Assert.False(title.activeSelf);
         Assert.Contains("txt: What should a hero do...", output.ToString());
-        Assert.Equal(new[] { 1 }, GameObject.Find("txt").GetComponent<TextFxTextMeshProUGUI>().AnimationManager.played);
+        Assert.Equal(new[] { 1 }, Find("txt").GetComponent<TextFxTextMeshProUGUI>().AnimationManager.played);
 
         runner.Execute("press Y");
         runner.Execute("wait 1.1");
         Assert.True(title.activeSelf);
-        var kickstarter = Engine.Objects.First(g => g.name == "kickstarter");
+        var kickstarter = Find("kickstarter");
         Assert.False(kickstarter.activeSelf);
         runner.Execute("wait 2");
         Assert.True(kickstarter.activeSelf);

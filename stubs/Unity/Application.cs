@@ -6,13 +6,9 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        /// <summary>Every line logged also goes here, so the start can show it after each command.</summary>
-        public static Action<string> logged;
         public static void Log(object message)
         {
-            string s = message == null ? "Null" : message.ToString();
-            Console.WriteLine(s);
-            logged?.Invoke(s);
+            Console.WriteLine(message == null ? "Null" : message.ToString());
         }
     }
 

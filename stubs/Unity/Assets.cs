@@ -20,8 +20,7 @@ namespace TextFx
 
 namespace cakeslice
 {
-    public class Outline : UnityEngine.MonoBehaviour
-    {
-        public int color;
-    }
+    /// <summary>The game imports this namespace but uses nothing in it; a namespace is there to import only while it
+    /// holds a type.</summary>
+    class Outline { }
 }

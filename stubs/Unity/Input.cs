@@ -53,6 +53,5 @@ namespace UnityEngine
         public static bool GetButton(string name) => Any(name, held);
         public static bool GetButtonDown(string name) => Any(name, down);
         public static bool GetButtonUp(string name) => Any(name, up);
-        public static bool anyKeyDown => down.Count > 0;
     }
 }

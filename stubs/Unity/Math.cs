@@ -72,9 +72,6 @@ namespace UnityEngine
         public int z;
         public Vector3Int(int x, int y, int z) { this.x = x; this.y = y; this.z = z; }
         public Vector3Int(int x, int y) { this.x = x; this.y = y; z = 0; }
-        public static Vector3Int zero => new Vector3Int(0, 0, 0);
-        public static Vector3Int operator +(Vector3Int a, Vector3Int b) => new Vector3Int(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3Int operator -(Vector3Int a, Vector3Int b) => new Vector3Int(a.x - b.x, a.y - b.y, a.z - b.z);
         public static bool operator ==(Vector3Int a, Vector3Int b) => a.x == b.x && a.y == b.y && a.z == b.z;
         public static bool operator !=(Vector3Int a, Vector3Int b) => !(a == b);
         public static implicit operator Vector3(Vector3Int v) => new Vector3(v.x, v.y, v.z);
@@ -132,8 +129,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1f;
-        public static float fixedFrameTime = 1f / 60f;
-        public static float deltaTime => fixedFrameTime * timeScale;
+        const float frameTime = 1f / 60f;
+        public static float deltaTime => frameTime * timeScale;
         // Kept in double, so that long runs of frames add up without drift.
         internal static double now;
         public static float time => (float)now;

@@ -144,8 +144,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
     }
 
     public class Component : Object

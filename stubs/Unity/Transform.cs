@@ -1,19 +1,16 @@
 // Stand-in for the Unity engine (UnityEngine): Transform and RectTransform. A child's world position is its
-// parent's world position plus its local position; rotation and scale do not move children.
+// parent's world position plus its local position; scale does not move children.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public Quaternion rotation = Quaternion.identity;
 
         public Transform parent
         {
@@ -44,15 +41,7 @@ namespace UnityEngine
             if (!was && gameObject.activeInHierarchy) Engine.Activated(gameObject);
         }
 
-        public Transform Find(string n)
-        {
-            foreach (var c in children) if (c.name == n) return c;
-            return null;
-        }
-
         public void Translate(Vector3 v) => localPosition += v;
-        public void Translate(Vector2 v) => localPosition += (Vector3)v;
-        public void Translate(float x, float y, float z) => localPosition += new Vector3(x, y, z);
 
         /// <summary>A UI object's transform is a RectTransform, which takes the plain one's place.</summary>
         internal RectTransform ToRect()
@@ -72,7 +61,6 @@ namespace UnityEngine
             t.gameObject = owner;
             t.localPosition = localPosition;
             t.localScale = localScale;
-            t.rotation = rotation;
             return t;
         }
     }
@@ -84,6 +72,5 @@ namespace UnityEngine
             get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-        public Vector2 sizeDelta;
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine.UI
     public class Selectable : Behaviour
     {
         public bool interactable = true;
-        public void Select() => EventSystems.EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable { }
