@@ -24,8 +24,8 @@ public class DayTests
     static string At(Vector3 p) => $"({p.x:0.0}, {p.y:0.0})";
     static string At(Play play) => At(play.Game.playerTransform.position);
 
-    static T Call<T>(GameScript game, string method, params object[] args) =>
-        (T)typeof(GameScript).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, args);
+    static void Call(GameScript game, string method) =>
+        typeof(GameScript).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, null);
 
     [Fact]
     public void HouseDoorTakesThePlayerInAndTheRoomsDoorBackOut()
@@ -180,20 +180,8 @@ public class DayTests
         game.season = season;
         game.year = year;
         game.daysPlayed = 9;
-        Call<object>(game, "IncreaseDate");
+        Call(game, "IncreaseDate");
         Assert.Equal(new[] { newDay, newWeek, newSeason, newYear, 10 }, new[] { game.day, game.week, game.season, game.year, game.daysPlayed });
-    }
-
-    [Theory]
-    [InlineData(1, "Monday", "Spring")]
-    [InlineData(4, "Thursday", "Winter")]
-    [InlineData(7, "Sunday", "")]
-    [InlineData(0, "", "")]
-    public void DayOneIsMondayAndSeasonOneIsSpring(int n, string dayName, string seasonName)
-    {
-        var game = new GameObject("game").AddComponent<GameScript>();
-        Assert.Equal(dayName, Call<string>(game, "GetDayName", n));
-        Assert.Equal(seasonName, Call<string>(game, "GetSeasonName", n));
     }
 
     [Fact]

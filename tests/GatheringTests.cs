@@ -19,6 +19,16 @@ public class GatheringTests
 
     static GameObject[] Pickups => Engine.Objects.Where(g => g.name == "orePickup").ToArray();
 
+    /// <summary>One item came in, as the pickup notification shows, with its hobby EXP and its share of the day's
+    /// fatigue.</summary>
+    static void AssertGathered(Play play, int item, string name, string exp, int dayEXP)
+    {
+        Assert.Equal(1, play.Game.inventory[item]);
+        Assert.Contains("txtPickupNotification0: +1 " + name, play.Screen);
+        Assert.Contains("txtEXP: " + exp, play.Screen);
+        Assert.Equal(dayEXP, play.Game.dayEXP);
+    }
+
     [Fact]
     public void FishingCastsAFishBitesAfterASecondAndReelingInCatchesIt()
     {
@@ -29,10 +39,7 @@ public class GatheringTests
 
         play.Do("press Return", "wait 1");
         int fish = play.Game.inventory[80] == 1 ? 80 : 81;
-        Assert.Equal(1, play.Game.inventory[fish]);
-        Assert.Contains("txtPickupNotification0: +1 " + (fish == 80 ? "Minnow" : "Trout"), play.Screen);
-        Assert.Contains("txtEXP: +6 Fishing EXP", play.Screen);
-        Assert.Equal(4, play.Game.dayEXP);
+        AssertGathered(play, fish, fish == 80 ? "Minnow" : "Trout", "+6 Fishing EXP", 4);
         Assert.Null(play.Find("Fish"));
         Assert.False(play.Game.fishing);
         Assert.Empty(Engine.Errors);
@@ -85,10 +92,7 @@ public class GatheringTests
     {
         var play = Play.Saved(14, 11, d => d.toolLevel[2] = 1);
         play.Walk("Down").Do("press Return", "wait 1");
-        Assert.Equal(1, play.Game.inventory[20]);
-        Assert.Contains("txtPickupNotification0: +1 Wood", play.Screen);
-        Assert.Contains("txtEXP: +3 Gathering EXP", play.Screen);
-        Assert.Equal(2, play.Game.dayEXP);
+        AssertGathered(play, 20, "Wood", "+3 Gathering EXP", 2);
         Assert.Null(play.Find("Log"));
         Assert.False(play.Game.interacting);
         Assert.Empty(Engine.Errors);
@@ -164,10 +168,7 @@ public class GatheringTests
         int cell = 6 + 30 * 50;
         var play = Play.Saved(6, 29, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = 2; Put(d, 6, 30, "Carrot"); });
         play.Walk("Up").Do("press Return", "wait 1");
-        Assert.Equal(1, play.Game.inventory[70]);
-        Assert.Contains("txtPickupNotification0: +1 Carrot", play.Screen);
-        Assert.Contains("txtEXP: +4 Farming EXP", play.Screen);
-        Assert.Equal(1, play.Game.dayEXP);
+        AssertGathered(play, 70, "Carrot", "+4 Farming EXP", 1);
         Assert.Equal(0, GameScript.bloomLevel[cell]);
         Assert.NotNull(play.Find("Carrot"));
         Assert.Empty(Engine.Errors);
@@ -227,8 +228,8 @@ public class GatheringTests
     }
 
     [Theory]
+    // The pickaxe's branch is taken in the General Shop below.
     [InlineData("Glove 1", 0)]
-    [InlineData("Pickaxe 1", 1)]
     [InlineData("Axe 1", 2)]
     [InlineData("Fishing Rod 1", 4)]
     public void TakingAToolGivesThatTool(string tool, int kind)

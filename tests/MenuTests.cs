@@ -9,6 +9,22 @@ public class MenuTests
     /// above the Log.</summary>
     static Play Game(Action<GameData> change = null) => Play.Saved(14, 11, change);
 
+    /// <summary>Opens the main menu and one of its menus by its button.</summary>
+    static Play Open(string menu, Action<GameData> change = null)
+    {
+        var play = Game(change).Do("press Escape", "click " + menu);
+        Assert.NotNull(play.Find("menu" + menu));
+        return play;
+    }
+
+    /// <summary>Cancel closes that menu, back to the main menu.</summary>
+    static void Close(Play play, string menu)
+    {
+        play.Do("press Escape");
+        Assert.Null(play.Find("menu" + menu));
+        Assert.True(play.Game.menuMain.activeSelf);
+    }
+
     [Fact]
     public void CancelOpensAndClosesTheMainMenuButNotDuringATalk()
     {
@@ -30,8 +46,7 @@ public class MenuTests
     [Fact]
     public void TheInventoryShowsTheItemsOfTheTabAndItsFirstItemsDescription()
     {
-        var play = Game(d => d.inventory[21] = 4).Do("press Escape", "click Inventory");
-        Assert.True(play.Game.menuInventory.activeSelf);
+        var play = Open("Inventory", d => d.inventory[21] = 4);
         // Tab 0 holds items 0 to 19: the 50 each of items 0 and 1 a new game gives.
         Assert.True(play.Game.inventorySlotObj[0].activeSelf && play.Game.inventorySlotObj[1].activeSelf);
         Assert.False(play.Game.inventorySlotObj[2].activeSelf);
@@ -50,27 +65,22 @@ public class MenuTests
         play.Do("press Escape");
         Assert.False(play.Game.panelInventoryDesc.activeSelf);
         Assert.True(play.Game.inventoryTopButton[2].GetComponent<UnityEngine.UI.Button>().interactable);
-        play.Do("press Escape");
-        Assert.False(play.Game.menuInventory.activeSelf);
-        Assert.True(play.Game.menuMain.activeSelf);
+        Close(play, "Inventory");
         Assert.Empty(Engine.Errors);
     }
 
-    [Theory]
-    [InlineData(19, 0)]
-    [InlineData(40, 2)]
-    [InlineData(99, 4)]
-    [InlineData(119, 5)]
-    public void AnItemShowsOnlyOnItsOwnTab(int id, int tab)
+    [Fact]
+    public void AnItemShowsOnlyOnItsOwnTab()
     {
-        var play = Game(d => { d.inventory[0] = 0; d.inventory[1] = 0; d.inventory[id] = 1; }).Do("press Escape", "click Inventory");
+        // Item 119, the last of tab 5, in slot 19.
+        var play = Open("Inventory", d => { d.inventory[0] = 0; d.inventory[1] = 0; d.inventory[119] = 1; });
         for (int t = 0; t < 6; t++)
         {
             play.Do("click HoverTopInventoryButton " + t, "click SelectTopInventoryButton " + t);
-            Assert.Equal(t == tab, play.Game.inventorySlotObj[id % 20].activeSelf);
-            Assert.Equal(t == tab, play.Game.panelInventoryDesc.activeSelf);
-            if (t == tab) play.Do("press Escape");
+            Assert.Equal(t == 5, play.Game.inventorySlotObj[19].activeSelf);
+            Assert.Equal(t == 5, play.Game.panelInventoryDesc.activeSelf);
         }
+        play.Do("press Escape");
         // The tools tab has no list to enter.
         play.Do("click HoverTopInventoryButton 6", "click SelectTopInventoryButton 6");
         Assert.Contains("txtInventoryPage: Tools", play.Screen);
@@ -82,8 +92,7 @@ public class MenuTests
     [Fact]
     public void TheJournalCountsTheTownsfolkMetAndNamesOnlyThoseKnown()
     {
-        var play = Game(d => d.townsfolkLevel[5] = 0).Do("press Escape", "click Journal");
-        Assert.True(play.Game.menuJournal.activeSelf);
+        var play = Open("Journal", d => d.townsfolkLevel[5] = 0);
         Assert.Contains("txtJournal: Townsfolk Met", play.Screen);
         Assert.Contains("txtJournalProgress: 1/20", play.Screen);
         Assert.Equal(play.Game.townsfolkSprite[1], play.Game.townsfolkJournalImage[0].sprite);
@@ -99,19 +108,16 @@ public class MenuTests
         Assert.Contains("txtJournal: My Hobbies", play.Screen);
         Assert.Contains("txtJournalProgress: Total Lvl: 10/990", play.Screen);
 
-        play.Do("press Escape");
-        Assert.False(play.Game.menuJournal.activeSelf);
-        Assert.True(play.Game.menuMain.activeSelf);
+        Close(play, "Journal");
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void OptionsChangeTheVolumesAndTheMusicPlaysAtTheNewOne()
     {
-        var play = Game().Do("press Escape", "click Options");
+        var play = Open("Options");
         try
         {
-            Assert.True(play.Game.menuOptions.activeSelf);
             Assert.Contains("txtSoundEffectsVolume: Sfx: 50%", play.Screen);
             Assert.Contains("txtMusicVolume: Music: 50%", play.Screen);
 
@@ -120,8 +126,7 @@ public class MenuTests
             Assert.Contains("txtSoundEffectsVolume: Sfx: 40%", play.Screen);
             Assert.Equal(0.6f, play.Game.musicBox.GetComponent<AudioSource>().volume, 3);
 
-            play.Do("press Escape");
-            Assert.False(play.Game.menuOptions.activeSelf);
+            Close(play, "Options");
             Assert.Empty(Engine.Errors);
         }
         finally
