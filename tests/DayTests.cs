@@ -4,8 +4,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Walking, doors and the museum's floors; sleep, fatigue and the new day; the calendar, the mailbox,
-/// popups, saving to a slot and the intro scene.</summary>
+/// <summary>Walking, doors, Dalton's cutscene in the General Shop and the museum's floors; sleep, fatigue and the
+/// new day; the calendar, the mailbox, popups, saving to a slot, SaveData's list of saves and the intro scene.</summary>
 public class DayTests
 {
     /// <summary>A game under way on day 1 (or the day given), changed as given. The new game's save is written
@@ -71,6 +71,22 @@ public class DayTests
         Assert.False(play.Game.museumMidLeftObj.activeSelf);
         Assert.False(play.Game.interacting);
         Assert.True(play.Game.isIndoor);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DaltonsCutscenePlaysOnTheFirstVisitToTheGeneralShop()
+    {
+        // The General Shop is house 25. Dalton follows the player in, and his talk ends the cutscene.
+        var play = Day(11, 28, d => Place(d, "General Shop", 10, 30)).Walk("Up").Do("press Return", "wait 6");
+        Assert.Contains("Player at (134.8, 0.3)", play.Screen);
+        Assert.Contains("txtDialogueName: Dalton", play.Screen);
+        for (int k = 0; k < 40 && GameScript.cutsceneLevel[1] == 0; k++) play.Do("press Return", "wait 1");
+        Assert.Contains("txtDialogueText: This shop is perfect!", play.Screen);
+        Assert.Equal(1, GameScript.cutsceneLevel[1]);
+        play.Do("wait 1");
+        Assert.False(play.Game.menuTalk.activeSelf);
+        Assert.False(play.Game.interacting);
         Assert.Empty(Engine.Errors);
     }
 
@@ -241,6 +257,31 @@ public class DayTests
         Assert.Equal(new Vector2(15.1f, 0.3f), MenuScript.gameData[slot].playerPos);
         Assert.Equal(1, MenuScript.gameData[slot].day);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SaveDataWritesWhatItsHandlerAddsAndLoadingNamesThePlayerAfterTheFirst()
+    {
+        string path = Path.GetTempFileName();
+        string[] loaded = null;
+        SaveData.SerializeAction add = () => { SaveData.AddGameData(new GameData { playerName = "Ash" }); SaveData.AddGameData(new GameData { playerName = "Sky" }); };
+        SaveData.SerializeAction copy = () => loaded = SaveData.gameContainer.games.Select(g => g.playerName).ToArray();
+        SaveData.OnBeforeSave += add;
+        SaveData.OnLoaded += copy;
+        try
+        {
+            SaveData.Save(path, SaveData.gameContainer);
+            Assert.Empty(SaveData.gameContainer.games);
+            SaveData.Load(path);
+            Assert.Equal(new[] { "Ash", "Sky" }, loaded);
+            Assert.Equal("Ash", MenuScript.playerName);
+            Assert.Empty(SaveData.gameContainer.games);
+        }
+        finally
+        {
+            SaveData.OnBeforeSave -= add;
+            SaveData.OnLoaded -= copy;
+        }
     }
 
     [Fact]
