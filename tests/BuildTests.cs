@@ -7,8 +7,6 @@ using Xunit;
 /// <summary>Build mode: terrain, paths and fences, placing, moving and destroying; the buildings' own menus.</summary>
 public class BuildTests
 {
-    // A game under way (day 1, past the intro) with the player at grid point (j, i) of the town.
-
     // Opens edit mode and clicks an action; Submit's release (as after a button press) arms the cursor.
     static Play Edit(Play play, int a) => play.Do("click EditMode", "wait 0.5", "click SelectAction " + a, "press Return");
 
@@ -21,14 +19,6 @@ public class BuildTests
             play.Runner.Frames(12, KeyCode.Return);
         }
         play.Do("wait 0.1");
-    }
-
-    // Puts an object on the saved map at grid point (j, i).
-    static void Put(GameData d, int j, int i, string name)
-    {
-        string[] objects = d.mapObjectString.Split('/');
-        objects[j + i * 50] = name;
-        d.mapObjectString = string.Join("/", objects);
     }
 
     static bool Has(Tilemap map, int j, int i) => map.HasTile(map.WorldToCell(Scenes.Cell(j, i) - new Vector3(0, 0.05f, 0)));
@@ -233,7 +223,7 @@ public class BuildTests
     {
         var play = Play.Saved(0, 0, d =>
         {
-            Put(d, 5, 35, "Museum");
+            Play.Put(d, 5, 35, "Museum");
             d.curHouse = 21;
             d.curMuseumRoom = 6;
             d.playerPos = new Vector2(114.6f, 6.1f);
@@ -294,7 +284,7 @@ public class BuildTests
     [Fact]
     public void TheLumberMillSawsTwoWoodIntoAPlankAndIsNoPlaceToBuild()
     {
-        var play = Play.Saved(6, 33, d => { Put(d, 5, 35, "Lumber Mill"); d.inventory[20] = 4; });
+        var play = Play.Saved(6, 33, d => { Play.Put(d, 5, 35, "Lumber Mill"); d.inventory[20] = 4; });
         var g = play.Game;
         play.Walk("Up").Do("press Return", "wait 1");
         Assert.True(g.menuSaw.activeSelf);
@@ -316,7 +306,7 @@ public class BuildTests
     [Fact]
     public void TheBalloonTableOpensTheMapWhichPansToADestination()
     {
-        var play = Play.Saved(4, 29, d => Put(d, 4, 33, "Air Balloon Platform"));
+        var play = Play.Saved(4, 29, d => Play.Put(d, 4, 33, "Air Balloon Platform"));
         var g = play.Game;
         play.Walk("Up").Do("press Return", "click HoverDestination 2", "wait 1");
         Assert.Contains("shown: menuAirBalloon", play.Screen);

@@ -13,19 +13,8 @@ public class DayTests
     static Play Day(int j, int i, System.Action<GameData> change = null, int day = 1) =>
         Play.Saved(j, i, d => { d.day = day; change?.Invoke(d); });
 
-    /// <summary>Puts an object on the town map at grid point (j, i).</summary>
-    static void Place(GameData d, string name, int j, int i)
-    {
-        var cells = d.mapObjectString.Split('/');
-        cells[j + 50 * i] = name;
-        d.mapObjectString = string.Join("/", cells);
-    }
-
     static string At(Vector3 p) => $"({p.x:0.0}, {p.y:0.0})";
     static string At(Play play) => At(play.Game.playerTransform.position);
-
-    static void Call(GameScript game, string method) =>
-        typeof(GameScript).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, null);
 
     [Fact]
     public void HouseDoorTakesThePlayerInAndTheRoomsDoorBackOut()
@@ -46,7 +35,7 @@ public class DayTests
     [Fact]
     public void MuseumStairsLeadUpToAWingItsRoomsAndBackDown()
     {
-        var play = Day(11, 28, d => Place(d, "Museum", 10, 30)).Walk("Up").Do("press Return", "wait 1");
+        var play = Day(11, 28, d => Play.Put(d, 10, 30, "Museum")).Walk("Up").Do("press Return", "wait 1");
         Assert.Equal("(115.0, 0.1)", At(play));
 
         // Right-hand stairs: wing 1.
@@ -78,7 +67,7 @@ public class DayTests
     public void DaltonsCutscenePlaysOnTheFirstVisitToTheGeneralShop()
     {
         // The General Shop is house 25. Dalton follows the player in, and his talk ends the cutscene.
-        var play = Day(11, 28, d => Place(d, "General Shop", 10, 30)).Walk("Up").Do("press Return", "wait 6");
+        var play = Day(11, 28, d => Play.Put(d, 10, 30, "General Shop")).Walk("Up").Do("press Return", "wait 6");
         Assert.Contains("Player at (134.8, 0.3)", play.Screen);
         Assert.Contains("txtDialogueName: Dalton", play.Screen);
         for (int k = 0; k < 40 && GameScript.cutsceneLevel[1] == 0; k++) play.Do("press Return", "wait 1");
@@ -93,7 +82,7 @@ public class DayTests
     [Fact]
     public void MuseumIsLockedOnWednesdays()
     {
-        var play = Day(11, 28, d => Place(d, "Museum", 10, 30), day: 3).Walk("Up").Do("press Return", "wait 4");
+        var play = Day(11, 28, d => Play.Put(d, 10, 30, "Museum"), day: 3).Walk("Up").Do("press Return", "wait 4");
         Assert.Contains("txtDialogueText: It's locked! The Museum is closed on Wednesdays...", play.Screen);
         Assert.False(play.Game.isIndoor);
         Assert.Empty(Engine.Errors);
@@ -106,7 +95,7 @@ public class DayTests
         var play = Day(124, 26, d =>
         {
             d.curHouse = 0;
-            Place(d, "My House", 5, 20);
+            Play.Put(d, 5, 20, "My House");
             var room = d.indoorMapObjectString.Split('/');
             room[4 + 9 * 2] = "Plain Bed";
             d.indoorMapObjectString = string.Join("/", room);
@@ -196,7 +185,7 @@ public class DayTests
         game.season = season;
         game.year = year;
         game.daysPlayed = 9;
-        Call(game, "IncreaseDate");
+        typeof(GameScript).GetMethod("IncreaseDate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, null);
         Assert.Equal(new[] { newDay, newWeek, newSeason, newYear, 10 }, new[] { game.day, game.week, game.season, game.year, game.daysPlayed });
     }
 
@@ -216,7 +205,7 @@ public class DayTests
     [Fact]
     public void EmptyMailboxSaysSo()
     {
-        var play = Day(21, 19, d => Place(d, "Mailbox", 21, 21)).Walk("Up").Do("press Return", "wait 4");
+        var play = Day(21, 19, d => Play.Put(d, 21, 21, "Mailbox")).Walk("Up").Do("press Return", "wait 4");
         Assert.Contains("txtDialogueText: My mailbox is empty. Hopefully I'll get some more mail soon!", play.Screen);
         Assert.False(play.Game.menuMail.activeSelf);
         Assert.Empty(Engine.Errors);
@@ -225,7 +214,7 @@ public class DayTests
     [Fact]
     public void BulletinOpensTheCalendarOnTodayAndHoverShowsTheEvents()
     {
-        var play = Day(21, 19, d => Place(d, "Bulletin", 21, 21), day: 2).Walk("Up").Do("press Return");
+        var play = Day(21, 19, d => Play.Put(d, 21, 21, "Bulletin"), day: 2).Walk("Up").Do("press Return");
         Assert.True(play.Game.menuCalendar.activeSelf);
         Assert.Contains("txtCalendarSelectedEvent: Day 2 of Spring", play.Screen);
         Assert.Same(play.Game.bCalendar[1], play.Game.eventSystem.currentSelectedGameObject);

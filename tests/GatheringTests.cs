@@ -7,16 +7,6 @@ using Xunit;
 /// tools, and sitting down.</summary>
 public class GatheringTests
 {
-    /// <summary>A game under way (day 1, so the intro does not run again), the player at grid point (j, i).</summary>
-
-    /// <summary>Puts an object of that name in the saved town at grid point (j, i).</summary>
-    static void Put(GameData d, int j, int i, string name)
-    {
-        var cells = d.mapObjectString.Split('/');
-        cells[j + i * 50] = name;
-        d.mapObjectString = string.Join("/", cells);
-    }
-
     static GameObject[] Pickups => Engine.Objects.Where(g => g.name == "orePickup").ToArray();
 
     /// <summary>One item came in, as the pickup notification shows, with its hobby EXP and its share of the day's
@@ -118,7 +108,7 @@ public class GatheringTests
     public void OrePickupsSkipBlockedTiles()
     {
         // Rocks left, above and right of the ore; the player stands below it.
-        var play = Play.Saved(9, 39, d => { d.toolLevel[1] = 1; Put(d, 8, 40, "Rock"); Put(d, 9, 41, "Rock"); Put(d, 10, 40, "Rock"); });
+        var play = Play.Saved(9, 39, d => { d.toolLevel[1] = 1; Play.Put(d, 8, 40, "Rock"); Play.Put(d, 9, 41, "Rock"); Play.Put(d, 10, 40, "Rock"); });
         play.Walk("Up");
         for (int k = 0; k < 3; k++) play.Do("press Return", "wait 1");
 
@@ -134,7 +124,7 @@ public class GatheringTests
     [Fact]
     public void ShakingAFruitTreeDropsAPickupAndShakingAWebGivesWood()
     {
-        var play = Play.Saved(9, 16, d => { d.toolLevel[0] = 1; Put(d, 10, 17, "Web"); });
+        var play = Play.Saved(9, 16, d => { d.toolLevel[0] = 1; Play.Put(d, 10, 17, "Web"); });
         play.Walk("Down").Do("press Return", "wait 1");
         Assert.Single(Pickups);
         Assert.NotNull(play.Find("Slimeapple Tree"));
@@ -166,7 +156,7 @@ public class GatheringTests
     public void HarvestingARipeCropGivesItAndReplantsIt()
     {
         int cell = 6 + 30 * 50;
-        var play = Play.Saved(6, 29, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = 2; Put(d, 6, 30, "Carrot"); });
+        var play = Play.Saved(6, 29, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = 2; Play.Put(d, 6, 30, "Carrot"); });
         play.Walk("Up").Do("press Return", "wait 1");
         AssertGathered(play, 70, "Carrot", "+4 Farming EXP", 1);
         Assert.Equal(0, GameScript.bloomLevel[cell]);
@@ -181,7 +171,7 @@ public class GatheringTests
     public void ACropPaysOutOnlyRipeWithFreeTilesAboveAndBelow(int bloom, int rockRow)
     {
         int cell = 6 + 30 * 50;
-        var play = Play.Saved(5, 30, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = bloom; Put(d, 6, 30, "Carrot"); if (rockRow > 0) Put(d, 6, rockRow, "Rock"); });
+        var play = Play.Saved(5, 30, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = bloom; Play.Put(d, 6, 30, "Carrot"); if (rockRow > 0) Play.Put(d, 6, rockRow, "Rock"); });
         play.Walk("Right").Do("press Return", "wait 1");
         Assert.Equal("Carrot", GameScript.adjacentObj[GameScript.facingDir].name);
         Assert.Equal(0, play.Game.inventory[70]);
@@ -192,7 +182,7 @@ public class GatheringTests
     [Fact]
     public void PullingWeedsAndPickingUpAMeteorite()
     {
-        var play = Play.Saved(6, 29, d => { Put(d, 6, 30, "Weeds 0"); Put(d, 7, 29, "Meteorite"); });
+        var play = Play.Saved(6, 29, d => { Play.Put(d, 6, 30, "Weeds 0"); Play.Put(d, 7, 29, "Meteorite"); });
         play.Walk("Up").Do("press Return", "wait 1");
         Assert.Equal(1, play.Game.inventory[100]);
         Assert.Null(play.Find("Weeds 0"));
@@ -234,7 +224,7 @@ public class GatheringTests
     [InlineData("Fishing Rod 1", 4)]
     public void TakingAToolGivesThatTool(string tool, int kind)
     {
-        var play = Play.Saved(6, 27, d => Put(d, 6, 26, tool));
+        var play = Play.Saved(6, 27, d => Play.Put(d, 6, 26, tool));
         play.Walk("Down").Do("press Return", "wait 0.5");
         Assert.Equal(new[] { 0, 0, 0, 0, 0 }.Select((_, k) => k == kind ? 1 : 0), play.Game.toolLevel);
         Assert.Null(play.Find(tool));
@@ -251,7 +241,7 @@ public class GatheringTests
     {
         var play = Play.Saved(4, 30, d =>
         {
-            Put(d, 4, 30, "General Shop");
+            Play.Put(d, 4, 30, "General Shop");
             d.generalShopItemID = new[] { 360, 363, 366, 0, 0, 0 };
             d.curHouse = 25;
             d.playerPos = new Vector2(135.3f, 0.3f);
@@ -269,7 +259,7 @@ public class GatheringTests
     [Fact]
     public void SittingOnABenchFromTheSideAndStandingUpWithCancel()
     {
-        var play = Play.Saved(12, 27, d => Put(d, 12, 26, "Bench"));
+        var play = Play.Saved(12, 27, d => Play.Put(d, 12, 26, "Bench"));
         // Facing down at a bench does nothing.
         play.Walk("Down").Do("press Return", "wait 0.5");
         Assert.False(play.Game.sitting);
@@ -289,7 +279,7 @@ public class GatheringTests
     [Fact]
     public void SittingOnAChairAndStandingUp()
     {
-        var play = Play.Saved(16, 26, d => Put(d, 15, 26, "Wooden Chair"));
+        var play = Play.Saved(16, 26, d => Play.Put(d, 15, 26, "Wooden Chair"));
         play.Walk("Left").Do("press Return", "wait 0.5");
         Assert.True(play.Game.sitting);
         Assert.Contains("Player at (-0.9, 0.1)", play.Screen);

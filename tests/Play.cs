@@ -69,6 +69,14 @@ public class Play
         return play;
     }
 
+    /// <summary>Puts an object of that name in the saved town at grid point (j, i).</summary>
+    public static void Put(GameData d, int j, int i, string name)
+    {
+        var cells = d.mapObjectString.Split('/');
+        cells[j + i * 50] = name;
+        d.mapObjectString = string.Join("/", cells);
+    }
+
     public void Load()
     {
         Scenes.Slot = Slot;
