@@ -7,17 +7,17 @@ using Xunit;
 /// tools, and sitting down.</summary>
 public class GatheringTests
 {
-    /// <summary>A game under way (day 1, so the intro does not run again), the player at grid point (j, i).</summary>
-
-    /// <summary>Puts an object of that name in the saved town at grid point (j, i).</summary>
-    static void Put(GameData d, int j, int i, string name)
-    {
-        var cells = d.mapObjectString.Split('/');
-        cells[j + i * 50] = name;
-        d.mapObjectString = string.Join("/", cells);
-    }
-
     static GameObject[] Pickups => Engine.Objects.Where(g => g.GetComponent<PickupScript>() != null).ToArray();
+
+    /// <summary>One item came in, as the pickup notification shows, with its hobby EXP and its share of the day's
+    /// fatigue.</summary>
+    static void AssertGathered(Play play, int item, string name, string exp, int dayEXP)
+    {
+        Assert.Equal(1, play.Game.inventory[item]);
+        Assert.Contains("txtPickupNotification0: +1 " + name, play.Screen);
+        Assert.Contains("txtEXP: " + exp, play.Screen);
+        Assert.Equal(dayEXP, play.Game.dayEXP);
+    }
 
     [Fact]
     public void FishingCastsAFishSwimsToTheBobberAndBitesAndReelingInCatchesIt()
@@ -30,10 +30,7 @@ public class GatheringTests
 
         play.Do("press Return", "wait 1");
         int fish = play.Game.inventory[80] == 1 ? 80 : 81;
-        Assert.Equal(1, play.Game.inventory[fish]);
-        Assert.Contains("txtPickupNotification0: +1 " + (fish == 80 ? "Minnow" : "Trout"), play.Screen);
-        Assert.Contains("txtEXP: +6 Fishing EXP", play.Screen);
-        Assert.Equal(4, play.Game.dayEXP);
+        AssertGathered(play, fish, fish == 80 ? "Minnow" : "Trout", "+6 Fishing EXP", 4);
         Assert.Null(play.Find("Fish"));
         Assert.False(play.Game.fishing);
         Assert.Empty(Engine.Errors);
@@ -86,10 +83,7 @@ public class GatheringTests
     {
         var play = Play.Saved(14, 11, d => d.toolLevel[2] = 1);
         play.Walk("Down").Do("press Return", "wait 1");
-        Assert.Equal(1, play.Game.inventory[20]);
-        Assert.Contains("txtPickupNotification0: +1 Wood", play.Screen);
-        Assert.Contains("txtEXP: +3 Gathering EXP", play.Screen);
-        Assert.Equal(2, play.Game.dayEXP);
+        AssertGathered(play, 20, "Wood", "+3 Gathering EXP", 2);
         Assert.Null(play.Find("Log"));
         Assert.False(play.Game.interacting);
         Assert.Empty(Engine.Errors);
@@ -124,7 +118,7 @@ public class GatheringTests
     public void OrePickupsSkipBlockedTiles()
     {
         // Rocks left, above and right of the ore; the player stands below it.
-        var play = Play.Saved(9, 39, d => { d.toolLevel[1] = 1; Put(d, 8, 40, "Rock"); Put(d, 9, 41, "Rock"); Put(d, 10, 40, "Rock"); });
+        var play = Play.Saved(9, 39, d => { d.toolLevel[1] = 1; Play.Put(d, 8, 40, "Rock"); Play.Put(d, 9, 41, "Rock"); Play.Put(d, 10, 40, "Rock"); });
         play.Walk("Up");
         for (int k = 0; k < 3; k++) play.Do("press Return", "wait 1");
 
@@ -140,7 +134,7 @@ public class GatheringTests
     [Fact]
     public void ShakingAWebGivesWoodAndAFruitTreeDropsAFruitToPickUp()
     {
-        var play = Play.Saved(9, 16, d => { d.toolLevel[0] = 1; Put(d, 10, 17, "Web"); });
+        var play = Play.Saved(9, 16, d => { d.toolLevel[0] = 1; Play.Put(d, 10, 17, "Web"); });
         play.Walk("Right", "Up");
         Assert.Equal("Web", GameScript.adjacentObj[GameScript.facingDir].name);
         play.Do("press Return", "wait 1");
@@ -178,12 +172,9 @@ public class GatheringTests
     public void HarvestingARipeCropGivesItAndReplantsIt()
     {
         int cell = 6 + 30 * 50;
-        var play = Play.Saved(6, 29, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = 2; Put(d, 6, 30, "Carrot"); });
+        var play = Play.Saved(6, 29, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = 2; Play.Put(d, 6, 30, "Carrot"); });
         play.Walk("Up").Do("press Return", "wait 1");
-        Assert.Equal(1, play.Game.inventory[70]);
-        Assert.Contains("txtPickupNotification0: +1 Carrot", play.Screen);
-        Assert.Contains("txtEXP: +4 Farming EXP", play.Screen);
-        Assert.Equal(1, play.Game.dayEXP);
+        AssertGathered(play, 70, "Carrot", "+4 Farming EXP", 1);
         Assert.Equal(0, GameScript.bloomLevel[cell]);
         Assert.NotNull(play.Find("Carrot"));
         Assert.Empty(Engine.Errors);
@@ -196,7 +187,7 @@ public class GatheringTests
     public void ACropPaysOutOnlyRipeWithFreeTilesAboveAndBelow(int bloom, int rockRow)
     {
         int cell = 6 + 30 * 50;
-        var play = Play.Saved(5, 30, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = bloom; Put(d, 6, 30, "Carrot"); if (rockRow > 0) Put(d, 6, rockRow, "Rock"); });
+        var play = Play.Saved(5, 30, d => { d.toolLevel[0] = 1; d.bloomLevel[cell] = bloom; Play.Put(d, 6, 30, "Carrot"); if (rockRow > 0) Play.Put(d, 6, rockRow, "Rock"); });
         play.Walk("Right").Do("press Return", "wait 1");
         Assert.Equal("Carrot", GameScript.adjacentObj[GameScript.facingDir].name);
         Assert.Equal(0, play.Game.inventory[70]);
@@ -207,7 +198,7 @@ public class GatheringTests
     [Fact]
     public void PullingWeedsAndPickingUpAMeteorite()
     {
-        var play = Play.Saved(6, 29, d => { Put(d, 6, 30, "Weeds 0"); Put(d, 7, 29, "Meteorite"); });
+        var play = Play.Saved(6, 29, d => { Play.Put(d, 6, 30, "Weeds 0"); Play.Put(d, 7, 29, "Meteorite"); });
         play.Walk("Up").Do("press Return", "wait 1");
         Assert.Equal(1, play.Game.inventory[100]);
         Assert.Null(play.Find("Weeds 0"));
@@ -243,13 +234,13 @@ public class GatheringTests
     }
 
     [Theory]
+    // The pickaxe's branch is taken in the General Shop below.
     [InlineData("Glove 1", 0)]
-    [InlineData("Pickaxe 1", 1)]
     [InlineData("Axe 1", 2)]
     [InlineData("Fishing Rod 1", 4)]
     public void TakingAToolGivesThatTool(string tool, int kind)
     {
-        var play = Play.Saved(6, 27, d => Put(d, 6, 26, tool));
+        var play = Play.Saved(6, 27, d => Play.Put(d, 6, 26, tool));
         play.Walk("Down").Do("press Return", "wait 0.5");
         Assert.Equal(new[] { 0, 0, 0, 0, 0 }.Select((_, k) => k == kind ? 1 : 0), play.Game.toolLevel);
         Assert.Null(play.Find(tool));
@@ -266,7 +257,7 @@ public class GatheringTests
     {
         var play = Play.Saved(4, 30, d =>
         {
-            Put(d, 4, 30, "General Shop");
+            Play.Put(d, 4, 30, "General Shop");
             d.generalShopItemID = new[] { 360, 363, 366, 0, 0, 0 };
             d.curHouse = 25;
             d.playerPos = new Vector2(135.3f, 0.3f);
@@ -284,7 +275,7 @@ public class GatheringTests
     [Fact]
     public void SittingOnABenchFromTheSideAndStandingUpWithCancel()
     {
-        var play = Play.Saved(12, 27, d => Put(d, 12, 26, "Bench"));
+        var play = Play.Saved(12, 27, d => Play.Put(d, 12, 26, "Bench"));
         // Facing down at a bench does nothing.
         play.Walk("Down").Do("press Return", "wait 0.5");
         Assert.False(play.Game.sitting);
@@ -304,7 +295,7 @@ public class GatheringTests
     [Fact]
     public void SittingOnAChairAndStandingUp()
     {
-        var play = Play.Saved(16, 26, d => Put(d, 15, 26, "Wooden Chair"));
+        var play = Play.Saved(16, 26, d => Play.Put(d, 15, 26, "Wooden Chair"));
         play.Walk("Left").Do("press Return", "wait 0.5");
         Assert.True(play.Game.sitting);
         Assert.Contains("Player at (-0.9, 0.1)", play.Screen);

@@ -198,12 +198,7 @@ public class TalkTests
     public void WillowsBedCutscenePlaysOnlyTheFirstTimeIntoMyHouse()
     {
         // My House at (5, 20), its door at (6, 20).
-        var play = At(6, 18, d =>
-        {
-            var cells = d.mapObjectString.Split('/');
-            cells[5 + 20 * 50] = "My House";
-            d.mapObjectString = string.Join("/", cells);
-        });
+        var play = At(6, 18, d => Play.Put(d, 5, 20, "My House"));
         play.Walk("Up").Do("press Return", "wait 4");
         Line(play, false);
         for (int k = 0; k < 20 && !play.Game.menuUnlock.activeSelf; k++) Line(play);
