@@ -14,7 +14,6 @@ public class Cutscene : MonoBehaviour
     void Start()
     {
         audio = GetComponent<AudioSource>();
-        SceneManager.LoadScene(1);
         StartCoroutine(Intro());
     }
 

@@ -45,9 +45,7 @@ public class Dialogue {
 			case "Dalton":
 			curTownsfolk = 2;
 
-			// With an upper bound of 6 the draw can return 5, which falls to the default case and
-			// gives "*".
-			switch(UnityEngine.Random.Range(0, 6)) {
+			switch(UnityEngine.Random.Range(0, 5)) {
 				case 0: a = "Ooh, what are we going to do today?"; break;
 				case 1: a = "Sure, I'd love to hang out!"; break;
 				case 2: a = "Lead the way, " + Name() + "!"; break;
@@ -62,7 +60,7 @@ public class Dialogue {
 			case "Dudley":
 				curTownsfolk = 3;
 
-			switch(UnityEngine.Random.Range(0, 6)) {
+			switch(UnityEngine.Random.Range(0, 5)) {
 				case 0: a = "Let's have a relaxing day together."; break;
 				case 1: a = "Sure, I'd love to hang out!"; break;
 				case 2: a = "Lead the way, " + Name() + "!"; break;
@@ -79,7 +77,7 @@ public class Dialogue {
 			case "Laura":
 				curTownsfolk = 4;
 
-			switch(UnityEngine.Random.Range(0, 6)) {
+			switch(UnityEngine.Random.Range(0, 5)) {
 				case 0: a = "Ooh, what are we going to do today?"; break;
 				case 1: a = "Sure, I'd love to hang out!"; break;
 				case 2: a = "Lead the way, " + Name() + "!"; break;
@@ -94,7 +92,7 @@ public class Dialogue {
 			case "Bubsy":
 				curTownsfolk = 5;
 
-			switch(UnityEngine.Random.Range(0, 6)) {
+			switch(UnityEngine.Random.Range(0, 5)) {
 				case 0: a = "Ooh, what are we going to do today?"; break;
 				case 1: a = "Sure, I'd love to hang out!"; break;
 				case 2: a = "Lead the way, " + Name() + "!"; break;

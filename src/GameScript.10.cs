@@ -189,9 +189,8 @@ public partial class GameScript : MonoBehaviour
 						mapDataObj[counter + (y * 50)].name = mapDataObjString[counter + (y * 50)];
 					}
 
-					// Outdoor townsfolk are slotted by their ID from the object name, so an
-					// unknown name lands in slot 0. townsfolkCounter still advances so indoor
-					// townsfolk fill slots after it.
+					// Townsfolk are slotted by their ID from the object name, so an unknown name
+					// lands in slot 0.
 					if (mapDataObj[counter + (y * 50)].layer == 9)
 					{
 						spawnedTownsfolkObj[GetTownsfolkID(mapDataObj[counter + (y * 50)].name)] = mapDataObj[counter + (y * 50)].gameObject;
@@ -305,9 +304,8 @@ public partial class GameScript : MonoBehaviour
 
 						if (indoorMapDataObj[target].layer == 9)
 						{
-							// Unlike outdoor townsfolk, indoor townsfolk fill slots in load order,
-							// continuing from the outdoor count.
-							spawnedTownsfolkObj[townsfolkCounter] = indoorMapDataObj[target].gameObject;
+							// Like outdoor townsfolk, indoor townsfolk are slotted by their ID.
+							spawnedTownsfolkObj[GetTownsfolkID(indoorMapDataObj[target].name)] = indoorMapDataObj[target].gameObject;
 							townsfolkCounter++;
 						}
 					}

@@ -1945,13 +1945,13 @@ public partial class GameScript : MonoBehaviour
                 description = "Minnow";
                 break;
             case 81:
-                description = "Cabbage";
+                description = "Trout";
                 break;
             case 82:
-                description = "Potato";
+                description = string.Empty;
                 break;
             case 83:
-                description = "Corn";
+                description = string.Empty;
                 break;
             case 84:
                 description = string.Empty;
@@ -1978,7 +1978,7 @@ public partial class GameScript : MonoBehaviour
                 description = "Shell Beetle";
                 break;
             case 92:
-                description = "Gold Wasp";
+                description = "Dragon Wasp";
                 break;
             case 93:
                 description = "Dragonfly";
@@ -2002,12 +2002,12 @@ public partial class GameScript : MonoBehaviour
                 description = string.Empty;
                 break;
 
-            //Mop Heap n The Black Thing
+            //Misc.
             case 100:
-                description = "Monster Fang";
+                description = "Weeds";
                 break;
             case 101:
-                description = "Monster Goo";
+                description = "Meteorite";
                 break;
             case 102:
                 description = string.Empty;

@@ -750,9 +750,9 @@ public partial class GameScript : MonoBehaviour {
 
 
         }
-        // Releasing Submit or N ends a held build gesture. It clears every per-hold lock and sets
+        // Releasing Submit or X ends a held build gesture. It clears every per-hold lock and sets
         // the type markers back to 99, meaning no type chosen.
-        if (Input.GetKeyUp(KeyCode.N) || Input.GetButtonUp("Submit"))
+        if (Input.GetKeyUp(KeyCode.X) || Input.GetButtonUp("Submit"))
         {
             if (building && doneFading)
             {

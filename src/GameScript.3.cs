@@ -577,9 +577,9 @@ public partial class GameScript : MonoBehaviour {
 		float xDif = (p.x ) * 10;
 		float yDif = (p.y) * 10;
 		// Worked example: the grid is 50 cells wide at 0.1 world units per cell, so p = (0.3,
-		// -0.2) gives 24 + 3 + (25 - 2) * 50 = 1177. The result is truncated toward zero, so float
-		// error just under a whole cell rounds down to the neighbouring index.
-		float result = 24 + xDif + ((25 + yDif) * 50);
+		// -0.2) gives 24 + 3 + (25 - 2) * 50 = 1177. The result is rounded, so float error just
+		// under a whole cell still gives that cell.
+		float result = Mathf.Round(24 + xDif + ((25 + yDif) * 50));
 		print("result: " + (int) result);
 		return (int) result;
 	}

@@ -993,9 +993,6 @@ public partial class GameScript : MonoBehaviour
             yield return new WaitForSeconds(0.2f);
             axeObj.SetActive(false);
         }
-        // Day experience is added after the branches, so it is granted even when facingDir is
-        // outside 0..3.
-        AddDayEXP(3);
         //Reset Animators
         skinSpriteObj.GetComponent<Animator>().enabled = true;
         hairSpriteObj.GetComponent<Animator>().enabled = true;
@@ -1003,6 +1000,9 @@ public partial class GameScript : MonoBehaviour
 
         yield return new WaitForSeconds(0.05f);
         interacting = false;
+        // Day experience is added after the branches, so it is granted even when facingDir is
+        // outside 0..3, and after interacting is cleared, so reaching sleep keeps it locked.
+        AddDayEXP(3);
         // The elevation check runs after the meteorite is destroyed, so it sees the cleared tile.
         AdjacentElevationCheck();
 

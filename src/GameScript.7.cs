@@ -70,14 +70,14 @@ public partial class GameScript : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			axeObj.SetActive(false);
 		}
-		// Weeding costs 3 fatigue. This runs before the Animators come back on, so reaching sleep
-		// here already locks interacting.
-		AddDayEXP(3);
 		skinSpriteObj.GetComponent<Animator>().enabled = true;
 		hairSpriteObj.GetComponent<Animator>().enabled = true;
 		outfitSpriteObj.GetComponent<Animator>().enabled = true;
 		yield return new WaitForSeconds(0.05f);
 		interacting = false;
+		// Weeding costs 3 fatigue. This runs after interacting is cleared, so reaching sleep here
+		// keeps it locked.
+		AddDayEXP(3);
 		// Re-evaluate elevation now that the weed no longer occupies the tile.
 		AdjacentElevationCheck();
 	}
@@ -492,7 +492,7 @@ public partial class GameScript : MonoBehaviour {
 			fishingRodObj.GetComponent<SpriteRenderer>().sprite = fishingRodSprite[5];
 			SetSpriteIndex(5);	
 
-			bobber.transform.position = new Vector3( playerTransform.position.x, playerTransform.position.y+0.2f, playerTransform.position.y+0.0002f);
+			bobber.transform.position = new Vector3( playerTransform.position.x, playerTransform.position.y+0.2f, (playerTransform.position.y+0.2f) * 0.001f);
 			bobber.SetActive(true);
 
 			Vector2 ray = new Vector2(playerTransform.position.x, playerTransform.position.y- 0.05f + 0.2f);
@@ -674,9 +674,8 @@ public partial class GameScript : MonoBehaviour {
 
 	public void AddHeartEXP (int townsfolk, int value) {
 		AddDayEXP(5);
-		// The townsfolk argument is not used; the target comes from townsfolkToAddHeartEXP.
-		townsfolkHeartEXPTemp[ townsfolkToAddHeartEXP ] += value;
-		ShowHeartParticles(spawnedTownsfolkObj[townsfolkToAddHeartEXP].transform);
+		townsfolkHeartEXPTemp[ townsfolk ] += value;
+		ShowHeartParticles(spawnedTownsfolkObj[townsfolk].transform);
 		townsfolkToAddHeartEXP = 0;
 	}
 

@@ -634,11 +634,10 @@ public partial class GameScript : MonoBehaviour {
 
 
     /// <summary>
-    /// If no slot among the first 70 is active, this returns a newly created empty GameObject
-    /// instead of null.
+    /// If no slot among the first 70 is active, this returns null.
     /// </summary>
     GameObject GetFirstActiveInventoryButton() {
-        GameObject obj = new GameObject();
+        GameObject obj = null;
 
         for (int i = 0; i < 70; i++) {
             if (inventorySlotObj[i].activeSelf == true) {

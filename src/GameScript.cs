@@ -724,8 +724,8 @@ public partial class GameScript : MonoBehaviour
     {
 
         // x of 15.1 is past 9, which places the player inside house 1. z is 0.4 times 0.001.
-        PlayerController.pos = new Vector3(15.1f, 0.4f, 0.151f);
-        playerTransform.position = new Vector3(15.1f, 0.4f, 0.151f);
+        PlayerController.pos = new Vector3(15.1f, 0.4f, 0.0004f);
+        playerTransform.position = new Vector3(15.1f, 0.4f, 0.0004f);
 
         CameraScript.followingPlayer = true;
 
@@ -779,7 +779,7 @@ public partial class GameScript : MonoBehaviour
 
         yield return StartCoroutine(Move(playerTransform.gameObject, new string[] { "Up", "Up", "Left", "Left", "FaceRight" }));
 
-        yield return StartCoroutine(Move(spawnedTownsfolkObj[2], new string[] { "FaceUp" }));
+        yield return StartCoroutine(Move(spawnedTownsfolkObj[1], new string[] { "FaceUp" }));
 
         // startPos is read before the player moves, so the villager is placed where the player
         // started.
@@ -1194,8 +1194,7 @@ public partial class GameScript : MonoBehaviour
     {
         print("TICK DEWDROPS");
         // The counter only climbs: it stops once dew reaches actualDew, so a target that is
-        // lowered while this runs is not followed downward, and the text keeps the last value it
-        // showed.
+        // lowered while this runs is not followed downward until the next RefreshDew.
         while (dew < actualDew)
         {
             dew++;
@@ -1222,8 +1221,7 @@ public partial class GameScript : MonoBehaviour
             else //subtracting dewdrops
             {
                 refreshingDew = false;
-                // Here dew is not set to actualDew, so after a loss the shown number stays at the
-                // older, higher value until a later rise counts up from it.
+                dew = actualDew;
                 txtDew.text = dew.ToString(); //no need tick effect when subtracting
             }
             dewdropAnim.Play();

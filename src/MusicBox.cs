@@ -42,8 +42,6 @@ public class MusicBox : MonoBehaviour {
         yield return(new WaitForSeconds(2f));
         audio.clip = nightSong;
         audio.Play();
-        // The new clip starts at the menu volume rather than at the faded level.
-        audio.volume = MenuScript.musicVolume;
         fadeOut = false;
         fadeIn = true;
         yield return(new WaitForSeconds(2f));
@@ -59,7 +57,6 @@ public class MusicBox : MonoBehaviour {
         yield return(new WaitForSeconds(2f));
         audio.clip = daySong;
         audio.Play();
-        audio.volume = MenuScript.musicVolume;
         fadeOut = false;
         fadeIn = true;
         yield return(new WaitForSeconds(2f));

@@ -255,27 +255,32 @@ public class BuildTests
         Assert.Empty(Engine.Errors);
     }
 
-    [Fact]
-    public void DonatingToTheMuseumTakesTheItemAndShowsItOnItsStand()
+    [Theory]
+    [InlineData(6, 0, "Flutterfly")]
+    [InlineData(5, 1, "Trout")]
+    public void DonatingToTheMuseumTakesTheItemAndShowsItOnItsStand(int room, int stand, string name)
     {
+        // Rooms 3 to 7 start at item 10 * (room + 3); stand k stands at x 114.6 + 0.1 k.
+        int id = 10 * (room + 3) + stand;
         var play = Play.Saved(0, 0, d =>
         {
             Play.Put(d, 5, 35, "Museum");
             d.curHouse = 21;
-            d.curMuseumRoom = 6;
-            d.playerPos = new Vector2(114.6f, 6.1f);
-            d.inventory[90] = 1;
+            d.curMuseumRoom = room;
+            d.playerPos = new Vector2(114.6f + 0.1f * stand, 6.1f);
+            d.inventory[id] = 1;
         });
         var g = play.Game;
         play.Walk("Up").Do("press Return");
-        Assert.Contains("txtMiniQuestion: \"Flutterfly\" goes here. Will you donate 1?", play.Screen);
+        Assert.Contains("txtMiniQuestion: \"" + name + "\" goes here. Will you donate 1?", play.Screen);
         play.Do("click YesToMiniQuestion", "wait 0.2");
-        Assert.Equal(0, g.inventory[90]);
-        Assert.True(g.museumDonatedItem[90]);
-        Assert.Same(g.itemSprite[90], g.museumRoomSpriteRenderer[0].sprite);
+        Assert.Equal(0, g.inventory[id]);
+        Assert.True(g.museumDonatedItem[id]);
+        Assert.Same(g.itemSprite[id], g.museumRoomSpriteRenderer[stand].sprite);
 
+        // The stand's text names the same item as the question.
         play.Do("press Return", "wait 1");
-        Assert.Contains("txtDialogueText: Flutterfly", play.Screen);
+        Assert.Contains("txtDialogueText: " + name, play.Screen);
         Assert.Empty(Engine.Errors);
     }
 
@@ -315,6 +320,10 @@ public class BuildTests
         play.Walk("Up").Do("press Return", "wait 0.5");
         Assert.EndsWith("txtDew: 10\n", play.Screen);
         Assert.Equal(-1, g.itemStand[0]);
+        // Spent dewdrops show at once.
+        GameScript.actualDew -= 4;
+        Camera.main.SendMessage("RefreshDew");
+        Assert.Equal("6", g.txtDew.text);
 
         // The Marketplace and its stands come back with the saved game.
         play.QuitAndLoad();

@@ -19,7 +19,15 @@ public class DayTests
     [Fact]
     public void HouseDoorTakesThePlayerInAndTheRoomsDoorBackOut()
     {
-        var play = Day(21, 25).Walk("Up").Do("press Return", "wait 1");
+        var play = Day(21, 25, d =>
+        {
+            var room = d.indoorMapObjectString.Split('/');
+            room[54 + 1 + 9 * 4] = "Laura";
+            d.indoorMapObjectString = string.Join("/", room);
+        }).Walk("Up").Do("press Return", "wait 1");
+        // Laura, in Willow's House, takes her own slot, as the townsfolk outdoors do.
+        Assert.Equal("Dalton", play.Game.spawnedTownsfolkObj[2].name);
+        Assert.Equal("Laura", play.Game.spawnedTownsfolkObj[4].name);
         Assert.Contains("txtLocation: Willow's House", play.Screen);
         Assert.True(play.Game.isIndoor);
         Assert.Equal("(15.0, 0.1)", At(play));
@@ -285,8 +293,15 @@ public class DayTests
         var output = new StringWriter();
         var runner = new Runner(output);
         Scenes.Load("Cutscene");
+        var cutscene = Engine.Objects.First(g => g.name == "Cutscene").GetComponent<Cutscene>();
+        // The scene's text; the start's scene leaves it empty.
+        cutscene.txtIntro.text = "Hi\nyo";
         runner.Frames(1);
         runner.Execute("wait 1");
+        Assert.DoesNotContain("Scene loaded", output.ToString());
+        Assert.Contains("txtIntro: Hi", output.ToString());
+        runner.Execute("wait 3");
+        Assert.Equal(new[] { "fadeOutSlow" }, cutscene.fadeAnim.played);
         Assert.Contains("Scene loaded: game scene (build index 1)", output.ToString());
         Assert.True(File.Exists(Path.Combine(folder, "games0.json")));
         Assert.True(Camera.main.GetComponent<GameScript>().isIndoor);

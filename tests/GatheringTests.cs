@@ -212,6 +212,20 @@ public class GatheringTests
     }
 
     [Fact]
+    public void PullingAWeedIntoSleepKeepsThePlayerStillUntilTheDayEnds()
+    {
+        var play = Play.Saved(6, 29, d => { Play.Put(d, 6, 30, "Weeds 0"); d.dayEXP = 97; });
+        // Night has come.
+        Camera.main.SendMessage("AddDayEXP", 0);
+        play.Walk("Up").Do("press Return", "wait 0.6");
+        Assert.Equal(100, play.Game.dayEXP);
+        Assert.True(play.Game.interacting);
+        play.Do("wait 1");
+        Assert.True(play.Game.menuEndOfDay.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TheStartingChestsHoldPlanksAndBricksAndAreEmptiedOnClosing()
     {
         var play = Play.Saved(34, 36);
@@ -230,6 +244,15 @@ public class GatheringTests
         Assert.Equal(80, play.Game.inventory[50]);
         Assert.Equal(0, play.Game.chestRewardID[36 + 35 * 50]);
         Assert.Null(play.Find("Chest"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AChestOnTheBottomRowGivesItsOwnReward()
+    {
+        var play = Play.Saved(1, 1, d => { Play.Put(d, 1, 0, "Chest"); d.chestRewardID[1] = 20; d.chestRewardQ[1] = 5; });
+        play.Walk("Down").Do("press Return", "wait 1");
+        Assert.Equal(5, play.Game.inventory[20]);
         Assert.Empty(Engine.Errors);
     }
 

@@ -166,16 +166,20 @@ public class TalkTests
     }
 
     [Fact]
+    public void EveryHangoutReplyIsSpoken()
+    {
+        UnityEngine.Random.InitState(1);
+        var dialogue = new Dialogue();
+        foreach (string name in new[] { "Dalton", "Dudley", "Laura", "Bubsy" })
+            for (int k = 0; k < 60; k++) Assert.NotEqual("*", dialogue.GetHangoutText(name));
+    }
+
+    [Fact]
     public void AnEmptyHangoutReplyStillLetsThePlayerWalkOn()
     {
-        // One of Dalton's six replies is empty: hang out with him until he gives it.
-        var play = At(31, 21).Walk("Down");
-        for (int k = 0; k < 24; k++)
-        {
-            play.Do("press Return", "click Hangout", "wait 1");
-            if (!play.Game.menuTalk.activeSelf) break;
-            play.Do("press Return", "wait 0.5", "press Return", "click Talk", "wait 0.5");
-        }
+        // Ash has no hangout lines, so the reply is empty.
+        var play = At(31, 21, d => Play.Put(d, 31, 20, "Ash")).Walk("Down");
+        play.Do("press Return", "click Hangout", "wait 1");
         Assert.True(play.Game.hangingOut);
         Assert.False(play.Game.hangoutTalking || play.Game.talking || play.Game.menuOpen);
         play.Walk("Right");
@@ -232,6 +236,9 @@ public class TalkTests
         Assert.Equal(10, GameScript.townsfolkHeartEXPTemp[1]);
         Assert.Equal(5, play.Game.dayEXP);
         Assert.True(play.Game.complimentedToday);
+        // A caller that names the townsfolk credits that one.
+        play.Game.AddHeartEXP(2, 10);
+        Assert.Equal(10, GameScript.townsfolkHeartEXPTemp[2]);
 
         // No second compliment today; the next day brings the button back.
         play.Do("wait 0.5", "press Return");
