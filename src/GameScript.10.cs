@@ -28,7 +28,6 @@ public partial class GameScript : MonoBehaviour
 		string[] indoorMapDataObjString = indoorMapDataObjectString.Split('/');
 		char sMapData;
 
-		int townsfolkCounter = 0;
 		int fishCounter = 0;
 		int bugCounter = 0;
 
@@ -194,7 +193,6 @@ public partial class GameScript : MonoBehaviour
 					if (mapDataObj[counter + (y * 50)].layer == 9)
 					{
 						spawnedTownsfolkObj[GetTownsfolkID(mapDataObj[counter + (y * 50)].name)] = mapDataObj[counter + (y * 50)].gameObject;
-						townsfolkCounter++;
 					}
 					else if (mapDataObj[counter + (y * 50)].name == "Fish")
 					{
@@ -306,7 +304,6 @@ public partial class GameScript : MonoBehaviour
 						{
 							// Like outdoor townsfolk, indoor townsfolk are slotted by their ID.
 							spawnedTownsfolkObj[GetTownsfolkID(indoorMapDataObj[target].name)] = indoorMapDataObj[target].gameObject;
-							townsfolkCounter++;
 						}
 					}
 					counter++;

@@ -214,9 +214,8 @@ public class GatheringTests
     [Fact]
     public void PullingAWeedIntoSleepKeepsThePlayerStillUntilTheDayEnds()
     {
+        // Loading at 97 fatigue brings the night.
         var play = Play.Saved(6, 29, d => { Play.Put(d, 6, 30, "Weeds 0"); d.dayEXP = 97; });
-        // Night has come.
-        Camera.main.SendMessage("AddDayEXP", 0);
         play.Walk("Up").Do("press Return", "wait 0.6");
         Assert.Equal(100, play.Game.dayEXP);
         Assert.True(play.Game.interacting);
