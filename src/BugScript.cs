@@ -44,7 +44,7 @@ public class BugScript : MonoBehaviour
                         // Zero-length raycast is a point probe, offset 0.05 below the pivot to
                         // test the tile the bug would step into; one step is 0.1 units.
                         Vector2 origin = new Vector2(x, (y - 0.05f) - (distanceToMove * 0.1f));
-                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, (int)spawnMask);
+                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, spawnMask);
                         if (!hit)
                         {
                             canMove = true;
@@ -54,7 +54,7 @@ public class BugScript : MonoBehaviour
                     else if (direction == 1)
                     {
                         Vector2 origin = new Vector2(x - (distanceToMove * 0.1f),(y - 0.05f));
-                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, (int)spawnMask);
+                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, spawnMask);
                         if (!hit)
                         {
                             canMove = true;
@@ -64,7 +64,7 @@ public class BugScript : MonoBehaviour
                     else if (direction == 2)
                     {
                         Vector2 origin = new Vector2(x, (y - 0.05f) + (distanceToMove * 0.1f));
-                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, (int)spawnMask);
+                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, spawnMask);
                         if (!hit)
                         {
                             canMove = true;
@@ -74,7 +74,7 @@ public class BugScript : MonoBehaviour
                     else if (direction == 3)
                     {
                         Vector2 origin = new Vector2(x + (distanceToMove * 0.1f), (y - 0.05f));
-                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, (int)spawnMask);
+                        RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, spawnMask);
                         if (!hit)
                         {
                             canMove = true;

@@ -63,7 +63,7 @@ public class NodeScript : MonoBehaviour {
                 Vector2 i = new Vector2(xx, yy - 0.05f - lastDistance * 0.1f);
                 // A zero direction and zero distance make this a point test: it hits only
                 // colliders in the mask that overlap the probe.
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, (int) mask);
+                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
                 if(h){
                     // hit something, so raycast in next direction
                 }else{
@@ -76,7 +76,7 @@ public class NodeScript : MonoBehaviour {
                 }
             }else if(dir == 1){
                 Vector2 i = new Vector2(xx - lastDistance * 0.1f, yy - 0.05f);
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, (int) mask);
+                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
                 if(h){
 
                 }else{
@@ -89,7 +89,7 @@ public class NodeScript : MonoBehaviour {
                 }
             }else if(dir == 2){
                 Vector2 i = new Vector2(xx, yy - 0.05f + lastDistance * 0.1f);
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, (int) mask);
+                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
                 if(h){
 
                 }else{
@@ -102,7 +102,7 @@ public class NodeScript : MonoBehaviour {
                 }
             }else if(dir == 3){
                 Vector2 i = new Vector2(xx + lastDistance * 0.1f, yy - 0.05f);
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, (int) mask);
+                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
                 if(h){
                     
                 }else{
