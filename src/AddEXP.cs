@@ -11,7 +11,6 @@ public class AddEXP : MonoBehaviour
     {
         txtEXP.text = s;
         StartCoroutine(DelayedDestroy());
-        return;
     }
 
     /// <summary>
@@ -21,6 +20,5 @@ public class AddEXP : MonoBehaviour
     {
         yield return new WaitForSeconds(1.2f);
         Destroy(gameObject);
-        yield break;
     }
 }

@@ -10,7 +10,6 @@ public class DemoControls : MonoBehaviour
 
     private void Start()
     {
-        return;
     }
 
     private void Update()
@@ -23,7 +22,6 @@ public class DemoControls : MonoBehaviour
             fadeObj.GetComponent<Animation>().Play("fadeOut");
             StartCoroutine(LoadNextScene());
         }
-        return;
     }
 
     IEnumerator LoadNextScene()
@@ -31,6 +29,5 @@ public class DemoControls : MonoBehaviour
         // One second lets fadeOut play before Scene0 replaces this scene.
         yield return new WaitForSeconds(1.0f);
         SceneManager.LoadScene("Scene0");
-        yield break;
     }
 }

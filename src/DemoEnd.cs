@@ -10,7 +10,6 @@ public class DemoEnd : MonoBehaviour
     private void Start()
     {
         StartCoroutine(DemoEndThing());
-        return;
     }
 
     IEnumerator DemoEndThing()
@@ -20,6 +19,5 @@ public class DemoEnd : MonoBehaviour
         fadeObj.GetComponent<Animation>().Play("fadeOut");
         yield return new WaitForSeconds(2f);
         SceneManager.LoadScene("Scene0");
-        yield break;
     }
 }

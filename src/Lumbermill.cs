@@ -6,7 +6,6 @@ public class Lumbermill : MonoBehaviour
 
     private void Start()
     {
-        return;
     }
 
     /// <summary>
@@ -25,6 +24,5 @@ public class Lumbermill : MonoBehaviour
                 iconObj[i].SetActive(false);
             }
         }
-        return;
     }
 }
