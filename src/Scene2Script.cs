@@ -59,7 +59,7 @@ public class Scene2Script : MonoBehaviour
             txt.AnimationManager.PlayAnimation(1);
             anim.Play("New State");
             anim.Play("blurBG0");
-            StartCoroutine(A());
+            StartCoroutine(ShowTitle());
         }
 
         if (Input.GetKeyDown(KeyCode.Y))
@@ -68,27 +68,25 @@ public class Scene2Script : MonoBehaviour
             txt.AnimationManager.PlayAnimation(1);
             anim.Play("New State");
             anim.Play("blurBG0");
-            StartCoroutine(B());
+            StartCoroutine(ShowTitleAndKickstarter());
         }
     }
 
-    IEnumerator A()
+    IEnumerator ShowTitle()
     {
         yield return new WaitForSeconds(1.0f);
         titleObj.SetActive(true);
-        yield break;
     }
 
     /// <summary>
     /// Started coroutines are never stopped, so repeated presses stack and each re-enables the
     /// objects.
     /// </summary>
-    IEnumerator B()
+    IEnumerator ShowTitleAndKickstarter()
     {
         yield return new WaitForSeconds(1.0f);
         titleObj.SetActive(true);
         yield return new WaitForSeconds(2.0f);
         kickstarter.SetActive(true);
-        yield break;
     }
 }
