@@ -49,9 +49,8 @@ public class NodeScript : MonoBehaviour {
     /// moves 0.1 further out. Each ring tries each direction exactly once.
     /// </summary>
     private void SpawnReward() {
-        float xx = transform.position.x;
-        float yy = transform.position.y;
-        float zz = transform.position.z;
+        float x = transform.position.x;
+        float y = transform.position.y;
         // 0 is below, 1 is left, 2 is above and 3 is right.
         int dir = UnityEngine.Random.Range(0, 4);
         int count = 0;
@@ -60,55 +59,55 @@ public class NodeScript : MonoBehaviour {
             if(dir == 0){
                 // The probe sits 0.05 below the target. With lastDistance 1 it tests (x, y-0.15),
                 // while the pickup's target is (x, y-0.1).
-                Vector2 i = new Vector2(xx, yy - 0.05f - lastDistance * 0.1f);
+                Vector2 origin = new Vector2(x, y - 0.05f - lastDistance * 0.1f);
                 // A zero direction and zero distance make this a point test: it hits only
                 // colliders in the mask that overlap the probe.
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
-                if(h){
+                RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, mask);
+                if(hit){
                     // hit something, so raycast in next direction
                 }else{
                     // found an opening, so spawn a gameobject there
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
-                    pickup.SendMessage("Init", new Vector2(xx, transform.position.y - lastDistance * 0.1f));
+                    pickup.SendMessage("Init", new Vector2(x, transform.position.y - lastDistance * 0.1f));
                     pickup.name = "orePickup";
                     pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
                 }
             }else if(dir == 1){
-                Vector2 i = new Vector2(xx - lastDistance * 0.1f, yy - 0.05f);
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
-                if(h){
+                Vector2 origin = new Vector2(x - lastDistance * 0.1f, y - 0.05f);
+                RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, mask);
+                if(hit){
 
                 }else{
                     // found an opening, so spawn a gameobject there
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
-                    pickup.SendMessage("Init", new Vector2(xx - lastDistance * 0.1f, transform.position.y));
+                    pickup.SendMessage("Init", new Vector2(x - lastDistance * 0.1f, transform.position.y));
                     pickup.name = "orePickup";
                     pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
                 }
             }else if(dir == 2){
-                Vector2 i = new Vector2(xx, yy - 0.05f + lastDistance * 0.1f);
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
-                if(h){
+                Vector2 origin = new Vector2(x, y - 0.05f + lastDistance * 0.1f);
+                RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, mask);
+                if(hit){
 
                 }else{
                     // found an opening, so spawn a gameobject there
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
-                    pickup.SendMessage("Init", new Vector2(xx, transform.position.y + lastDistance * 0.1f));
+                    pickup.SendMessage("Init", new Vector2(x, transform.position.y + lastDistance * 0.1f));
                     pickup.name = "orePickup";
                     pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
                 }
             }else if(dir == 3){
-                Vector2 i = new Vector2(xx + lastDistance * 0.1f, yy - 0.05f);
-                RaycastHit2D h = Physics2D.Raycast(i, Vector2.zero, 0f, mask);
-                if(h){
+                Vector2 origin = new Vector2(x + lastDistance * 0.1f, y - 0.05f);
+                RaycastHit2D hit = Physics2D.Raycast(origin, Vector2.zero, 0f, mask);
+                if(hit){
                     
                 }else{
                     // found an opening, so spawn a gameobject there
                     GameObject pickup = Instantiate(pickupObj, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.01f), Quaternion.identity);
-                    pickup.SendMessage("Init", new Vector2(xx + lastDistance * 0.1f, transform.position.y));
+                    pickup.SendMessage("Init", new Vector2(x + lastDistance * 0.1f, transform.position.y));
                     pickup.name = "orePickup";
                     pickup.SendMessage("Init", new Package1(itemDrop, oreSprite));
                     break;
