@@ -146,7 +146,6 @@ public class BugScript : MonoBehaviour
 
     IEnumerator Move(Vector2 targetPos)
     {
-        Transform transform = this.transform;
         // z follows y (y 2.0 gives z 0.02) so sprites lower on screen sort in front.
         Vector3 realTarget = new Vector3(targetPos.x, targetPos.y, targetPos.y * 0.01f);
         // Exact equality still ends the loop because MoveTowards lands on the target once within

@@ -58,7 +58,7 @@ public class CameraScript : MonoBehaviour
         {
             // Target must be set before followingPlayer turns on, or this throws.
             newPosition = new Vector3(Target.position.x + modifyTargetX, Target.position.y, -5f);
-            this.transform.position = Vector3.Slerp(this.transform.position, new Vector3(newPosition.x, newPosition.y, newPosition.z), FollowSpeed * Time.deltaTime);
+            this.transform.position = Vector3.Slerp(this.transform.position, newPosition, FollowSpeed * Time.deltaTime);
         }
     }
 }

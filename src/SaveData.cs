@@ -64,9 +64,8 @@ public class SaveData {
     {
         string str = File.ReadAllText(path);
 
-        GameContainer games = JsonUtility.FromJson<GameContainer>(str);
         //convert json str to GameContainer
-        return games;
+        return JsonUtility.FromJson<GameContainer>(str);
     }
 
     private static void SaveGames(string path, GameContainer games)
