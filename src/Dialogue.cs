@@ -1322,11 +1322,11 @@ public class Dialogue {
 
 	/// <summary>
 	/// SendMessage passes a single argument, so the id and the count are packed into one
-	/// two-element array: element 0 is a, element 1 is b. For example, GiveItem(2, 20) sends {2,
+	/// two-element array: element 0 is id, element 1 is count. For example, GiveItem(2, 20) sends {2,
 	/// 20}.
 	/// </summary>
-	void GiveItem(int a, int b) {
-		int[] x = {a, b};
+	void GiveItem(int id, int count) {
+		int[] x = {id, count};
 		Camera.main.SendMessage("AddItemMsg", x);
 	}
 
@@ -1362,8 +1362,8 @@ public class Dialogue {
 	/// Overwrites the stored next-day stage for this resident, so a later call in the same
 	/// conversation replaces an earlier one.
 	/// </summary>
-	void SetTomorrowLevel(int a) {
-		GameScript.townsfolkTomorrowLevel[curTownsfolk] = a;
+	void SetTomorrowLevel(int level) {
+		GameScript.townsfolkTomorrowLevel[curTownsfolk] = level;
 	}
 	void ResetPortrait() {
 		Camera.main.SendMessage("ResetPortrait");
