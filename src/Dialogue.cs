@@ -1326,8 +1326,7 @@ public class Dialogue {
 	/// 20}.
 	/// </summary>
 	void GiveItem(int id, int count) {
-		int[] x = {id, count};
-		Camera.main.SendMessage("AddItemMsg", x);
+		Camera.main.SendMessage("AddItemMsg", new int[] {id, count});
 	}
 
 
