@@ -978,9 +978,9 @@ public partial class GameScript : MonoBehaviour {
     /// Slots 0 to 5 form two rows of three, with x stepping by 0.2. Each z is y times 0.001, the
     /// same depth rule MoveSpawnedItem uses. Any other slot number returns the origin.
     /// </summary>
-    Vector3 GetGeneralShopItemPos(int a) {
+    Vector3 GetGeneralShopItemPos(int slot) {
         Vector3 ret = new Vector3(0, 0, 0);
-        switch (a) {
+        switch (slot) {
             case (0):
                 ret = new Vector3(135.1f, 0.5f, 0.0005f);
                 break;
@@ -1024,42 +1024,42 @@ public partial class GameScript : MonoBehaviour {
     /// <summary>
     /// Returns an empty string for any number outside 0 to 9.
     /// </summary>
-    string GetHobbyName(int a) {
-        string tmp = string.Empty;
-        switch (a) {
+    string GetHobbyName(int id) {
+        string hobbyName = string.Empty;
+        switch (id) {
             case (0):
-                tmp = "Gathering";
+                hobbyName = "Gathering";
                 break;
             case (1):
-                tmp = "Mining";
+                hobbyName = "Mining";
                 break;
             case (2):
-                tmp = "Woodcutting";
+                hobbyName = "Woodcutting";
                 break;
             case (3):
-                tmp = "Bug Catching";
+                hobbyName = "Bug Catching";
                 break;
             case (4):
-                tmp = "Fishing";
+                hobbyName = "Fishing";
                 break;
             case (5):
-                tmp = "Farming";
+                hobbyName = "Farming";
                 break;
             case (6):
-                tmp = "Cooking";
+                hobbyName = "Cooking";
                 break;
             case (7):
-                tmp = "Crafting";
+                hobbyName = "Crafting";
                 break;
             case (8):
-                tmp = "Merchanting";
+                hobbyName = "Merchanting";
                 break;
             case (9):
-                tmp = "Tarott Master";
+                hobbyName = "Tarott Master";
                 break;
         }
 
-        return tmp;
+        return hobbyName;
     }
 
     /// <summary>
