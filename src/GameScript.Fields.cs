@@ -1070,14 +1070,14 @@ public partial class GameScript : MonoBehaviour {
     int GetSkillLevel(int exp) {
         float lvUpCap = 15.0f;
         int curLv = 1;
-        int l = exp;
-        while (l >= 0) {
+        int leftoverExp = exp;
+        while (leftoverExp >= 0) {
             // Logs once for every level passed, so large exp values write many lines.
             print("level: " + curLv + " current cap: " + (int)lvUpCap);
             // Leftover exp equal to the cap still counts as a level up, because the test is
             // greater than or equal.
-            if (l - (int)(lvUpCap) >= 0) {
-                l = l - (int)(lvUpCap);
+            if (leftoverExp - (int)(lvUpCap) >= 0) {
+                leftoverExp = leftoverExp - (int)(lvUpCap);
                 curLv++;
                 // The cap keeps its fractional part between levels. Only the subtraction truncates
                 // it, so 16.5 costs 16 and 18.15 costs 18.
