@@ -1218,15 +1218,15 @@ public partial class GameScript : MonoBehaviour
     /// 100-114. Each id here is the matching tool id in GetBuildItemUnlockDesc minus 260, with the
     /// same kind and tier order. For example, 363 "Novice Pickaxe" corresponds to 103 "Pickaxe 1".
     /// </summary>
-    private string GetIndoorObjectName(int a)
+    private string GetIndoorObjectName(int id)
     {
         string objectname = string.Empty;
-        switch (a)
+        switch (id)
         {
             //tools
             //gloves
             case 100:
-                // The suffix number is the tier plus 1, where the tier is (a - 100) % 3. For
+                // The suffix number is the tier plus 1, where the tier is (id - 100) % 3. For
                 // example, 101 gives tier 1, which becomes "Glove 2".
                 objectname = "Glove 1";
                 break;
