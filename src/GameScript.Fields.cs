@@ -978,9 +978,9 @@ public partial class GameScript : MonoBehaviour {
     /// Slots 0 to 5 form two rows of three, with x stepping by 0.2. Each z is y times 0.001, the
     /// same depth rule MoveSpawnedItem uses. Any other slot number returns the origin.
     /// </summary>
-    Vector3 GetGeneralShopItemPos(int a) {
+    Vector3 GetGeneralShopItemPos(int slot) {
         Vector3 ret = new Vector3(0, 0, 0);
-        switch (a) {
+        switch (slot) {
             case (0):
                 ret = new Vector3(135.1f, 0.5f, 0.0005f);
                 break;
@@ -1024,42 +1024,42 @@ public partial class GameScript : MonoBehaviour {
     /// <summary>
     /// Returns an empty string for any number outside 0 to 9.
     /// </summary>
-    string GetHobbyName(int a) {
-        string tmp = string.Empty;
-        switch (a) {
+    string GetHobbyName(int id) {
+        string hobbyName = string.Empty;
+        switch (id) {
             case (0):
-                tmp = "Gathering";
+                hobbyName = "Gathering";
                 break;
             case (1):
-                tmp = "Mining";
+                hobbyName = "Mining";
                 break;
             case (2):
-                tmp = "Woodcutting";
+                hobbyName = "Woodcutting";
                 break;
             case (3):
-                tmp = "Bug Catching";
+                hobbyName = "Bug Catching";
                 break;
             case (4):
-                tmp = "Fishing";
+                hobbyName = "Fishing";
                 break;
             case (5):
-                tmp = "Farming";
+                hobbyName = "Farming";
                 break;
             case (6):
-                tmp = "Cooking";
+                hobbyName = "Cooking";
                 break;
             case (7):
-                tmp = "Crafting";
+                hobbyName = "Crafting";
                 break;
             case (8):
-                tmp = "Merchanting";
+                hobbyName = "Merchanting";
                 break;
             case (9):
-                tmp = "Tarott Master";
+                hobbyName = "Tarott Master";
                 break;
         }
 
-        return tmp;
+        return hobbyName;
     }
 
     /// <summary>
@@ -1070,14 +1070,14 @@ public partial class GameScript : MonoBehaviour {
     int GetSkillLevel(int exp) {
         float lvUpCap = 15.0f;
         int curLv = 1;
-        int l = exp;
-        while (l >= 0) {
+        int leftoverExp = exp;
+        while (leftoverExp >= 0) {
             // Logs once for every level passed, so large exp values write many lines.
             print("level: " + curLv + " current cap: " + (int)lvUpCap);
             // Leftover exp equal to the cap still counts as a level up, because the test is
             // greater than or equal.
-            if (l - (int)(lvUpCap) >= 0) {
-                l = l - (int)(lvUpCap);
+            if (leftoverExp - (int)(lvUpCap) >= 0) {
+                leftoverExp = leftoverExp - (int)(lvUpCap);
                 curLv++;
                 // The cap keeps its fractional part between levels. Only the subtraction truncates
                 // it, so 16.5 costs 16 and 18.15 costs 18.
