@@ -14,7 +14,7 @@ public partial class GameScript : MonoBehaviour {
         // covers about 13% of the remaining gap each frame.
         if (editRoomSelector.activeSelf == true)
         {
-            editRoomSelector.transform.position = Vector3.Lerp(editRoomSelector.transform.position, new Vector3(playerTransform.position.x, playerTransform.position.y, playerTransform.position.z), Time.deltaTime * 8);
+            editRoomSelector.transform.position = Vector3.Lerp(editRoomSelector.transform.position, playerTransform.position, Time.deltaTime * 8);
         }
 
         // The debug keys below only take effect while debugMode is set.
