@@ -210,12 +210,12 @@ public partial class GameScript : MonoBehaviour {
                             if (curAction == 1 && objCheckRayHit)
                             {
                                 //Check tag first
-                                GameObject chk = objCheckRayHit.collider.transform.gameObject;
-                                if (chk.tag == "wood" || chk.tag == "ore" || chk.layer == 13 || chk.tag == "bug" || chk.tag=="tree")
+                                GameObject hitObj = objCheckRayHit.collider.transform.gameObject;
+                                if (hitObj.tag == "wood" || hitObj.tag == "ore" || hitObj.layer == 13 || hitObj.tag == "bug" || hitObj.tag=="tree")
                                 {
                                     ErrorMessage("This object must be harvested with a tool outside of Build Mode!");
                                 }
-                                else if (chk.name == "Chest")
+                                else if (hitObj.name == "Chest")
                                 {
                                     ErrorMessage("You must open this outside of Build Mode!");
                                 }
