@@ -211,31 +211,31 @@ public partial class GameScript : MonoBehaviour
         ResetWaterCollider();
         editRoomSelector.SetActive(false);
 
-        hobbySprite = Resources.LoadAll<Sprite>("hobbySprite") as Sprite[];
-        blinkSprite = Resources.LoadAll<Sprite>("blink") as Sprite[];
-        mouthSprite = Resources.LoadAll<Sprite>("mouth") as Sprite[];
+        hobbySprite = Resources.LoadAll<Sprite>("hobbySprite");
+        blinkSprite = Resources.LoadAll<Sprite>("blink");
+        mouthSprite = Resources.LoadAll<Sprite>("mouth");
 
-        portraitSprite = Resources.LoadAll<Sprite>("portraits") as Sprite[];
-        calendarEventSprite = Resources.LoadAll<Sprite>("UI_Calendar_Icon") as Sprite[];
-        buildIconSprite = Resources.LoadAll<Sprite>("Build_Icons") as Sprite[];
-        buildTopSprite = Resources.LoadAll<Sprite>("Build_Top_Icons") as Sprite[];
-        fishingRodSprite = Resources.LoadAll<Sprite>("fishingRod") as Sprite[];
-        axeSprite = Resources.LoadAll<Sprite>("axe") as Sprite[];
-        pickaxeSprite = Resources.LoadAll<Sprite>("pickaxe") as Sprite[];
-        bugNetSprite = Resources.LoadAll<Sprite>("bugNet") as Sprite[];
+        portraitSprite = Resources.LoadAll<Sprite>("portraits");
+        calendarEventSprite = Resources.LoadAll<Sprite>("UI_Calendar_Icon");
+        buildIconSprite = Resources.LoadAll<Sprite>("Build_Icons");
+        buildTopSprite = Resources.LoadAll<Sprite>("Build_Top_Icons");
+        fishingRodSprite = Resources.LoadAll<Sprite>("fishingRod");
+        axeSprite = Resources.LoadAll<Sprite>("axe");
+        pickaxeSprite = Resources.LoadAll<Sprite>("pickaxe");
+        bugNetSprite = Resources.LoadAll<Sprite>("bugNet");
 
 
         // The sprite sheet paths are built from the save's skin, hair, color and outfit numbers.
         // For example, hair 2 with color 3 loads "player/hair2c3".
-        skinSprite = Resources.LoadAll<Sprite>("player/skin" + MenuScript.gameData[MenuScript.curSave].skin.ToString()) as Sprite[];
-        hairSprite = Resources.LoadAll<Sprite>("player/hair" + MenuScript.gameData[MenuScript.curSave].hair.ToString() + "c" + MenuScript.gameData[MenuScript.curSave].color.ToString()) as Sprite[];
-        outfitSprite = Resources.LoadAll<Sprite>("player/outfit" + MenuScript.gameData[MenuScript.curSave].outfit.ToString()) as Sprite[];
+        skinSprite = Resources.LoadAll<Sprite>("player/skin" + MenuScript.gameData[MenuScript.curSave].skin.ToString());
+        hairSprite = Resources.LoadAll<Sprite>("player/hair" + MenuScript.gameData[MenuScript.curSave].hair.ToString() + "c" + MenuScript.gameData[MenuScript.curSave].color.ToString());
+        outfitSprite = Resources.LoadAll<Sprite>("player/outfit" + MenuScript.gameData[MenuScript.curSave].outfit.ToString());
 
         partyObj[0] = playerTransform.gameObject;
 
 
-        itemSprite = Resources.LoadAll<Sprite>("itemSprite") as Sprite[];
-        statSprite = Resources.LoadAll<Sprite>("statSprite") as Sprite[];
+        itemSprite = Resources.LoadAll<Sprite>("itemSprite");
+        statSprite = Resources.LoadAll<Sprite>("statSprite");
         audio = GetComponent<AudioSource>();
         menuInventory.SetActive(false);
         menuJournal.SetActive(false);
@@ -1255,9 +1255,9 @@ public partial class GameScript : MonoBehaviour
         MenuScript.gameData[MenuScript.curSave].color = Random.Range(0, 3);
         MenuScript.gameData[MenuScript.curSave].outfit = Random.Range(0, 3);
 
-        skinSprite = Resources.LoadAll<Sprite>("player/skin" + MenuScript.gameData[MenuScript.curSave].skin.ToString()) as Sprite[];
-        hairSprite = Resources.LoadAll<Sprite>("player/hair" + MenuScript.gameData[MenuScript.curSave].hair.ToString() + "c" + MenuScript.gameData[MenuScript.curSave].color.ToString()) as Sprite[];
-        outfitSprite = Resources.LoadAll<Sprite>("player/outfit" + MenuScript.gameData[MenuScript.curSave].outfit.ToString()) as Sprite[];
+        skinSprite = Resources.LoadAll<Sprite>("player/skin" + MenuScript.gameData[MenuScript.curSave].skin.ToString());
+        hairSprite = Resources.LoadAll<Sprite>("player/hair" + MenuScript.gameData[MenuScript.curSave].hair.ToString() + "c" + MenuScript.gameData[MenuScript.curSave].color.ToString());
+        outfitSprite = Resources.LoadAll<Sprite>("player/outfit" + MenuScript.gameData[MenuScript.curSave].outfit.ToString());
 
         RefreshPlayer();
     }
