@@ -14,7 +14,7 @@ public partial class GameScript : MonoBehaviour {
         // covers about 13% of the remaining gap each frame.
         if (editRoomSelector.activeSelf == true)
         {
-            editRoomSelector.transform.position = Vector3.Lerp(editRoomSelector.transform.position, new Vector3(playerTransform.position.x, playerTransform.position.y, playerTransform.position.z), Time.deltaTime * 8);
+            editRoomSelector.transform.position = Vector3.Lerp(editRoomSelector.transform.position, playerTransform.position, Time.deltaTime * 8);
         }
 
         // The debug keys below only take effect while debugMode is set.
@@ -210,12 +210,12 @@ public partial class GameScript : MonoBehaviour {
                             if (curAction == 1 && objCheckRayHit)
                             {
                                 //Check tag first
-                                GameObject chk = objCheckRayHit.collider.transform.gameObject;
-                                if (chk.tag == "wood" || chk.tag == "ore" || chk.layer == 13 || chk.tag == "bug" || chk.tag=="tree")
+                                GameObject hitObj = objCheckRayHit.collider.transform.gameObject;
+                                if (hitObj.tag == "wood" || hitObj.tag == "ore" || hitObj.layer == 13 || hitObj.tag == "bug" || hitObj.tag=="tree")
                                 {
                                     ErrorMessage("This object must be harvested with a tool outside of Build Mode!");
                                 }
-                                else if (chk.name == "Chest")
+                                else if (hitObj.name == "Chest")
                                 {
                                     ErrorMessage("You must open this outside of Build Mode!");
                                 }
