@@ -944,7 +944,7 @@ public partial class GameScript : MonoBehaviour {
     /// <summary>
     /// Raises the hovered tile by one step, and only when the build can be afforded. Water at -1 is
     /// filled to ground. Height 0 goes to 1, and height 1 goes to 2. SameElevatingType keeps one
-    /// held press locked to the first step it took. elevatingType is reset to 99 when Submit or N
+    /// held press locked to the first step it took. elevatingType is reset to 99 when Submit or X
     /// is released.
     /// </summary>
     void ElevateTile()
