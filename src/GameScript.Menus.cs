@@ -448,7 +448,7 @@ public partial class GameScript : MonoBehaviour {
                     rayPos = new Vector2(playerTransform.position.x + xx, playerTransform.position.y + yy - 0.05f);
                    
 
-                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, (int)spawnMask);
+                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, spawnMask);
 
                     if (!hit) {//if no obstructions
                         return new Vector3(rayPos.x, rayPos.y + 0.05f, (rayPos.y + 0.05f) * 0.001f);
@@ -551,7 +551,7 @@ public partial class GameScript : MonoBehaviour {
                     rayPos = new Vector2(startPos.x + xx, startPos.y + yy - 0.05f);
                     
 
-                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, (int)spawnMask);
+                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, spawnMask);
 
                     if (!hit) {//if no obstructions
                         return new Vector3(rayPos.x, rayPos.y + 0.05f, (rayPos.y + 0.05f) * 0.001f);
@@ -586,7 +586,7 @@ public partial class GameScript : MonoBehaviour {
         Vector3 newPos = FindEmptySpaceAroundPlayer();
         // Rounding to one decimal snaps the player onto the 0.1 grid. z is recomputed from the
         // rounded-off y, so it can differ slightly from the snapped height.
-        newPos = new Vector3((float)Math.Round((double)newPos.x, 1), (float)Math.Round((double)newPos.y, 1), newPos.y * 0.001f);
+        newPos = new Vector3((float)Math.Round(newPos.x, 1), (float)Math.Round(newPos.y, 1), newPos.y * 0.001f);
         PlayerController.pos = newPos;
         playerTransform.position = PlayerController.pos;
 
@@ -781,7 +781,7 @@ public partial class GameScript : MonoBehaviour {
 
         // The bar fills by the leftover EXP as a share of the cap for the next level; for example,
         // 3 of 6 fills it halfway. The cap must not be 0.
-        barJournal.localScale = new Vector3((float)hobbyEXPPackage[i].remainder / (float)hobbyEXPPackage[i].cap, 1, 1);
+        barJournal.localScale = new Vector3((float)hobbyEXPPackage[i].remainder / hobbyEXPPackage[i].cap, 1, 1);
     }
 
     /// <summary>
@@ -997,7 +997,7 @@ public partial class GameScript : MonoBehaviour {
         Vector3 getPlayerPos = playerTransform.position;
         // The position is rounded to one decimal, which matches the 0.1 grid that StopEditMode
         // snaps to.
-        MenuScript.gameData[MenuScript.curSave].playerPos = new Vector2((float)Math.Round((double)getPlayerPos.x, 1), (float)Math.Round((double)getPlayerPos.y, 1));
+        MenuScript.gameData[MenuScript.curSave].playerPos = new Vector2((float)Math.Round(getPlayerPos.x, 1), (float)Math.Round(getPlayerPos.y, 1));
         MenuScript.gameData[MenuScript.curSave].itemStand = itemStand;
 
 
@@ -1028,7 +1028,7 @@ public partial class GameScript : MonoBehaviour {
         
         // File.CreateText creates or empties the file. WriteAllText then writes the whole JSON,
         // replacing any earlier contents.
-        StreamWriter writer = File.CreateText((string)filePath);
+        StreamWriter writer = File.CreateText(filePath);
         writer.Close();
 
         File.WriteAllText(filePath, jsonString);
