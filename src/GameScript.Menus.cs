@@ -20,9 +20,8 @@ public partial class GameScript : MonoBehaviour {
         menuBuildOptions.SetActive(false);
         print("curAction: "+curAction+" a: "+a+"   buildPage:"+buildPage);
         //Create temp object to let player place anywhere and "prebuild" it
-        string getName = string.Empty;
         int buildItemID = GetBuildItemID(a);
-        getName = GetBuildItemName(buildItemID);
+        string getName = GetBuildItemName(buildItemID);
         
         print(buildItemID+"  Generating Temp Object: "+getName);
         if(isIndoor){
@@ -925,9 +924,7 @@ public partial class GameScript : MonoBehaviour {
     }
 
     int GetGameCompletionPercent() {
-        int totalCompletion = 0;
-
-        return totalCompletion;
+        return 0;
     }
 
     #endregion
@@ -1134,8 +1131,7 @@ public partial class GameScript : MonoBehaviour {
         }
 
         //places everything into one string
-        string wholeMap = mapFence + mapWater + mapFlooring + mapTilledSoil + map1 + map2 + map3 + map4 + map5;
-        return wholeMap;
+        return mapFence + mapWater + mapFlooring + mapTilledSoil + map1 + map2 + map3 + map4 + map5;
     }
     #endregion
     /// <summary>
