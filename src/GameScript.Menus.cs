@@ -140,13 +140,13 @@ public partial class GameScript : MonoBehaviour {
     /// 1 leave the tabs unchanged.
     /// </summary>
     private void RefreshBuildTopSprite() {
-        int page = curAction;
+        int action = curAction;
 
         //Indoor buildTopSprite
        if(isIndoor){
 
         
-            if(page == 2){
+            if(action == 2){
                 buildTopImage[0].sprite = buildTopSprite[5];
                 buildTopImage[1].sprite = buildTopSprite[6];
                 buildTopImage[2].sprite = buildTopSprite[7];
@@ -157,7 +157,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(true);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 3){
+            if(action == 3){
                 buildTopImage[0].sprite = buildTopSprite[9];
                 buildTopImage[1].sprite = buildTopSprite[10];
                 buildTopImage[2].sprite = buildTopSprite[11];
@@ -168,7 +168,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(true);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 4){
+            if(action == 4){
                 buildTopImage[0].sprite = buildTopSprite[13];
                 buildTopImage[1].sprite = buildTopSprite[14];
                 buildTopImage[2].sprite = buildTopSprite[15];
@@ -182,7 +182,7 @@ public partial class GameScript : MonoBehaviour {
         }else{
 
             //Outdoor buildTopSprite
-            if(page == 2){
+            if(action == 2){
                 buildTopImage[0].sprite = buildTopSprite[0];
                 buildTopObj[0].SetActive(true);
                 buildTopObj[1].SetActive(false);
@@ -190,7 +190,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(false);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 3){
+            if(action == 3){
                 buildTopImage[0].sprite = buildTopSprite[1];
                 buildTopImage[1].sprite = buildTopSprite[2];
                 buildTopObj[0].SetActive(true);
@@ -199,7 +199,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(false);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 4){
+            if(action == 4){
                 buildTopImage[0].sprite = buildTopSprite[3];
                 buildTopImage[1].sprite = buildTopSprite[17];
                 buildTopImage[2].sprite = buildTopSprite[4];
@@ -376,24 +376,24 @@ public partial class GameScript : MonoBehaviour {
             StartCoroutine(StopEditMode());
         } else {
             curAudioCounter = 0;
-            bool canBuildIndoor = true;
+            bool canBuild = true;
 
             if(isIndoor){
 
                 if(curHouse < 20){
                     
-                    canBuildIndoor = true;
+                    canBuild = true;
                 }else{
-                    canBuildIndoor = false;
+                    canBuild = false;
                 }
             }else{
 
-                canBuildIndoor = true;
+                canBuild = true;
             }
 
 
 
-            if(canBuildIndoor){
+            if(canBuild){
                 menuMain.SetActive(false);
                 StartCoroutine(InitEditMode());
             }
@@ -1048,11 +1048,11 @@ public partial class GameScript : MonoBehaviour {
         string mapWater = string.Empty;
         string mapFlooring = string.Empty;
         string mapTilledSoil = string.Empty;
-        string map1 = string.Empty;
-        string map2 = string.Empty;
-        string map3 = string.Empty;
-        string map4 = string.Empty;
-        string map5 = string.Empty;
+        string mapElevationEdges1 = string.Empty;
+        string mapElevationEdges2 = string.Empty;
+        string mapElevationHeight1 = string.Empty;
+        string mapElevationHeight2 = string.Empty;
+        string mapStairs = string.Empty;
         
         for (y = 0; y < 50; y++) {
             for (x = 0; x < 50; x++) {
@@ -1086,13 +1086,13 @@ public partial class GameScript : MonoBehaviour {
                     // A stairs tile is recorded only where there is also flooring; stairs on a
                     // cell with no flooring are saved as '0'.
                     if (tilemapStairs.HasTile(tmPos)) {
-                        map5 += '1';
+                        mapStairs += '1';
                     } else {
-                        map5 += '0';
+                        mapStairs += '0';
                     }
                 } else {
                     mapFlooring += '0';
-                    map5 += '0';
+                    mapStairs += '0';
                 }
 
                 if (tilemapTilledSoil.HasTile(tmPos)) {
@@ -1102,84 +1102,84 @@ public partial class GameScript : MonoBehaviour {
                 }
 
                 if (tilemapElevationEdges1.HasTile(tmPos)) {
-                    map1 += '1';
+                    mapElevationEdges1 += '1';
                 } else {
-                    map1 += '0';
+                    mapElevationEdges1 += '0';
                 }
 
                 if (tilemapElevationEdges2.HasTile(tmPos)) {
-                    map2 += '1';
+                    mapElevationEdges2 += '1';
                 } else {
-                    map2 += '0';
+                    mapElevationEdges2 += '0';
                 }
 
                
 
                 if (tilemapElevationHeight1.HasTile(tmPos)) {
-                    map3 += '1';
+                    mapElevationHeight1 += '1';
                 } else {
-                    map3 += '0';
+                    mapElevationHeight1 += '0';
                 }
 
                 if (tilemapElevationHeight2.HasTile(tmPos)) {
-                    map4 += '1';
+                    mapElevationHeight2 += '1';
                 } else {
-                    map4 += '0';
+                    mapElevationHeight2 += '0';
                 }
 
             }
         }
 
         //places everything into one string
-        return mapFence + mapWater + mapFlooring + mapTilledSoil + map1 + map2 + map3 + map4 + map5;
+        return mapFence + mapWater + mapFlooring + mapTilledSoil + mapElevationEdges1 + mapElevationEdges2 + mapElevationHeight1 + mapElevationHeight2 + mapStairs;
     }
     #endregion
     /// <summary>
     /// Level 0 has no prefix; RefreshToolMenu shows "No Tool" for level 0 instead.
     /// </summary>
     string GetToolLevelPrefix(int a) {
-        string temp = string.Empty;
+        string prefix = string.Empty;
 
         switch (a) {
             case 0:
-                temp = "";
+                prefix = "";
                 break;
             case 1:
-                temp = "Novice";
+                prefix = "Novice";
                 break;
             case 2:
-                temp = "Expert";
+                prefix = "Expert";
                 break;
             case 3:
-                temp = "Master";
+                prefix = "Master";
                 break;
         }
 
-        return temp;
+        return prefix;
     }
 
     string GetToolName(int a) {
-        string temp = string.Empty;
+        string toolName = string.Empty;
 
         switch (a) {
             case 0:
-                temp = "Gloves";
+                toolName = "Gloves";
                 break;
             case 1:
-                temp = "Pickaxe";
+                toolName = "Pickaxe";
                 break;
             case 2:
-                temp = "Axe";
+                toolName = "Axe";
                 break;
             case 3:
-                temp = "Bug Net";
+                toolName = "Bug Net";
                 break;
             case 4:
-                temp = "Fishing Pole";
+                toolName = "Fishing Pole";
                 break;
         }
 
-        return temp;
+        return toolName;
     }
 
     void RefreshToolMenu() {
