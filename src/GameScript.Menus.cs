@@ -20,9 +20,8 @@ public partial class GameScript : MonoBehaviour {
         menuBuildOptions.SetActive(false);
         print("curAction: "+curAction+" a: "+a+"   buildPage:"+buildPage);
         //Create temp object to let player place anywhere and "prebuild" it
-        string getName = string.Empty;
         int buildItemID = GetBuildItemID(a);
-        getName = GetBuildItemName(buildItemID);
+        string getName = GetBuildItemName(buildItemID);
         
         print(buildItemID+"  Generating Temp Object: "+getName);
         if(isIndoor){
@@ -141,13 +140,13 @@ public partial class GameScript : MonoBehaviour {
     /// 1 leave the tabs unchanged.
     /// </summary>
     private void RefreshBuildTopSprite() {
-        int page = curAction;
+        int action = curAction;
 
         //Indoor buildTopSprite
        if(isIndoor){
 
         
-            if(page == 2){
+            if(action == 2){
                 buildTopImage[0].sprite = buildTopSprite[5];
                 buildTopImage[1].sprite = buildTopSprite[6];
                 buildTopImage[2].sprite = buildTopSprite[7];
@@ -158,7 +157,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(true);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 3){
+            if(action == 3){
                 buildTopImage[0].sprite = buildTopSprite[9];
                 buildTopImage[1].sprite = buildTopSprite[10];
                 buildTopImage[2].sprite = buildTopSprite[11];
@@ -169,7 +168,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(true);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 4){
+            if(action == 4){
                 buildTopImage[0].sprite = buildTopSprite[13];
                 buildTopImage[1].sprite = buildTopSprite[14];
                 buildTopImage[2].sprite = buildTopSprite[15];
@@ -183,7 +182,7 @@ public partial class GameScript : MonoBehaviour {
         }else{
 
             //Outdoor buildTopSprite
-            if(page == 2){
+            if(action == 2){
                 buildTopImage[0].sprite = buildTopSprite[0];
                 buildTopObj[0].SetActive(true);
                 buildTopObj[1].SetActive(false);
@@ -191,7 +190,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(false);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 3){
+            if(action == 3){
                 buildTopImage[0].sprite = buildTopSprite[1];
                 buildTopImage[1].sprite = buildTopSprite[2];
                 buildTopObj[0].SetActive(true);
@@ -200,7 +199,7 @@ public partial class GameScript : MonoBehaviour {
                 buildTopObj[3].SetActive(false);
                 buildTopObj[4].SetActive(false);
             }else
-            if(page == 4){
+            if(action == 4){
                 buildTopImage[0].sprite = buildTopSprite[3];
                 buildTopImage[1].sprite = buildTopSprite[17];
                 buildTopImage[2].sprite = buildTopSprite[4];
@@ -377,24 +376,24 @@ public partial class GameScript : MonoBehaviour {
             StartCoroutine(StopEditMode());
         } else {
             curAudioCounter = 0;
-            bool canBuildIndoor = true;
+            bool canBuild = true;
 
             if(isIndoor){
 
                 if(curHouse < 20){
                     
-                    canBuildIndoor = true;
+                    canBuild = true;
                 }else{
-                    canBuildIndoor = false;
+                    canBuild = false;
                 }
             }else{
 
-                canBuildIndoor = true;
+                canBuild = true;
             }
 
 
 
-            if(canBuildIndoor){
+            if(canBuild){
                 menuMain.SetActive(false);
                 StartCoroutine(InitEditMode());
             }
@@ -448,7 +447,7 @@ public partial class GameScript : MonoBehaviour {
                     rayPos = new Vector2(playerTransform.position.x + xx, playerTransform.position.y + yy - 0.05f);
                    
 
-                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, (int)spawnMask);
+                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, spawnMask);
 
                     if (!hit) {//if no obstructions
                         return new Vector3(rayPos.x, rayPos.y + 0.05f, (rayPos.y + 0.05f) * 0.001f);
@@ -551,7 +550,7 @@ public partial class GameScript : MonoBehaviour {
                     rayPos = new Vector2(startPos.x + xx, startPos.y + yy - 0.05f);
                     
 
-                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, (int)spawnMask);
+                    hit = Physics2D.Raycast(rayPos, Vector2.zero, 0, spawnMask);
 
                     if (!hit) {//if no obstructions
                         return new Vector3(rayPos.x, rayPos.y + 0.05f, (rayPos.y + 0.05f) * 0.001f);
@@ -586,7 +585,7 @@ public partial class GameScript : MonoBehaviour {
         Vector3 newPos = FindEmptySpaceAroundPlayer();
         // Rounding to one decimal snaps the player onto the 0.1 grid. z is recomputed from the
         // rounded-off y, so it can differ slightly from the snapped height.
-        newPos = new Vector3((float)Math.Round((double)newPos.x, 1), (float)Math.Round((double)newPos.y, 1), newPos.y * 0.001f);
+        newPos = new Vector3((float)Math.Round(newPos.x, 1), (float)Math.Round(newPos.y, 1), newPos.y * 0.001f);
         PlayerController.pos = newPos;
         playerTransform.position = PlayerController.pos;
 
@@ -781,7 +780,7 @@ public partial class GameScript : MonoBehaviour {
 
         // The bar fills by the leftover EXP as a share of the cap for the next level; for example,
         // 3 of 6 fills it halfway. The cap must not be 0.
-        barJournal.localScale = new Vector3((float)hobbyEXPPackage[i].remainder / (float)hobbyEXPPackage[i].cap, 1, 1);
+        barJournal.localScale = new Vector3((float)hobbyEXPPackage[i].remainder / hobbyEXPPackage[i].cap, 1, 1);
     }
 
     /// <summary>
@@ -925,9 +924,7 @@ public partial class GameScript : MonoBehaviour {
     }
 
     int GetGameCompletionPercent() {
-        int totalCompletion = 0;
-
-        return totalCompletion;
+        return 0;
     }
 
     #endregion
@@ -997,7 +994,7 @@ public partial class GameScript : MonoBehaviour {
         Vector3 getPlayerPos = playerTransform.position;
         // The position is rounded to one decimal, which matches the 0.1 grid that StopEditMode
         // snaps to.
-        MenuScript.gameData[MenuScript.curSave].playerPos = new Vector2((float)Math.Round((double)getPlayerPos.x, 1), (float)Math.Round((double)getPlayerPos.y, 1));
+        MenuScript.gameData[MenuScript.curSave].playerPos = new Vector2((float)Math.Round(getPlayerPos.x, 1), (float)Math.Round(getPlayerPos.y, 1));
         MenuScript.gameData[MenuScript.curSave].itemStand = itemStand;
 
 
@@ -1028,7 +1025,7 @@ public partial class GameScript : MonoBehaviour {
         
         // File.CreateText creates or empties the file. WriteAllText then writes the whole JSON,
         // replacing any earlier contents.
-        StreamWriter writer = File.CreateText((string)filePath);
+        StreamWriter writer = File.CreateText(filePath);
         writer.Close();
 
         File.WriteAllText(filePath, jsonString);
@@ -1051,11 +1048,11 @@ public partial class GameScript : MonoBehaviour {
         string mapWater = string.Empty;
         string mapFlooring = string.Empty;
         string mapTilledSoil = string.Empty;
-        string map1 = string.Empty;
-        string map2 = string.Empty;
-        string map3 = string.Empty;
-        string map4 = string.Empty;
-        string map5 = string.Empty;
+        string mapElevationEdges1 = string.Empty;
+        string mapElevationEdges2 = string.Empty;
+        string mapElevationHeight1 = string.Empty;
+        string mapElevationHeight2 = string.Empty;
+        string mapStairs = string.Empty;
         
         for (y = 0; y < 50; y++) {
             for (x = 0; x < 50; x++) {
@@ -1089,13 +1086,13 @@ public partial class GameScript : MonoBehaviour {
                     // A stairs tile is recorded only where there is also flooring; stairs on a
                     // cell with no flooring are saved as '0'.
                     if (tilemapStairs.HasTile(tmPos)) {
-                        map5 += '1';
+                        mapStairs += '1';
                     } else {
-                        map5 += '0';
+                        mapStairs += '0';
                     }
                 } else {
                     mapFlooring += '0';
-                    map5 += '0';
+                    mapStairs += '0';
                 }
 
                 if (tilemapTilledSoil.HasTile(tmPos)) {
@@ -1105,85 +1102,84 @@ public partial class GameScript : MonoBehaviour {
                 }
 
                 if (tilemapElevationEdges1.HasTile(tmPos)) {
-                    map1 += '1';
+                    mapElevationEdges1 += '1';
                 } else {
-                    map1 += '0';
+                    mapElevationEdges1 += '0';
                 }
 
                 if (tilemapElevationEdges2.HasTile(tmPos)) {
-                    map2 += '1';
+                    mapElevationEdges2 += '1';
                 } else {
-                    map2 += '0';
+                    mapElevationEdges2 += '0';
                 }
 
                
 
                 if (tilemapElevationHeight1.HasTile(tmPos)) {
-                    map3 += '1';
+                    mapElevationHeight1 += '1';
                 } else {
-                    map3 += '0';
+                    mapElevationHeight1 += '0';
                 }
 
                 if (tilemapElevationHeight2.HasTile(tmPos)) {
-                    map4 += '1';
+                    mapElevationHeight2 += '1';
                 } else {
-                    map4 += '0';
+                    mapElevationHeight2 += '0';
                 }
 
             }
         }
 
         //places everything into one string
-        string wholeMap = mapFence + mapWater + mapFlooring + mapTilledSoil + map1 + map2 + map3 + map4 + map5;
-        return wholeMap;
+        return mapFence + mapWater + mapFlooring + mapTilledSoil + mapElevationEdges1 + mapElevationEdges2 + mapElevationHeight1 + mapElevationHeight2 + mapStairs;
     }
     #endregion
     /// <summary>
     /// Level 0 has no prefix; RefreshToolMenu shows "No Tool" for level 0 instead.
     /// </summary>
     string GetToolLevelPrefix(int a) {
-        string temp = string.Empty;
+        string prefix = string.Empty;
 
         switch (a) {
             case 0:
-                temp = "";
+                prefix = "";
                 break;
             case 1:
-                temp = "Novice";
+                prefix = "Novice";
                 break;
             case 2:
-                temp = "Expert";
+                prefix = "Expert";
                 break;
             case 3:
-                temp = "Master";
+                prefix = "Master";
                 break;
         }
 
-        return temp;
+        return prefix;
     }
 
     string GetToolName(int a) {
-        string temp = string.Empty;
+        string toolName = string.Empty;
 
         switch (a) {
             case 0:
-                temp = "Gloves";
+                toolName = "Gloves";
                 break;
             case 1:
-                temp = "Pickaxe";
+                toolName = "Pickaxe";
                 break;
             case 2:
-                temp = "Axe";
+                toolName = "Axe";
                 break;
             case 3:
-                temp = "Bug Net";
+                toolName = "Bug Net";
                 break;
             case 4:
-                temp = "Fishing Pole";
+                toolName = "Fishing Pole";
                 break;
         }
 
-        return temp;
+        return toolName;
     }
 
     void RefreshToolMenu() {
