@@ -9,25 +9,25 @@ public partial class GameScript : MonoBehaviour
     string GetCalendarEventName(int a)
     {
         // Days without an event return a single space, not an empty string.
-        string unnamedEvent = " ";
+        string eventName = " ";
 
         switch (a)
         {
             case 14:
-                unnamedEvent = "A Mysterious Visitor!?";
+                eventName = "A Mysterious Visitor!?";
                 break;
             case 18:
-                unnamedEvent = "Farmer's Day";
+                eventName = "Farmer's Day";
                 break;
             case 23:
-                unnamedEvent = "Willow's Special Gift";
+                eventName = "Willow's Special Gift";
                 break;
             default:
-                unnamedEvent = " ";
+                eventName = " ";
                 break;
         }
 
-        return unnamedEvent;
+        return eventName;
     }
 
     /// <summary>
@@ -193,24 +193,24 @@ public partial class GameScript : MonoBehaviour
         return itemID;
     }
 
-    Vector3 GetOutsidePos(int i)
+    Vector3 GetOutsidePos(int houseNum)
     {
         Vector3 pos = new Vector3();
-        if (i < 20)
+        if (houseNum < 20)
         { 
             //townsfolk homes
-            pos = new Vector3(townsfolkHouseObj[i].transform.position.x + 0.1f, townsfolkHouseObj[i].transform.position.y - 0.1f, (townsfolkHouseObj[i].transform.position.y - 0.1f) * 0.001f);
+            pos = new Vector3(townsfolkHouseObj[houseNum].transform.position.x + 0.1f, townsfolkHouseObj[houseNum].transform.position.y - 0.1f, (townsfolkHouseObj[houseNum].transform.position.y - 0.1f) * 0.001f);
         }
-        else if (i == 25 || i == 22 || i == 27)
+        else if (houseNum == 25 || houseNum == 22 || houseNum == 27)
         { 
             //store, wood mill, smelter
-            pos = new Vector3(townsfolkHouseObj[i].transform.position.x + 0.1f, townsfolkHouseObj[i].transform.position.y - 0.1f, (townsfolkHouseObj[i].transform.position.y - 0.1f) * 0.001f);
+            pos = new Vector3(townsfolkHouseObj[houseNum].transform.position.x + 0.1f, townsfolkHouseObj[houseNum].transform.position.y - 0.1f, (townsfolkHouseObj[houseNum].transform.position.y - 0.1f) * 0.001f);
         }
         else
         { 
             // Buildings outside the listed groups place the player 0.2 to the right of the
             // building origin instead of 0.1. Both cases put the player 0.1 below it.
-            pos = new Vector3(townsfolkHouseObj[i].transform.position.x + 0.2f, townsfolkHouseObj[i].transform.position.y - 0.1f, (townsfolkHouseObj[i].transform.position.y - 0.1f) * 0.001f);
+            pos = new Vector3(townsfolkHouseObj[houseNum].transform.position.x + 0.2f, townsfolkHouseObj[houseNum].transform.position.y - 0.1f, (townsfolkHouseObj[houseNum].transform.position.y - 0.1f) * 0.001f);
         }
         return pos;
     }
@@ -522,14 +522,14 @@ public partial class GameScript : MonoBehaviour
 
     void RefreshMuseumRoom()
     {
-        int curStandID = GetMuseumStandBaseID();
+        int baseID = GetMuseumStandBaseID();
         // Each exhibit room shows exactly 10 stands, read from base ID + 0..9. Room 7 reads up to
         // index 109, so museumDonatedItem and itemSprite need at least 110 entries.
         for (int i = 0; i < 10; i++)
         {
-            if (museumDonatedItem[curStandID + i] == true)
+            if (museumDonatedItem[baseID + i] == true)
             {
-                museumRoomSpriteRenderer[i].sprite = itemSprite[curStandID + i];
+                museumRoomSpriteRenderer[i].sprite = itemSprite[baseID + i];
             }
             else
             {
