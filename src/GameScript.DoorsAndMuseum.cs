@@ -188,9 +188,8 @@ public partial class GameScript : MonoBehaviour
     int GetRandomGeneralShopItem()
     {
         int rnd = Random.Range (0, 5);
-        int itemID = 0;
 
-        return itemID;
+        return 0;
     }
 
     Vector3 GetOutsidePos(int houseNum)
@@ -452,8 +451,7 @@ public partial class GameScript : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (a == 1)
         {
-            Vector3 pos = new Vector3(115.4f, 0.8f, 0.008f);
-            PlayerController.pos = pos;
+            PlayerController.pos = new Vector3(115.4f, 0.8f, 0.008f);
             playerTransform.position = PlayerController.pos;
             museumRoomObj.SetActive(true);
             IndoorParentObj[21].SetActive(true);
@@ -462,8 +460,7 @@ public partial class GameScript : MonoBehaviour
         }
         else if (a == 2)
         {
-            Vector3 pos = new Vector3(114.6f, 0.8f, 0.008f);
-            PlayerController.pos = pos;
+            PlayerController.pos = new Vector3(114.6f, 0.8f, 0.008f);
             playerTransform.position = PlayerController.pos;
             museumRoomObj.SetActive(true);
             IndoorParentObj[21].SetActive(true);
@@ -552,7 +549,7 @@ public partial class GameScript : MonoBehaviour
         // The exhibit room entrance is a fixed point at (115, 6), which falls inside the 5.8 to 7
         // band that OpenDoorFast treats as the exhibit room.
         Vector2 newPos = new Vector2(115, 6);
-        PlayerController.pos = new Vector2(newPos.x, newPos.y);
+        PlayerController.pos = newPos;
         playerTransform.position = new Vector3(newPos.x, newPos.y, newPos.y * 0.001f);
 
         museumMidLeftObj.SetActive(false);
@@ -641,7 +638,7 @@ public partial class GameScript : MonoBehaviour
         // Each interior is laid out along x at a spacing of 5 units per house number, all at y =
         // 0. House 0 is at x = 10, and house 25 is at 10 + 25 * 5 = 135.
         Vector2 newPos = new Vector2(10 + curHouseNum * 5, 0);
-        PlayerController.pos = new Vector2(newPos.x, newPos.y);
+        PlayerController.pos = newPos;
         playerTransform.position = new Vector3(newPos.x, newPos.y, newPos.y * 0.001f);
 
         dayLightObj.SetActive(false);
