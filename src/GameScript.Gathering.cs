@@ -694,9 +694,9 @@ public partial class GameScript : MonoBehaviour {
 
 	  print ("AddEXP " + GetHobbyName(stat) + " " + value);
 	  // Each EXP gain spawns its own floating label under the canvas.
-	  GameObject addEXPObjScript = Instantiate(addEXPObj,new Vector3(0,0,0),Quaternion.identity);
-	  addEXPObjScript.transform.SetParent(canvasObj.transform);
-      addEXPObjScript.SendMessage("Init","+" + value + " " + GetHobbyName(stat) + " EXP");
+	  GameObject addEXPLabel = Instantiate(addEXPObj,new Vector3(0,0,0),Quaternion.identity);
+	  addEXPLabel.transform.SetParent(canvasObj.transform);
+      addEXPLabel.SendMessage("Init","+" + value + " " + GetHobbyName(stat) + " EXP");
 	}
 
 	IEnumerator MoveUIObjUp (RectTransform t, Vector2 target) {
