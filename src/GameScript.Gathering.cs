@@ -552,9 +552,9 @@ public partial class GameScript : MonoBehaviour {
 
 		dayEXP += a;
 
-		// Fatigue as a fraction of the maximum, e.g. 45 / 100 = 0.45. The float casts keep integer
+		// Fatigue as a fraction of the maximum, e.g. 45 / 100 = 0.45. The float cast keeps integer
 		// division from rounding it to 0.
-		float dayEXPPercent = ((float)dayEXP / (float)maxDayEXP);
+		float dayEXPPercent = ((float)dayEXP / maxDayEXP);
 		print(dayEXPPercent);
 		// Night starts once fatigue reaches 80 and only while timeOfDay is not 2, so this branch
 		// fires once per day. Because it is checked first, the same call never also reaches the
@@ -589,7 +589,7 @@ public partial class GameScript : MonoBehaviour {
 	void RefreshDayEXPBar() {
 		// The bar is stretched along x by the fatigue fraction, e.g. dayEXP 30 of maxDayEXP 100
 		// gives scale 0.3; y is kept as it is.
-		float dayEXPPercent = ((float)dayEXP / (float)maxDayEXP);
+		float dayEXPPercent = ((float)dayEXP / maxDayEXP);
 		barDayEXP.transform.localScale = new Vector2(dayEXPPercent,barDayEXP.transform.localScale.y);
 	}
 
