@@ -9,25 +9,25 @@ public partial class GameScript : MonoBehaviour
     string GetCalendarEventName(int a)
     {
         // Days without an event return a single space, not an empty string.
-        string unnamedEvent = " ";
+        string eventName = " ";
 
         switch (a)
         {
             case 14:
-                unnamedEvent = "A Mysterious Visitor!?";
+                eventName = "A Mysterious Visitor!?";
                 break;
             case 18:
-                unnamedEvent = "Farmer's Day";
+                eventName = "Farmer's Day";
                 break;
             case 23:
-                unnamedEvent = "Willow's Special Gift";
+                eventName = "Willow's Special Gift";
                 break;
             default:
-                unnamedEvent = " ";
+                eventName = " ";
                 break;
         }
 
-        return unnamedEvent;
+        return eventName;
     }
 
     /// <summary>
@@ -188,29 +188,28 @@ public partial class GameScript : MonoBehaviour
     int GetRandomGeneralShopItem()
     {
         int rnd = Random.Range (0, 5);
-        int itemID = 0;
 
-        return itemID;
+        return 0;
     }
 
-    Vector3 GetOutsidePos(int i)
+    Vector3 GetOutsidePos(int houseNum)
     {
         Vector3 pos = new Vector3();
-        if (i < 20)
+        if (houseNum < 20)
         { 
             //townsfolk homes
-            pos = new Vector3(townsfolkHouseObj[i].transform.position.x + 0.1f, townsfolkHouseObj[i].transform.position.y - 0.1f, (townsfolkHouseObj[i].transform.position.y - 0.1f) * 0.001f);
+            pos = new Vector3(townsfolkHouseObj[houseNum].transform.position.x + 0.1f, townsfolkHouseObj[houseNum].transform.position.y - 0.1f, (townsfolkHouseObj[houseNum].transform.position.y - 0.1f) * 0.001f);
         }
-        else if (i == 25 || i == 22 || i == 27)
+        else if (houseNum == 25 || houseNum == 22 || houseNum == 27)
         { 
             //store, wood mill, smelter
-            pos = new Vector3(townsfolkHouseObj[i].transform.position.x + 0.1f, townsfolkHouseObj[i].transform.position.y - 0.1f, (townsfolkHouseObj[i].transform.position.y - 0.1f) * 0.001f);
+            pos = new Vector3(townsfolkHouseObj[houseNum].transform.position.x + 0.1f, townsfolkHouseObj[houseNum].transform.position.y - 0.1f, (townsfolkHouseObj[houseNum].transform.position.y - 0.1f) * 0.001f);
         }
         else
         { 
             // Buildings outside the listed groups place the player 0.2 to the right of the
             // building origin instead of 0.1. Both cases put the player 0.1 below it.
-            pos = new Vector3(townsfolkHouseObj[i].transform.position.x + 0.2f, townsfolkHouseObj[i].transform.position.y - 0.1f, (townsfolkHouseObj[i].transform.position.y - 0.1f) * 0.001f);
+            pos = new Vector3(townsfolkHouseObj[houseNum].transform.position.x + 0.2f, townsfolkHouseObj[houseNum].transform.position.y - 0.1f, (townsfolkHouseObj[houseNum].transform.position.y - 0.1f) * 0.001f);
         }
         return pos;
     }
@@ -452,8 +451,7 @@ public partial class GameScript : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (a == 1)
         {
-            Vector3 pos = new Vector3(115.4f, 0.8f, 0.008f);
-            PlayerController.pos = pos;
+            PlayerController.pos = new Vector3(115.4f, 0.8f, 0.008f);
             playerTransform.position = PlayerController.pos;
             museumRoomObj.SetActive(true);
             IndoorParentObj[21].SetActive(true);
@@ -462,8 +460,7 @@ public partial class GameScript : MonoBehaviour
         }
         else if (a == 2)
         {
-            Vector3 pos = new Vector3(114.6f, 0.8f, 0.008f);
-            PlayerController.pos = pos;
+            PlayerController.pos = new Vector3(114.6f, 0.8f, 0.008f);
             playerTransform.position = PlayerController.pos;
             museumRoomObj.SetActive(true);
             IndoorParentObj[21].SetActive(true);
@@ -522,14 +519,14 @@ public partial class GameScript : MonoBehaviour
 
     void RefreshMuseumRoom()
     {
-        int curStandID = GetMuseumStandBaseID();
+        int baseID = GetMuseumStandBaseID();
         // Each exhibit room shows exactly 10 stands, read from base ID + 0..9. Room 7 reads up to
         // index 109, so museumDonatedItem and itemSprite need at least 110 entries.
         for (int i = 0; i < 10; i++)
         {
-            if (museumDonatedItem[curStandID + i] == true)
+            if (museumDonatedItem[baseID + i] == true)
             {
-                museumRoomSpriteRenderer[i].sprite = itemSprite[curStandID + i];
+                museumRoomSpriteRenderer[i].sprite = itemSprite[baseID + i];
             }
             else
             {
@@ -552,7 +549,7 @@ public partial class GameScript : MonoBehaviour
         // The exhibit room entrance is a fixed point at (115, 6), which falls inside the 5.8 to 7
         // band that OpenDoorFast treats as the exhibit room.
         Vector2 newPos = new Vector2(115, 6);
-        PlayerController.pos = new Vector2(newPos.x, newPos.y);
+        PlayerController.pos = newPos;
         playerTransform.position = new Vector3(newPos.x, newPos.y, newPos.y * 0.001f);
 
         museumMidLeftObj.SetActive(false);
@@ -641,7 +638,7 @@ public partial class GameScript : MonoBehaviour
         // Each interior is laid out along x at a spacing of 5 units per house number, all at y =
         // 0. House 0 is at x = 10, and house 25 is at 10 + 25 * 5 = 135.
         Vector2 newPos = new Vector2(10 + curHouseNum * 5, 0);
-        PlayerController.pos = new Vector2(newPos.x, newPos.y);
+        PlayerController.pos = newPos;
         playerTransform.position = new Vector3(newPos.x, newPos.y, newPos.y * 0.001f);
 
         dayLightObj.SetActive(false);
