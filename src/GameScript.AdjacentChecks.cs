@@ -138,7 +138,7 @@ public partial class GameScript : MonoBehaviour {
 		Vector2 down = new Vector2 (pos.x, pos.y - 0.1f);
 		// A zero-length raycast with Vector2.zero acts as a point query. It returns a collider
 		// that overlaps that point, filtered by the layer mask.
-		RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, (int)mask);
+		RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, mask);
 		if (hit) {
 			// Layer 21 is stairs, the same layer OnStairs queries with mask 2097152 (1 << 21). A
 			// stairs hit marks the square as stairs and never as blocking.
@@ -170,7 +170,7 @@ public partial class GameScript : MonoBehaviour {
         }
 
 		down = new Vector2 (pos.x - 0.1f, pos.y);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, (int)mask);
+		hit = Physics2D.Raycast (down, Vector2.zero, 0, mask);
 		if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[1] = null;
@@ -193,7 +193,7 @@ public partial class GameScript : MonoBehaviour {
         }
 
 		down = new Vector2 (pos.x, pos.y + 0.1f);
-        hit = Physics2D.Raycast(down, Vector2.zero, 0, (int)mask);
+        hit = Physics2D.Raycast(down, Vector2.zero, 0, mask);
         if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[2] = hit.transform.gameObject;
@@ -220,7 +220,7 @@ public partial class GameScript : MonoBehaviour {
         }
 
 		down = new Vector2 (pos.x + 0.1f, pos.y);
-		hit = Physics2D.Raycast(down, Vector2.zero, 0, (int)mask);
+		hit = Physics2D.Raycast(down, Vector2.zero, 0, mask);
         if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[3] = null;
