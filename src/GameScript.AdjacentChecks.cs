@@ -44,7 +44,7 @@ public partial class GameScript : MonoBehaviour {
         for (int i = -1; i <= 1; i++) {
             for (int j = -1; j <= 1; j++) {
                 Vector2 pos = new Vector2(posx + i * 0.1f, posy + j * 0.1f - 0.05f);
-                RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, 0, 8192);
+                RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, 0, fishMask);
                 if (hit) {
                     if (hit.transform.name == "Fish") {
                         ParticleEffect(hit.transform.position);
