@@ -545,8 +545,7 @@ public partial class GameScript : MonoBehaviour {
 	}
 
 	bool HitElevationEdge1(Vector2 p) {
-		Vector2 castPos = p;
-		RaycastHit2D hit = Physics2D.Raycast(castPos, Vector2.zero, 10.0f, 1 << 11);
+		RaycastHit2D hit = Physics2D.Raycast(p, Vector2.zero, 10.0f, 1 << 11);
 		bool value = false;
 		if(hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
