@@ -91,32 +91,32 @@ public partial class GameScript : MonoBehaviour {
 	void DoorCheck() {
 		Vector2 pos = new Vector2(playerTransform.position.x, playerTransform.position.y - 0.05f);
 
-		Vector2 down = new Vector2 (pos.x, pos.y - 0.1f);
-		RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, 65536);
+		Vector2 samplePos = new Vector2 (pos.x, pos.y - 0.1f);
+		RaycastHit2D hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [0] = hit.transform.gameObject;
 		} else {
 			doorObj [0] = null;
 		}
 
-		down = new Vector2 (pos.x - 0.1f, pos.y);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 65536);
+		samplePos = new Vector2 (pos.x - 0.1f, pos.y);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [1] = hit.transform.gameObject;
 		} else {
 			doorObj [1] = null;
 		}
 
-		down = new Vector2 (pos.x, pos.y + 0.1f);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 65536);
+		samplePos = new Vector2 (pos.x, pos.y + 0.1f);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [2] = hit.transform.gameObject;
 		} else {
 			doorObj [2] = null;
 		}
 
-		down = new Vector2 (pos.x + 0.1f, pos.y);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 65536);
+		samplePos = new Vector2 (pos.x + 0.1f, pos.y);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [3] = hit.transform.gameObject;
 		} else {
@@ -135,10 +135,10 @@ public partial class GameScript : MonoBehaviour {
 		// step from this point. For a player at (1.0, 1.0), down samples (1.0, 0.85).
 		Vector2 pos = new Vector2(playerTransform.position.x, playerTransform.position.y - 0.05f);
 
-		Vector2 down = new Vector2 (pos.x, pos.y - 0.1f);
+		Vector2 samplePos = new Vector2 (pos.x, pos.y - 0.1f);
 		// A zero-length raycast with Vector2.zero acts as a point query. It returns a collider
 		// that overlaps that point, filtered by the layer mask.
-		RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, mask);
+		RaycastHit2D hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, mask);
 		if (hit) {
 			// Layer 21 is stairs, the same layer OnStairs queries with mask 2097152 (1 << 21). A
 			// stairs hit marks the square as stairs and never as blocking.
@@ -169,8 +169,8 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x - 0.1f, pos.y);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, mask);
+		samplePos = new Vector2 (pos.x - 0.1f, pos.y);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, mask);
 		if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[1] = null;
@@ -192,8 +192,8 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x, pos.y + 0.1f);
-        hit = Physics2D.Raycast(down, Vector2.zero, 0, mask);
+		samplePos = new Vector2 (pos.x, pos.y + 0.1f);
+        hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, mask);
         if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[2] = hit.transform.gameObject;
@@ -219,8 +219,8 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x + 0.1f, pos.y);
-		hit = Physics2D.Raycast(down, Vector2.zero, 0, mask);
+		samplePos = new Vector2 (pos.x + 0.1f, pos.y);
+		hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, mask);
         if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[3] = null;
@@ -265,18 +265,18 @@ public partial class GameScript : MonoBehaviour {
 	void AdjacentElevationCheck() {
         Vector2 pos = new Vector2(playerTransform.position.x, playerTransform.position.y - 0.05f);
 
-        Vector2 down = new Vector2(pos.x, pos.y - 0.1f);
-        RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, 2048);
+        Vector2 samplePos = new Vector2(pos.x, pos.y - 0.1f);
+        RaycastHit2D hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 2048);
         if (hit) {
             // The edge height is taken from the tilemap object's name. A renamed tilemap would
             // match neither branch and leave the previous value in place.
             if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [0] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [0] = tilemapElevationEdges1.GetSprite(localPlace);
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [0] = 2;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [0] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
@@ -300,16 +300,16 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x - 0.1f, pos.y);
-		hit = Physics2D.Raycast(down, Vector2.zero, 0, 2048);
+		samplePos = new Vector2 (pos.x - 0.1f, pos.y);
+		hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 2048);
 		if (hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [1] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [1] = tilemapElevationEdges1.GetSprite(localPlace);
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [1] = 2;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [1] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
@@ -331,17 +331,17 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x, pos.y + 0.1f);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 2048);
+		samplePos = new Vector2 (pos.x, pos.y + 0.1f);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 2048);
         if (hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [2] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [2] = tilemapElevationEdges1.GetSprite(localPlace);
 				print("setting sprite. ");
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [2] = 2;
-				Vector3Int localPlace = tilemapElevationEdges2.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges2.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [2] = tilemapElevationEdges2.GetSprite(localPlace);
 				print("setting sprite. ");
 			}
@@ -364,16 +364,16 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x + 0.1f, pos.y);
-		hit = Physics2D.Raycast(down, Vector2.zero, 0, 2048);
+		samplePos = new Vector2 (pos.x + 0.1f, pos.y);
+		hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 2048);
         if (hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [3] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [3] = tilemapElevationEdges1.GetSprite(localPlace);
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [3] = 2;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [3] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
