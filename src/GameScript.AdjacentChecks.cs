@@ -280,17 +280,17 @@ public partial class GameScript : MonoBehaviour {
 				adjacentElevationSprite [0] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x, pos.y - 0.1f);
+			Vector2 height2Pos = new Vector2 (pos.x, pos.y - 0.1f);
 			// Mask 1048576 is 1 << 20 and is checked before 524288 (1 << 19), so height 2 wins
 			// where both overlap.
-			RaycastHit2D downHit = Physics2D.Raycast (downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			RaycastHit2D height2Hit = Physics2D.Raycast (height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [0] = 2;
 				adjacentElevationSprite [0] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x, pos.y - 0.1f);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x, pos.y - 0.1f);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [0] = 1;
 					adjacentElevationSprite [0] = null;
 				} else {
@@ -313,15 +313,15 @@ public partial class GameScript : MonoBehaviour {
 				adjacentElevationSprite [1] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x - 0.1f, pos.y);
-			RaycastHit2D downHit = Physics2D.Raycast(downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			Vector2 height2Pos = new Vector2 (pos.x - 0.1f, pos.y);
+			RaycastHit2D height2Hit = Physics2D.Raycast(height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [1] = 2;
 				adjacentElevationSprite [1] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x - 0.1f, pos.y);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x - 0.1f, pos.y);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [1] = 1;
 					adjacentElevationSprite [1] = null;
 				} else {
@@ -346,15 +346,15 @@ public partial class GameScript : MonoBehaviour {
 				print("setting sprite. ");
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x, pos.y + 0.1f);
-			RaycastHit2D downHit = Physics2D.Raycast(downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			Vector2 height2Pos = new Vector2 (pos.x, pos.y + 0.1f);
+			RaycastHit2D height2Hit = Physics2D.Raycast(height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [2] = 2;
 				adjacentElevationSprite [2] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x, pos.y + 0.1f);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x, pos.y + 0.1f);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [2] = 1;
 					adjacentElevationSprite [2] = null;
 				} else {
@@ -377,15 +377,15 @@ public partial class GameScript : MonoBehaviour {
 				adjacentElevationSprite [3] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x + 0.1f, pos.y);
-			RaycastHit2D downHit = Physics2D.Raycast(downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			Vector2 height2Pos = new Vector2 (pos.x + 0.1f, pos.y);
+			RaycastHit2D height2Hit = Physics2D.Raycast(height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [3] = 2;
 				adjacentElevationSprite [3] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x + 0.1f, pos.y);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x + 0.1f, pos.y);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [3] = 1;
 					adjacentElevationSprite [3] = null;
 				} else {
