@@ -424,16 +424,16 @@ public partial class GameScript : MonoBehaviour {
 
 			if (isIndoor) {
 				if (curAction == 3) {
-					int houseNum = GetBuildItemID(curBuildOption);
-					string houseName = GetBuildItemName(houseNum);
-					doneDiscoverLevel = GetDiscoverLevel(houseName);
-					print("id: "+houseNum+ " n: "+ houseName + " curDiscoverLevel: " + doneDiscoverLevel);
+					int itemID = GetBuildItemID(curBuildOption);
+					string itemName = GetBuildItemName(itemID);
+					doneDiscoverLevel = GetDiscoverLevel(itemName);
+					print("id: "+itemID+ " n: "+ itemName + " curDiscoverLevel: " + doneDiscoverLevel);
 				}
 				else if (curAction == 4) {
-					int houseNum = GetBuildItemID(curBuildOption);
-					string houseName = GetBuildItemName(houseNum);
-					doneDiscoverLevel = GetDiscoverLevel(houseName);
-					print("id: "+houseNum+ " n: "+ houseName + " curDiscoverLevel: " + doneDiscoverLevel);
+					int itemID = GetBuildItemID(curBuildOption);
+					string itemName = GetBuildItemName(itemID);
+					doneDiscoverLevel = GetDiscoverLevel(itemName);
+					print("id: "+itemID+ " n: "+ itemName + " curDiscoverLevel: " + doneDiscoverLevel);
 				}
 			} else {
 				// Crops may only be placed where a layer-24 (tilled soil) collider sits under the
