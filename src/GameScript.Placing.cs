@@ -440,8 +440,8 @@ public partial class GameScript : MonoBehaviour {
 				// cursor offset.
 				if (curAction == 3 && tempObjectToPlace.tag == "crop") {
 					Vector2 hoverPosition = new Vector2(tileHoverObj.transform.position.x, tileHoverObj.transform.position.y - 0.05f);
-					RaycastHit2D objCheckRayHit = Physics2D.Raycast(hoverPosition, Vector2.zero, 0f, 1 << 24);      // confirm tiled soil is there to plant
-					if (objCheckRayHit) {
+					RaycastHit2D soilRayHit = Physics2D.Raycast(hoverPosition, Vector2.zero, 0f, 1 << 24);      // confirm tiled soil is there to plant
+					if (soilRayHit) {
 						
 					} else {
 						can = false;
@@ -589,8 +589,8 @@ public partial class GameScript : MonoBehaviour {
 
 		if (pickedUpObj.tag == "crop") {
 			Vector2 hoverPosition = new Vector2(tileHoverObj.transform.position.x, tileHoverObj.transform.position.y - 0.05f);
-			RaycastHit2D objCheckRayHit = Physics2D.Raycast(hoverPosition, Vector2.zero, 0f, 1 << 24);      // confirm tiled soil is there to plant
-			if (objCheckRayHit) {
+			RaycastHit2D soilRayHit = Physics2D.Raycast(hoverPosition, Vector2.zero, 0f, 1 << 24);      // confirm tiled soil is there to plant
+			if (soilRayHit) {
 
 			} else {
 				// Moving a crop follows the same soil rule as placing one. With no soil under it,
