@@ -357,11 +357,11 @@ public partial class GameScript : MonoBehaviour
                 else if (adjacentObj[facingDir].tag == "museumStand")
                 { //MUSEUM
                     interacting = true;
-                    int newID = System.Int32.Parse(adjacentObj[facingDir].name);
+                    int standOffset = System.Int32.Parse(adjacentObj[facingDir].name);
                     // The stand's name is its offset within the current museum room; adding the
                     // room's base gives the item id used for the donation, inventory and name
                     // lookups.
-                    int totalID = GetMuseumStandBaseID() + newID;
+                    int totalID = GetMuseumStandBaseID() + standOffset;
                     if (museumDonatedItem[totalID])
                     {
                         TalkToSelf(GetMuseumDesc(totalID));
@@ -435,29 +435,29 @@ public partial class GameScript : MonoBehaviour
 
     private string GetDestinationName(int a)
     {
-        string newStr = string.Empty;
+        string destinationName = string.Empty;
         switch (a)
         {
             case 0:
-                newStr = "Alexandrian Forest";
+                destinationName = "Alexandrian Forest";
                 break;
             case 1:
-                newStr = "Caves of Dirboros";
+                destinationName = "Caves of Dirboros";
                 break;
             case 2:
-                newStr = "The Grand Library";
+                destinationName = "The Grand Library";
                 break;
             case 3:
-                newStr = "Port Deluca";
+                destinationName = "Port Deluca";
                 break;
             case 4:
-                newStr = "???";
+                destinationName = "???";
                 break;
             case 5:
-                newStr = "???";
+                destinationName = "???";
                 break;
         }
-        return newStr;
+        return destinationName;
     }
 
     private void AirBalloonMenu()
@@ -818,7 +818,7 @@ public partial class GameScript : MonoBehaviour
         SitOnChair(seatNo);
     }
 
-    private void SitOnChair(int a)
+    private void SitOnChair(int seatNo)
     {
         sitting = true;
         audio.PlayOneShot(sitSound, MenuScript.soundEffectsVolume);
@@ -841,7 +841,7 @@ public partial class GameScript : MonoBehaviour
             sitPos = new Vector3(playerTransform.position.x + 0.1f, playerTransform.position.y, playerTransform.position.y * 0.001f);
         }
         PlayerController.pos = sitPos;
-        playerTransform.SendMessage("SitOnChair", a);
+        playerTransform.SendMessage("SitOnChair", seatNo);
     }
 
     private void StopSitting()
@@ -1128,10 +1128,10 @@ public partial class GameScript : MonoBehaviour
             // Event ids run across the whole year in blocks of 28; e.g. season 2, button i = 4
             // gives 4 + 28 + 1 = 33.
             int calendarIndex = i + ((season - 1) * 28) + 1; //SHIFT BACK TO 1-BASED NUMBER THEN CONVERT TO SEASON NUM
-            string tmpStr = GetCalendarEventName(calendarIndex);
+            string eventName = GetCalendarEventName(calendarIndex);
             // A single space marks a day with no event; only days with an event take one of the
             // pooled marker objects.
-            if (tmpStr == " ") { continue; }
+            if (eventName == " ") { continue; }
             // Markers are taken in order from a pool of 10, so a season with more than 10 event
             // days would index past the pool.
             calendarChildObj[curCalendarChildObj].transform.SetParent(bCalendar[i].transform);
