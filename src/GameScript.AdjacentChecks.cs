@@ -44,7 +44,7 @@ public partial class GameScript : MonoBehaviour {
         for (int i = -1; i <= 1; i++) {
             for (int j = -1; j <= 1; j++) {
                 Vector2 pos = new Vector2(posx + i * 0.1f, posy + j * 0.1f - 0.05f);
-                RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, 0, 8192);
+                RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, 0, fishMask);
                 if (hit) {
                     if (hit.transform.name == "Fish") {
                         ParticleEffect(hit.transform.position);
@@ -91,32 +91,32 @@ public partial class GameScript : MonoBehaviour {
 	void DoorCheck() {
 		Vector2 pos = new Vector2(playerTransform.position.x, playerTransform.position.y - 0.05f);
 
-		Vector2 down = new Vector2 (pos.x, pos.y - 0.1f);
-		RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, 65536);
+		Vector2 samplePos = new Vector2 (pos.x, pos.y - 0.1f);
+		RaycastHit2D hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [0] = hit.transform.gameObject;
 		} else {
 			doorObj [0] = null;
 		}
 
-		down = new Vector2 (pos.x - 0.1f, pos.y);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 65536);
+		samplePos = new Vector2 (pos.x - 0.1f, pos.y);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [1] = hit.transform.gameObject;
 		} else {
 			doorObj [1] = null;
 		}
 
-		down = new Vector2 (pos.x, pos.y + 0.1f);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 65536);
+		samplePos = new Vector2 (pos.x, pos.y + 0.1f);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [2] = hit.transform.gameObject;
 		} else {
 			doorObj [2] = null;
 		}
 
-		down = new Vector2 (pos.x + 0.1f, pos.y);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 65536);
+		samplePos = new Vector2 (pos.x + 0.1f, pos.y);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 65536);
 		if (hit) {
 			doorObj [3] = hit.transform.gameObject;
 		} else {
@@ -135,10 +135,10 @@ public partial class GameScript : MonoBehaviour {
 		// step from this point. For a player at (1.0, 1.0), down samples (1.0, 0.85).
 		Vector2 pos = new Vector2(playerTransform.position.x, playerTransform.position.y - 0.05f);
 
-		Vector2 down = new Vector2 (pos.x, pos.y - 0.1f);
+		Vector2 samplePos = new Vector2 (pos.x, pos.y - 0.1f);
 		// A zero-length raycast with Vector2.zero acts as a point query. It returns a collider
 		// that overlaps that point, filtered by the layer mask.
-		RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, (int)mask);
+		RaycastHit2D hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, mask);
 		if (hit) {
 			// Layer 21 is stairs, the same layer OnStairs queries with mask 2097152 (1 << 21). A
 			// stairs hit marks the square as stairs and never as blocking.
@@ -169,8 +169,8 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x - 0.1f, pos.y);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, (int)mask);
+		samplePos = new Vector2 (pos.x - 0.1f, pos.y);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, mask);
 		if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[1] = null;
@@ -192,8 +192,8 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x, pos.y + 0.1f);
-        hit = Physics2D.Raycast(down, Vector2.zero, 0, (int)mask);
+		samplePos = new Vector2 (pos.x, pos.y + 0.1f);
+        hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, mask);
         if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[2] = hit.transform.gameObject;
@@ -219,8 +219,8 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x + 0.1f, pos.y);
-		hit = Physics2D.Raycast(down, Vector2.zero, 0, (int)mask);
+		samplePos = new Vector2 (pos.x + 0.1f, pos.y);
+		hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, mask);
         if (hit) {
 			if (hit.collider.gameObject.layer == 21) {
 				adjacentObj[3] = null;
@@ -265,32 +265,32 @@ public partial class GameScript : MonoBehaviour {
 	void AdjacentElevationCheck() {
         Vector2 pos = new Vector2(playerTransform.position.x, playerTransform.position.y - 0.05f);
 
-        Vector2 down = new Vector2(pos.x, pos.y - 0.1f);
-        RaycastHit2D hit = Physics2D.Raycast(down, Vector2.zero, 0, 2048);
+        Vector2 samplePos = new Vector2(pos.x, pos.y - 0.1f);
+        RaycastHit2D hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 2048);
         if (hit) {
             // The edge height is taken from the tilemap object's name. A renamed tilemap would
             // match neither branch and leave the previous value in place.
             if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [0] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [0] = tilemapElevationEdges1.GetSprite(localPlace);
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [0] = 2;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [0] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x, pos.y - 0.1f);
+			Vector2 height2Pos = new Vector2 (pos.x, pos.y - 0.1f);
 			// Mask 1048576 is 1 << 20 and is checked before 524288 (1 << 19), so height 2 wins
 			// where both overlap.
-			RaycastHit2D downHit = Physics2D.Raycast (downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			RaycastHit2D height2Hit = Physics2D.Raycast (height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [0] = 2;
 				adjacentElevationSprite [0] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x, pos.y - 0.1f);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x, pos.y - 0.1f);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [0] = 1;
 					adjacentElevationSprite [0] = null;
 				} else {
@@ -300,28 +300,28 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x - 0.1f, pos.y);
-		hit = Physics2D.Raycast(down, Vector2.zero, 0, 2048);
+		samplePos = new Vector2 (pos.x - 0.1f, pos.y);
+		hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 2048);
 		if (hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [1] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [1] = tilemapElevationEdges1.GetSprite(localPlace);
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [1] = 2;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [1] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x - 0.1f, pos.y);
-			RaycastHit2D downHit = Physics2D.Raycast(downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			Vector2 height2Pos = new Vector2 (pos.x - 0.1f, pos.y);
+			RaycastHit2D height2Hit = Physics2D.Raycast(height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [1] = 2;
 				adjacentElevationSprite [1] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x - 0.1f, pos.y);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x - 0.1f, pos.y);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [1] = 1;
 					adjacentElevationSprite [1] = null;
 				} else {
@@ -331,30 +331,30 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x, pos.y + 0.1f);
-		hit = Physics2D.Raycast (down, Vector2.zero, 0, 2048);
+		samplePos = new Vector2 (pos.x, pos.y + 0.1f);
+		hit = Physics2D.Raycast (samplePos, Vector2.zero, 0, 2048);
         if (hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [2] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [2] = tilemapElevationEdges1.GetSprite(localPlace);
 				print("setting sprite. ");
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [2] = 2;
-				Vector3Int localPlace = tilemapElevationEdges2.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges2.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [2] = tilemapElevationEdges2.GetSprite(localPlace);
 				print("setting sprite. ");
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x, pos.y + 0.1f);
-			RaycastHit2D downHit = Physics2D.Raycast(downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			Vector2 height2Pos = new Vector2 (pos.x, pos.y + 0.1f);
+			RaycastHit2D height2Hit = Physics2D.Raycast(height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [2] = 2;
 				adjacentElevationSprite [2] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x, pos.y + 0.1f);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x, pos.y + 0.1f);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [2] = 1;
 					adjacentElevationSprite [2] = null;
 				} else {
@@ -364,28 +364,28 @@ public partial class GameScript : MonoBehaviour {
 			}
         }
 
-		down = new Vector2 (pos.x + 0.1f, pos.y);
-		hit = Physics2D.Raycast(down, Vector2.zero, 0, 2048);
+		samplePos = new Vector2 (pos.x + 0.1f, pos.y);
+		hit = Physics2D.Raycast(samplePos, Vector2.zero, 0, 2048);
         if (hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
 				adjacentElevation [3] = 1;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [3] = tilemapElevationEdges1.GetSprite(localPlace);
 			} else if(hit.transform.gameObject.name == "ElevationEdges2") {
 				adjacentElevation [3] = 2;
-				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(down.x, down.y, 0f));
+				Vector3Int localPlace = tilemapElevationEdges1.WorldToCell(new Vector3(samplePos.x, samplePos.y, 0f));
 				adjacentElevationSprite [3] = tilemapElevationEdges2.GetSprite(localPlace);
 			}
 		} else {
-			Vector2 downBoth = new Vector2 (pos.x + 0.1f, pos.y);
-			RaycastHit2D downHit = Physics2D.Raycast(downBoth, Vector2.zero, 0, 1048576);
-			if (downHit) {
+			Vector2 height2Pos = new Vector2 (pos.x + 0.1f, pos.y);
+			RaycastHit2D height2Hit = Physics2D.Raycast(height2Pos, Vector2.zero, 0, 1048576);
+			if (height2Hit) {
 				adjacentElevation [3] = 2;
 				adjacentElevationSprite [3] = null;
 			} else {
-				Vector2 downElev = new Vector2 (pos.x + 0.1f, pos.y);
-				RaycastHit2D downElevHit = Physics2D.Raycast (downElev, Vector2.zero, 0, 524288);
-				if (downElevHit) {
+				Vector2 height1Pos = new Vector2 (pos.x + 0.1f, pos.y);
+				RaycastHit2D height1Hit = Physics2D.Raycast (height1Pos, Vector2.zero, 0, 524288);
+				if (height1Hit) {
 					adjacentElevation [3] = 1;
 					adjacentElevationSprite [3] = null;
 				} else {
@@ -545,8 +545,7 @@ public partial class GameScript : MonoBehaviour {
 	}
 
 	bool HitElevationEdge1(Vector2 p) {
-		Vector2 castPos = p;
-		RaycastHit2D hit = Physics2D.Raycast(castPos, Vector2.zero, 10.0f, 1 << 11);
+		RaycastHit2D hit = Physics2D.Raycast(p, Vector2.zero, 10.0f, 1 << 11);
 		bool value = false;
 		if(hit) {
 			if(hit.transform.gameObject.name == "ElevationEdges1") {
