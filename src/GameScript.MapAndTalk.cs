@@ -379,17 +379,17 @@ public partial class GameScript : MonoBehaviour
 				counter = 0;
 				for (int j = 0; j < 9; j++)
 				{
-					Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+					Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
 					// A zero-length ray with zero direction acts as a point probe at the cell
 					// centre, filtered to the given layer mask.
-					RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+					RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 
 					int target = j + (p * 54) + (i * 9);
-					if (rayInteractableList)
+					if (hit)
 					{
-						objs = objs + rayInteractableList.transform.gameObject.name + "/";
+						objs = objs + hit.transform.gameObject.name + "/";
 
-						indoorMapDataObj[target] = rayInteractableList.transform.gameObject;
+						indoorMapDataObj[target] = hit.transform.gameObject;
 						// Hiding each hit object means that an object covering several cells is
 						// recorded only at the first cell it is found. Cells it also covers then
 						// report what is beneath, or "0".
@@ -453,14 +453,14 @@ public partial class GameScript : MonoBehaviour
 			counter = 0;
 			for (int j = 0; j < 50; j++)
 			{
-				Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
-				RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+				Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+				RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 				int target = j + (i * 50);
-				if (rayInteractableList)
+				if (hit)
 				{
-					objs = objs + rayInteractableList.transform.gameObject.name + "/";
+					objs = objs + hit.transform.gameObject.name + "/";
 
-					mapDataObj[target] = rayInteractableList.transform.gameObject;
+					mapDataObj[target] = hit.transform.gameObject;
 					mapDataObj[target].SetActive(false);
 					if (mapDataObj[target].tag == "tree" || mapDataObj[target].tag == "wood")
 					{
@@ -528,28 +528,28 @@ public partial class GameScript : MonoBehaviour
 			counter = 0;
 			for (int j = 0; j < 50; j++)
 			{
-				Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+				Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
 				// The same layers ScanMapForObjects lists (9, 10, 13 and 25), so every listed object
 				// is cleared before LoadMap builds the list again.
-				RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+				RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 				int target = j + (i * 50);
-				if (rayInteractableList)
+				if (hit)
 				{
 					// Item stands are left in place. Layer 25 objects are shared scene objects, so
 					// they are hidden instead of destroyed.
-					if (rayInteractableList.transform.gameObject.tag == "stand")
+					if (hit.transform.gameObject.tag == "stand")
 					{
 
 					}
-					else if (rayInteractableList.transform.gameObject.layer == 25)
+					else if (hit.transform.gameObject.layer == 25)
 					{
 
-						rayInteractableList.transform.gameObject.SetActive(false);
+						hit.transform.gameObject.SetActive(false);
 					}
 					else
 					{
 
-						Destroy(rayInteractableList.transform.gameObject);
+						Destroy(hit.transform.gameObject);
 					}
 
 				}
@@ -612,13 +612,13 @@ public partial class GameScript : MonoBehaviour
 				counter = 0;
 				for (int j = 0; j < 15; j++)
 				{
-					Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
-					RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+					Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+					RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 
 					int target = j + (p * 225) + (i * 50);
-					if (rayInteractableList)
+					if (hit)
 					{
-						Destroy(rayInteractableList.transform.gameObject);
+						Destroy(hit.transform.gameObject);
 					}
 					else
 					{
