@@ -648,7 +648,7 @@ public partial class GameScript : MonoBehaviour
 		}
 	}
 
-	private void DestroyChest(GameObject g, int c)
+	private void DestroyChest(GameObject g, int cell)
 	{
 		print("DestroyChest " + destroyingChest);
 
@@ -659,7 +659,7 @@ public partial class GameScript : MonoBehaviour
 			destroyingChest = true;
 			g.SendMessage("DestroyChest");
 			// Zeroing the reward ID marks this cell's chest as emptied.
-			chestRewardID[c] = 0;
+			chestRewardID[cell] = 0;
 			interacting = false;
 			StartCoroutine(DestroyChest2());
 		}
@@ -682,10 +682,10 @@ public partial class GameScript : MonoBehaviour
 	/// Names are keyed 1 to 15, the inverse of GetTownsfolkID. Any other value returns an empty
 	/// string.
 	/// </summary>
-	private string GetTownsfolkName(int a)
+	private string GetTownsfolkName(int id)
 	{
 		string s = string.Empty;
-		switch (a)
+		switch (id)
 		{
 			case 1:
 				s = "Willow";
