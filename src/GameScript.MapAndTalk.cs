@@ -226,7 +226,7 @@ public partial class GameScript : MonoBehaviour
 						print(GetIndoorName(houseNum));
 						// Each house interior is placed 5 units apart starting at x=10, for
 						// example houseNum 2 at x=20. It starts inactive until entered.
-						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + GetIndoorName(houseNum), typeof(GameObject)), new Vector3(10.0f + ((float)houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
+						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + GetIndoorName(houseNum), typeof(GameObject)), new Vector3(10.0f + (houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
 						IndoorParentObj[houseNum].SetActive(false);
 					}
 					else if (mapDataObj[counter + (y * 50)].tag == "structure")
@@ -235,7 +235,7 @@ public partial class GameScript : MonoBehaviour
 						townsfolkHouseObj[houseNum] = mapDataObj[counter + (y * 50)].gameObject;
 						mapDataObj[counter + (y * 50)].SendMessage("SetHouseNum", houseNum);
 						string indoorName = GetIndoorName(houseNum);
-						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + indoorName, typeof(GameObject)), new Vector3(10.0f + ((float)houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
+						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + indoorName, typeof(GameObject)), new Vector3(10.0f + (houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
 						IndoorParentObj[houseNum].SetActive(false);
 						if (indoorName == "Lumber Mill Indoor")
 						{
