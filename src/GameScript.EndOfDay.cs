@@ -534,7 +534,7 @@ public partial class GameScript : MonoBehaviour
             txtEXPCardName[slot].text = GetTownsfolkName(e.id);
             txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
-            percent = Mathf.Round(((float)heartExpPackage.remainder / (float)heartExpPackage.cap) * 100f);
+            percent = Mathf.Round(((float)heartExpPackage.remainder / heartExpPackage.cap) * 100f);
 
             percentFinal = (int)percent;
 
@@ -564,7 +564,7 @@ public partial class GameScript : MonoBehaviour
 
                     if (percentFinal % 4 == 0) audio.PlayOneShot(expTick, MenuScript.soundEffectsVolume);
 
-                    expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                    expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
                     txtEXPCardPercent[slot].text = percentFinal + "%";
 
                     yield return new WaitForSeconds(.005f);
@@ -578,14 +578,14 @@ public partial class GameScript : MonoBehaviour
                 txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
                 percentFinal = 0;
-                expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
 
 
                 //play anim
                 expCard[slot].GetComponent<Animation>().Play("expCardShake");
             }
 
-            percent = Mathf.Round(((float)finalPackage.remainder / (float)finalPackage.cap) * 100f);
+            percent = Mathf.Round(((float)finalPackage.remainder / finalPackage.cap) * 100f);
         }
         else
         {
@@ -595,7 +595,7 @@ public partial class GameScript : MonoBehaviour
             txtEXPCardName[slot].text = GetHobbyName(e.id);
             txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
-            percent = Mathf.Round(((float)heartExpPackage.remainder / (float)heartExpPackage.cap) * 100f);
+            percent = Mathf.Round(((float)heartExpPackage.remainder / heartExpPackage.cap) * 100f);
 
             percentFinal = (int)percent;
 
@@ -623,7 +623,7 @@ public partial class GameScript : MonoBehaviour
 
                     if (percentFinal % 4 == 0) audio.PlayOneShot(expTick, MenuScript.soundEffectsVolume);
 
-                    expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                    expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
                     txtEXPCardPercent[slot].text = percentFinal + "%";
 
                     yield return new WaitForSeconds(.005f);
@@ -637,14 +637,14 @@ public partial class GameScript : MonoBehaviour
                 txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
                 percentFinal = 0;
-                expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
 
 
                 //play anim
                 expCard[slot].GetComponent<Animation>().Play("expCardShake");
             }
 
-            percent = Mathf.Round(((float)finalPackage.remainder / (float)finalPackage.cap) * 100f);
+            percent = Mathf.Round(((float)finalPackage.remainder / finalPackage.cap) * 100f);
         }
 
         int percentFinal2 = (int)percent;
@@ -657,7 +657,7 @@ public partial class GameScript : MonoBehaviour
 
             if (percentFinal % 7 == 0) audio.PlayOneShot(expTick, MenuScript.soundEffectsVolume);
 
-            expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+            expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
             txtEXPCardPercent[slot].text = percentFinal + "%";
 
             yield return new WaitForSeconds(0.01f);
