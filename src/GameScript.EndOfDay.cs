@@ -69,11 +69,9 @@ public partial class GameScript : MonoBehaviour
         }
 
 
-        int xPos = keyboardString.Length;
-
         // Moves the cursor block 10 units per typed character, starting at -55.5 for an empty
         // string. Example: 3 characters puts it at -25.5.
-        keyboardBlock.transform.localPosition = new Vector2((xPos * 10) - 55.5f, keyboardBlock.transform.localPosition.y);
+        keyboardBlock.transform.localPosition = new Vector2((keyboardString.Length * 10) - 55.5f, keyboardBlock.transform.localPosition.y);
     }
 
     public void KeyboardDone()
@@ -110,9 +108,7 @@ public partial class GameScript : MonoBehaviour
 
         if (keyboardString.Length > 0)
         {
-            string s = keyboardString.Substring(0, keyboardString.Length - 1);
-
-            keyboardString = s;
+            keyboardString = keyboardString.Substring(0, keyboardString.Length - 1);
 
             RefreshKeyboard();
 
@@ -214,9 +210,7 @@ public partial class GameScript : MonoBehaviour
                     Destroy(IndoorParentObj[GetHouseNum(objectToDestroy.name)]);
                 }
 
-                int v = GetDiscoverLevel(objectToDestroy.name);
-
-                discoverLevel[v] = 1;
+                discoverLevel[GetDiscoverLevel(objectToDestroy.name)] = 1;
 
 
                 Destroy(objectToDestroy);
