@@ -669,35 +669,35 @@ public partial class GameScript : MonoBehaviour
     /// </summary>
     int GetNextOpenOrCompleteSlot()
     {
-        int num = 99;
-        bool isNotEmpty = false;
+        int slot = 99;
+        bool foundSlot = false;
 
         for (int k = 0; k < 6; k++)
         {
             if (expSlotStatus[k] == 0)
             {
-                num = k;
+                slot = k;
 
-                isNotEmpty = true;
+                foundSlot = true;
                 break;
             }
         }
 
-        if (!isNotEmpty)
+        if (!foundSlot)
         {
             for (int k = 0; k < 6; k++)
             {
                 if (expSlotStatus[k] == 2)
                 {
-                    num = k;
+                    slot = k;
 
-                    isNotEmpty = true;
+                    foundSlot = true;
                     break;
                 }
             }
         }
 
-        return num;
+        return slot;
     }
 
     /// <summary>
