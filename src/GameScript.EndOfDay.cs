@@ -69,11 +69,9 @@ public partial class GameScript : MonoBehaviour
         }
 
 
-        int xPos = keyboardString.Length;
-
         // Moves the cursor block 10 units per typed character, starting at -55.5 for an empty
         // string. Example: 3 characters puts it at -25.5.
-        keyboardBlock.transform.localPosition = new Vector2((xPos * 10) - 55.5f, keyboardBlock.transform.localPosition.y);
+        keyboardBlock.transform.localPosition = new Vector2((keyboardString.Length * 10) - 55.5f, keyboardBlock.transform.localPosition.y);
     }
 
     public void KeyboardDone()
@@ -110,9 +108,7 @@ public partial class GameScript : MonoBehaviour
 
         if (keyboardString.Length > 0)
         {
-            string s = keyboardString.Substring(0, keyboardString.Length - 1);
-
-            keyboardString = s;
+            keyboardString = keyboardString.Substring(0, keyboardString.Length - 1);
 
             RefreshKeyboard();
 
@@ -214,9 +210,7 @@ public partial class GameScript : MonoBehaviour
                     Destroy(IndoorParentObj[GetHouseNum(objectToDestroy.name)]);
                 }
 
-                int v = GetDiscoverLevel(objectToDestroy.name);
-
-                discoverLevel[v] = 1;
+                discoverLevel[GetDiscoverLevel(objectToDestroy.name)] = 1;
 
 
                 Destroy(objectToDestroy);
@@ -534,7 +528,7 @@ public partial class GameScript : MonoBehaviour
             txtEXPCardName[slot].text = GetTownsfolkName(e.id);
             txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
-            percent = Mathf.Round(((float)heartExpPackage.remainder / (float)heartExpPackage.cap) * 100f);
+            percent = Mathf.Round(((float)heartExpPackage.remainder / heartExpPackage.cap) * 100f);
 
             percentFinal = (int)percent;
 
@@ -564,7 +558,7 @@ public partial class GameScript : MonoBehaviour
 
                     if (percentFinal % 4 == 0) audio.PlayOneShot(expTick, MenuScript.soundEffectsVolume);
 
-                    expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                    expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
                     txtEXPCardPercent[slot].text = percentFinal + "%";
 
                     yield return new WaitForSeconds(.005f);
@@ -578,14 +572,14 @@ public partial class GameScript : MonoBehaviour
                 txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
                 percentFinal = 0;
-                expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
 
 
                 //play anim
                 expCard[slot].GetComponent<Animation>().Play("expCardShake");
             }
 
-            percent = Mathf.Round(((float)finalPackage.remainder / (float)finalPackage.cap) * 100f);
+            percent = Mathf.Round(((float)finalPackage.remainder / finalPackage.cap) * 100f);
         }
         else
         {
@@ -595,7 +589,7 @@ public partial class GameScript : MonoBehaviour
             txtEXPCardName[slot].text = GetHobbyName(e.id);
             txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
-            percent = Mathf.Round(((float)heartExpPackage.remainder / (float)heartExpPackage.cap) * 100f);
+            percent = Mathf.Round(((float)heartExpPackage.remainder / heartExpPackage.cap) * 100f);
 
             percentFinal = (int)percent;
 
@@ -623,7 +617,7 @@ public partial class GameScript : MonoBehaviour
 
                     if (percentFinal % 4 == 0) audio.PlayOneShot(expTick, MenuScript.soundEffectsVolume);
 
-                    expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                    expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
                     txtEXPCardPercent[slot].text = percentFinal + "%";
 
                     yield return new WaitForSeconds(.005f);
@@ -637,14 +631,14 @@ public partial class GameScript : MonoBehaviour
                 txtEXPCardLevel[slot].text = "Lv." + heartExpPackage.level;
 
                 percentFinal = 0;
-                expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+                expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
 
 
                 //play anim
                 expCard[slot].GetComponent<Animation>().Play("expCardShake");
             }
 
-            percent = Mathf.Round(((float)finalPackage.remainder / (float)finalPackage.cap) * 100f);
+            percent = Mathf.Round(((float)finalPackage.remainder / finalPackage.cap) * 100f);
         }
 
         int percentFinal2 = (int)percent;
@@ -657,7 +651,7 @@ public partial class GameScript : MonoBehaviour
 
             if (percentFinal % 7 == 0) audio.PlayOneShot(expTick, MenuScript.soundEffectsVolume);
 
-            expCardBar[slot].localScale = new Vector3((float)percentFinal / 100f, 1, 1);
+            expCardBar[slot].localScale = new Vector3(percentFinal / 100f, 1, 1);
             txtEXPCardPercent[slot].text = percentFinal + "%";
 
             yield return new WaitForSeconds(0.01f);
@@ -675,35 +669,35 @@ public partial class GameScript : MonoBehaviour
     /// </summary>
     int GetNextOpenOrCompleteSlot()
     {
-        int num = 99;
-        bool isNotEmpty = false;
+        int slot = 99;
+        bool foundSlot = false;
 
         for (int k = 0; k < 6; k++)
         {
             if (expSlotStatus[k] == 0)
             {
-                num = k;
+                slot = k;
 
-                isNotEmpty = true;
+                foundSlot = true;
                 break;
             }
         }
 
-        if (!isNotEmpty)
+        if (!foundSlot)
         {
             for (int k = 0; k < 6; k++)
             {
                 if (expSlotStatus[k] == 2)
                 {
-                    num = k;
+                    slot = k;
 
-                    isNotEmpty = true;
+                    foundSlot = true;
                     break;
                 }
             }
         }
 
-        return num;
+        return slot;
     }
 
     /// <summary>

@@ -226,7 +226,7 @@ public partial class GameScript : MonoBehaviour
 						print(GetIndoorName(houseNum));
 						// Each house interior is placed 5 units apart starting at x=10, for
 						// example houseNum 2 at x=20. It starts inactive until entered.
-						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + GetIndoorName(houseNum), typeof(GameObject)), new Vector3(10.0f + ((float)houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
+						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + GetIndoorName(houseNum), typeof(GameObject)), new Vector3(10.0f + (houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
 						IndoorParentObj[houseNum].SetActive(false);
 					}
 					else if (mapDataObj[counter + (y * 50)].tag == "structure")
@@ -235,7 +235,7 @@ public partial class GameScript : MonoBehaviour
 						townsfolkHouseObj[houseNum] = mapDataObj[counter + (y * 50)].gameObject;
 						mapDataObj[counter + (y * 50)].SendMessage("SetHouseNum", houseNum);
 						string indoorName = GetIndoorName(houseNum);
-						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + indoorName, typeof(GameObject)), new Vector3(10.0f + ((float)houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
+						IndoorParentObj[houseNum] = (GameObject)Instantiate(Resources.Load("Indoor/" + indoorName, typeof(GameObject)), new Vector3(10.0f + (houseNum * 5.0f), 0.0f, 0.0f), Quaternion.identity);
 						IndoorParentObj[houseNum].SetActive(false);
 						if (indoorName == "Lumber Mill Indoor")
 						{
@@ -379,17 +379,17 @@ public partial class GameScript : MonoBehaviour
 				counter = 0;
 				for (int j = 0; j < 9; j++)
 				{
-					Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+					Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
 					// A zero-length ray with zero direction acts as a point probe at the cell
 					// centre, filtered to the given layer mask.
-					RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+					RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 
 					int target = j + (p * 54) + (i * 9);
-					if (rayInteractableList)
+					if (hit)
 					{
-						objs = objs + rayInteractableList.transform.gameObject.name + "/";
+						objs = objs + hit.transform.gameObject.name + "/";
 
-						indoorMapDataObj[target] = rayInteractableList.transform.gameObject;
+						indoorMapDataObj[target] = hit.transform.gameObject;
 						// Hiding each hit object means that an object covering several cells is
 						// recorded only at the first cell it is found. Cells it also covers then
 						// report what is beneath, or "0".
@@ -453,14 +453,14 @@ public partial class GameScript : MonoBehaviour
 			counter = 0;
 			for (int j = 0; j < 50; j++)
 			{
-				Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
-				RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+				Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+				RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 				int target = j + (i * 50);
-				if (rayInteractableList)
+				if (hit)
 				{
-					objs = objs + rayInteractableList.transform.gameObject.name + "/";
+					objs = objs + hit.transform.gameObject.name + "/";
 
-					mapDataObj[target] = rayInteractableList.transform.gameObject;
+					mapDataObj[target] = hit.transform.gameObject;
 					mapDataObj[target].SetActive(false);
 					if (mapDataObj[target].tag == "tree" || mapDataObj[target].tag == "wood")
 					{
@@ -528,28 +528,28 @@ public partial class GameScript : MonoBehaviour
 			counter = 0;
 			for (int j = 0; j < 50; j++)
 			{
-				Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+				Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
 				// The same layers ScanMapForObjects lists (9, 10, 13 and 25), so every listed object
 				// is cleared before LoadMap builds the list again.
-				RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+				RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 				int target = j + (i * 50);
-				if (rayInteractableList)
+				if (hit)
 				{
 					// Item stands are left in place. Layer 25 objects are shared scene objects, so
 					// they are hidden instead of destroyed.
-					if (rayInteractableList.transform.gameObject.tag == "stand")
+					if (hit.transform.gameObject.tag == "stand")
 					{
 
 					}
-					else if (rayInteractableList.transform.gameObject.layer == 25)
+					else if (hit.transform.gameObject.layer == 25)
 					{
 
-						rayInteractableList.transform.gameObject.SetActive(false);
+						hit.transform.gameObject.SetActive(false);
 					}
 					else
 					{
 
-						Destroy(rayInteractableList.transform.gameObject);
+						Destroy(hit.transform.gameObject);
 					}
 
 				}
@@ -612,13 +612,13 @@ public partial class GameScript : MonoBehaviour
 				counter = 0;
 				for (int j = 0; j < 15; j++)
 				{
-					Vector2 boxCast = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
-					RaycastHit2D rayInteractableList = Physics2D.Raycast(boxCast, Vector2.zero, 0f, 33564160);
+					Vector2 rayOrigin = new Vector2(x + (0.1f * counter), z + (0.1f * y) - 0.05f);
+					RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.zero, 0f, 33564160);
 
 					int target = j + (p * 225) + (i * 50);
-					if (rayInteractableList)
+					if (hit)
 					{
-						Destroy(rayInteractableList.transform.gameObject);
+						Destroy(hit.transform.gameObject);
 					}
 					else
 					{
@@ -648,7 +648,7 @@ public partial class GameScript : MonoBehaviour
 		}
 	}
 
-	private void DestroyChest(GameObject g, int c)
+	private void DestroyChest(GameObject g, int cell)
 	{
 		print("DestroyChest " + destroyingChest);
 
@@ -659,7 +659,7 @@ public partial class GameScript : MonoBehaviour
 			destroyingChest = true;
 			g.SendMessage("DestroyChest");
 			// Zeroing the reward ID marks this cell's chest as emptied.
-			chestRewardID[c] = 0;
+			chestRewardID[cell] = 0;
 			interacting = false;
 			StartCoroutine(DestroyChest2());
 		}
@@ -682,10 +682,10 @@ public partial class GameScript : MonoBehaviour
 	/// Names are keyed 1 to 15, the inverse of GetTownsfolkID. Any other value returns an empty
 	/// string.
 	/// </summary>
-	private string GetTownsfolkName(int a)
+	private string GetTownsfolkName(int id)
 	{
 		string s = string.Empty;
-		switch (a)
+		switch (id)
 		{
 			case 1:
 				s = "Willow";
