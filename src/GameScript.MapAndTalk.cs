@@ -334,15 +334,11 @@ public partial class GameScript : MonoBehaviour
 	private void WipeMap()
 	{
 		print("WipeMap");
-		int counter = 0;
-		int y = 0;
 		float x = -2.40f;
 		float z = -2.50f;
 		Vector3Int tpos;
-		y = 0;
 		for (int i = 0; i < 50; i++)
 		{
-			counter = 0;
 			for (int j = 0; j < 50; j++)
 			{
 				tpos = tilemapElevationEdges1.WorldToCell(new Vector3(x + j * 0.1f, z + i * 0.1f, 0.0f)- new Vector3(0.0f, 0.05f, 0.0f));
@@ -897,10 +893,9 @@ public partial class GameScript : MonoBehaviour
 		StartCoroutine(TalkPhase(n));
 	}
 
-	private IEnumerator BeginHangoutTalk2(string n)
+	private IEnumerator BeginHangoutTalk2(string name)
 	{
 		hangoutTalking = true;
-		string name = n;
 
 		curTalkingNPC = GetTownsfolkID(name);
 
@@ -928,13 +923,11 @@ public partial class GameScript : MonoBehaviour
 		txtDialogueText.text = string.Empty;
 		menuTalk.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
-		StartCoroutine(HangoutTalkPhase(n));
+		StartCoroutine(HangoutTalkPhase(name));
 	}
 
-	private IEnumerator BeginComplimentTalk2(string n)
+	private IEnumerator BeginComplimentTalk2(string name)
 	{
-		string name = n;
-
 
 		curTalkingNPC = GetTownsfolkID(name);
 
@@ -962,7 +955,7 @@ public partial class GameScript : MonoBehaviour
 		txtDialogueText.text = string.Empty;
 		menuTalk.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
-		StartCoroutine(ComplimentTalkPhase(n));
+		StartCoroutine(ComplimentTalkPhase(name));
 	}
 
 	/// <summary>
