@@ -454,8 +454,6 @@ public partial class GameScript : MonoBehaviour
 
         print("expCardList.Count: " + expCardList.Count);
 
-        int temp = 0;
-
         while (true)
         {
             if (expCardList.Count == 0) break;
@@ -515,8 +513,6 @@ public partial class GameScript : MonoBehaviour
 
         float percent = 0;
         int percentFinal = 0;
-
-        float w = .05f;
 
         if (e.type == "Townsfolk")
         {
@@ -761,7 +757,6 @@ public partial class GameScript : MonoBehaviour
         mouth.gameObject.SetActive(false);
 
         int counter = 0;
-        int visibleCount = 0;
 
         txtDialogueText.maxVisibleCharacters = 200;
 

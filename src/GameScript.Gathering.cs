@@ -435,8 +435,7 @@ public partial class GameScript : MonoBehaviour {
 			
 			SetSpriteIndex(1);			
 
-			// The bobber's z is taken from its y, so objects lower on screen sort in front. The
-			// facing 2 case uses y + 0.0002 rather than the 0.001 scale.
+			// The bobber's z is taken from its y, so objects lower on screen sort in front.
 			bobber.transform.position = new Vector3( playerTransform.position.x, playerTransform.position.y-0.2f, (playerTransform.position.y-0.2f) * 0.001f);
 			bobber.SetActive(true);
 
